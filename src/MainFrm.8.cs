@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using SuperEmailSender.DB;
-using SuperEmailSender.Helpers;
 using SuperEmailSender.Properties;
 
 

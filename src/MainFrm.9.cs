@@ -3,7 +3,6 @@ using MimeKit;
 using Newtonsoft.Json;
 using SendGrid;
 using SuperEmailSender.DB;
-using SuperEmailSender.Models;
 using SuperEmailSender.Properties;
 using System;
 using System.Collections.Generic;
@@ -17,7 +16,6 @@ using System.Windows.Forms;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Gauges;
-using TelerikData;
 
 // ReSharper disable LocalizableElement
 

@@ -10,8 +10,6 @@ using MailKit.Security;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SendGrid;
-using SuperEmailSender.Classes;
-using SuperEmailSender.Classes.Google.Api;
 using SuperEmailSender.DB;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
@@ -44,7 +42,7 @@ namespace SuperEmailSender
                 // get current version
                 double currentAppVersion = Double.Parse(Application.ProductVersion.Substring(0, 3));
                 // check validation of license
-                string userValidateRequest = this.AuthenticateUser(Properties.Settings.Default.UserEmail, Properties.Settings.Default.UserKey, currentAppVersion);
+                string userValidateRequest = AuthenticateUser(Properties.Settings.Default.UserEmail, Properties.Settings.Default.UserKey, currentAppVersion);
 
                 // if ERROR -> authentication failed
                 if (userValidateRequest == "ERROR")

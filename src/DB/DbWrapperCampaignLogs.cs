@@ -24,14 +24,14 @@ namespace SuperEmailSender.DB
         public DbWrapperCampaignLogs()
         {
             var campaignsDeletedDataPath = Application.StartupPath + @"\data\campaigns_deleted_data.db";
-            _campaignsDeletedData = new LiteDatabase(campaignsDeletedDataPath);
+            _campaignsDeletedData = new LiteDatabase("Filename=" + campaignsDeletedDataPath + ";Connection=shared");
         }
 
         public void AddCampaignLogRecord(int campaignId, string log, bool isError)
         {
             // Each write opens and disposes its own database, so no per-campaign file stays open
             // between records.
-            using (var db = new LiteDatabase(_campaignLogDbPath + campaignId))
+            using (var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + ";Connection=shared"))
             {
                 var col = db.GetCollection<CampaignLog>("CampaignLog");
 
@@ -51,7 +51,7 @@ namespace SuperEmailSender.DB
         {
             // FindAll is enumerated lazily, so this database is left open for the caller to read
             // from.
-            var db = new LiteDatabase(_campaignLogDbPath + campaignId);
+            var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + ";Connection=shared");
             var col = db.GetCollection<CampaignLog>("CampaignLog");
             var campaignLogs = col.FindAll();
             return campaignLogs;
@@ -59,7 +59,7 @@ namespace SuperEmailSender.DB
 
         public void AddCampaignSendingLogRecord(int campaignId, string log, bool isError, int threadId)
         {
-            using (var db = new LiteDatabase(_campaignLogDbPath + campaignId + "_" + threadId + "_LOG"))
+            using (var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + "_" + threadId + "_LOG" + ";Connection=shared"))
             {
                 var col = db.GetCollection<CampaignSendingThreadLog>("CampaignSendingLog");
 
@@ -78,7 +78,7 @@ namespace SuperEmailSender.DB
 
         public IEnumerable<CampaignSendingThreadLog> GetSendingLogRecords(int campaignId, int threadId)
         {
-            var db = new LiteDatabase(_campaignLogDbPath + campaignId + "_" + threadId + "_LOG");
+            var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + "_" + threadId + "_LOG" + ";Connection=shared");
             var col = db.GetCollection<CampaignSendingThreadLog>("CampaignSendingLog");
             var campaignLogs = col.FindAll();
             return campaignLogs;
@@ -90,7 +90,7 @@ namespace SuperEmailSender.DB
         /// </summary>
         public void AddCampaignSentRecord(int campaignId, int emailId, string email, string threadId)
         {
-            using (var db = new LiteDatabase(_campaignLogDbPath + campaignId + "_" + threadId + "_SENT"))
+            using (var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + "_" + threadId + "_SENT" + ";Connection=shared"))
             {
                 var col = db.GetCollection<CampaignSendingLog>("CampaignSentLog");
 
@@ -108,7 +108,7 @@ namespace SuperEmailSender.DB
 
         public IEnumerable<CampaignSendingLog> GetCampaignSentRecords(int campaignId, int threadId)
         {
-            var db = new LiteDatabase(_campaignLogDbPath + campaignId + "_" + threadId + "_SENT");
+            var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + "_" + threadId + "_SENT" + ";Connection=shared");
             var col = db.GetCollection<CampaignSendingLog>("CampaignSentLog");
             var campaignLogs = col.FindAll();
             return campaignLogs;
@@ -142,7 +142,7 @@ namespace SuperEmailSender.DB
             // is ignored.
             try
             {
-                _campaignsDeletedData.Shrink();
+                _campaignsDeletedData.Rebuild();
             }
             catch
             {

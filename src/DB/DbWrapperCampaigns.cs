@@ -25,7 +25,7 @@ namespace SuperEmailSender.DB
             // The file sits beside the executable under a data folder, apart from the log store,
             // so each file can be dropped or shrunk on its own.
             var campaignsDataPath = Application.StartupPath + "\\data\\campaigns_data.db";
-            _campaignsData = new LiteDatabase(campaignsDataPath);
+            _campaignsData = new LiteDatabase("Filename=" + campaignsDataPath + ";Connection=shared");
         }
 
         public class CampaignDeliveryServices
@@ -70,7 +70,7 @@ namespace SuperEmailSender.DB
         {
             var col = _campaignsData.GetCollection<CampaignDeliveryServices>("Campaign_DeliveryServices");
             // Removes every link for the campaign; with no match nothing is removed.
-            col.Delete(x => x.CampaignId.Equals(campaignId));
+            col.DeleteMany(x => x.CampaignId.Equals(campaignId));
         }
 
         public class CampaignTemplate
@@ -100,12 +100,12 @@ namespace SuperEmailSender.DB
         public void DeleteCampaignTemplates(int campaignId)
         {
             var col = _campaignsData.GetCollection<CampaignTemplate>("Campaign_Templates");
-            col.Delete(x => x.CampaignId.Equals(campaignId));
+            col.DeleteMany(x => x.CampaignId.Equals(campaignId));
             // The deletes are already stored before compacting, so a failing Shrink only leaves
             // the file unshrunk, and its error is not passed to the caller.
             try
             {
-                _campaignsData.Shrink();
+                _campaignsData.Rebuild();
             }
             catch
             {
@@ -141,7 +141,7 @@ namespace SuperEmailSender.DB
         public void DeleteCampaignHeaders(int campaignId)
         {
             var col = _campaignsData.GetCollection<CampaignHeaders>("Campaign_Headers");
-            col.Delete(x => x.CampaignId.Equals(campaignId));
+            col.DeleteMany(x => x.CampaignId.Equals(campaignId));
         }
 
         public class Campaign

@@ -44,7 +44,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_listsDeleteDataPath))
+                using (var db = new LiteDatabase("Filename=" + _listsDeleteDataPath + ";Connection=shared"))
                 {
                     var emailListCollection = db.GetCollection<DeletedEmailList>("DeleteLists");
 
@@ -67,13 +67,13 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_listsDeleteDataPath))
+                using (var db = new LiteDatabase("Filename=" + _listsDeleteDataPath + ";Connection=shared"))
                 {
                     var emailListCollection = db.GetCollection<DeletedEmailList>("DeleteLists");
 
                     var deletedLists = emailListCollection.FindAll();
 
-                    return deletedLists;
+                    return deletedLists.ToList();
                 }
             }
             catch (Exception ex)
@@ -96,7 +96,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_listsDataPath))
+                using (var db = new LiteDatabase("Filename=" + _listsDataPath + ";Connection=shared"))
                 {
                     var emailListCollection = db.GetCollection<EmailList>("EmailLists");
 
@@ -121,7 +121,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_listsDataPath))
+                using (var db = new LiteDatabase("Filename=" + _listsDataPath + ";Connection=shared"))
                 {
                     var emailListCollection = db.GetCollection<EmailList>("EmailLists");
 
@@ -146,7 +146,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_listsDataPath))
+                using (var db = new LiteDatabase("Filename=" + _listsDataPath + ";Connection=shared"))
                 {
                     var emailListCollection = db.GetCollection<EmailList>("EmailLists");
 
@@ -168,13 +168,13 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_listsDataPath))
+                using (var db = new LiteDatabase("Filename=" + _listsDataPath + ";Connection=shared"))
                 {
                     var emailListCollection = db.GetCollection<EmailList>("EmailLists");
 
                     var lists = emailListCollection.FindAll();
 
-                    return lists;
+                    return lists.ToList();
                 }
             }
             catch (Exception ex)
@@ -199,7 +199,7 @@ namespace SuperEmailSender.DB
                 var record = AddEmailListDeletedRecord(listId);
                 if (record)
                 {
-                    using (var db = new LiteDatabase(_listsDataPath))
+                    using (var db = new LiteDatabase("Filename=" + _listsDataPath + ";Connection=shared"))
                     {
                         var emailListCollection = db.GetCollection<EmailList>("EmailLists");
 
@@ -229,7 +229,7 @@ namespace SuperEmailSender.DB
             {
                 // For listId 7 this opens "<startup>\data\segments\7_SEGMENT", and LiteDB creates
                 // the file if it does not exist yet.
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -270,7 +270,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -299,7 +299,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -307,7 +307,7 @@ namespace SuperEmailSender.DB
                     // matches the whole file. Skip 0 with limit int.MaxValue means no paging.
                     var emailContacts = contactsCollection.Find(x => x.EmailListId.Equals(listId), 0, int.MaxValue); // Skip and limit
 
-                    return emailContacts;
+                    return emailContacts.ToList();
                 }
             }
             catch (Exception ex)
@@ -321,7 +321,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -331,7 +331,7 @@ namespace SuperEmailSender.DB
                     var emailContacts = contactsCollection.Find(x => (x.EmailListId.Equals(listId) && x.Blocked.Equals(false)) && x.Subscribed.Equals(true), 0, int.MaxValue); // Skip and limit
                     // read for Send Email process
                     // must not be blocked and must have subscribed=true
-                    return emailContacts; // all but blocked records
+                    return emailContacts.ToList(); // all but blocked records
                 }
             }
             catch (Exception ex)
@@ -351,7 +351,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -377,7 +377,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -405,7 +405,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -414,7 +414,7 @@ namespace SuperEmailSender.DB
                     {
                         // Reclaims the space freed by the delete. A failure here is ignored, so
                         // the delete still reports "OK".
-                        db.Shrink();
+                        db.Rebuild();
                     }
                     catch { }
                 }
@@ -431,7 +431,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
                     var lookupEmail = recordEmail == null ? null : recordEmail.ToLower();
@@ -444,7 +444,7 @@ namespace SuperEmailSender.DB
                     contactsCollection.Delete(emailLookup.First().Id);
                     try
                     {
-                        db.Shrink();
+                        db.Rebuild();
                     }
                     catch { }
                 }
@@ -467,7 +467,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -501,7 +501,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -513,7 +513,7 @@ namespace SuperEmailSender.DB
 
                     // Returns every copy after the first in each group, so one record per address
                     // is always left out.
-                    return duplicatesList;
+                    return duplicatesList.ToList();
                 }
             }
             catch (Exception ex)
@@ -540,7 +540,7 @@ namespace SuperEmailSender.DB
                     return -1;
                 }
 
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -575,7 +575,7 @@ namespace SuperEmailSender.DB
             }
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -610,7 +610,7 @@ namespace SuperEmailSender.DB
             }
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -637,7 +637,7 @@ namespace SuperEmailSender.DB
             }
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
@@ -667,7 +667,7 @@ namespace SuperEmailSender.DB
             }
             try
             {
-                using (var db = new LiteDatabase(_contactsDataPath + listId.ToString() + "_SEGMENT"))
+                using (var db = new LiteDatabase("Filename=" + _contactsDataPath + listId.ToString() + "_SEGMENT" + ";Connection=shared"))
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 

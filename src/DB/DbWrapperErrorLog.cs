@@ -18,7 +18,7 @@ namespace SuperEmailSender.DB
         public DbWrapperErrorLog()
         {
             var dataBasePath = Application.StartupPath + @"\data\errorLog_data.db";
-            _errorsDatabase = new LiteDatabase(dataBasePath);
+            _errorsDatabase = new LiteDatabase("Filename=" + dataBasePath + ";Connection=shared");
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace SuperEmailSender.DB
 
         public DbWrapperLogs()
         {
-            _logsData = new LiteDatabase(_LogsDataPath);
+            _logsData = new LiteDatabase("Filename=" + _LogsDataPath + ";Connection=shared");
         }
         public IEnumerable<CampaignLog> GetAllLogs()
         {
@@ -71,7 +71,7 @@ namespace SuperEmailSender.DB
             // Drops the logs of all campaigns at once; the collection is recreated empty on next
             // use. Shrink then gives the freed space back in the file.
             _logsData.DropCollection("CampLogs");
-            _logsData.Shrink();
+            _logsData.Rebuild();
         }
 
         #endregion
@@ -101,6 +101,19 @@ namespace SuperEmailSender.DB
         ~DbWrapperLogs()
         {
             Dispose(false);
+        }
+
+        public class CampaignLog
+        {
+            public int Id { get; set; }
+            public string CampName { get; set; }
+            public string Template { get; set; }
+            public string List { get; set; }
+            public string SmtpServers { get; set; }
+            public string Rotation { get; set; }
+            public int RecipientsCount { get; set; }
+            public int TotalSent { get; set; }
+            public int TotalFailed { get; set; }
         }
     }
 }

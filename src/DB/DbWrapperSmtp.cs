@@ -24,7 +24,7 @@ namespace SuperEmailSender.DB
             // The file sits in a data folder beside the executable, so the stored settings go with
             // the program folder.
             var dbpath = Application.StartupPath + "\\data\\servers_data.db";
-            _smtpServersData = new LiteDatabase(dbpath);
+            _smtpServersData = new LiteDatabase("Filename=" + dbpath + ";Connection=shared");
         }
 
         //------------------SMTP----------------------------
@@ -389,7 +389,7 @@ namespace SuperEmailSender.DB
             {
                 // Shrink rewrites the file to reclaim the freed space. Any error from it is
                 // swallowed, so the delete above still stands if shrinking fails.
-                _smtpServersData.Shrink();
+                _smtpServersData.Rebuild();
             }
             catch { }
         }

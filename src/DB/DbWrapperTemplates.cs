@@ -19,7 +19,7 @@ namespace SuperEmailSender.DB
         public DbWrapperTemplates()
         {
             var dbpath = Application.StartupPath + "\\data\\Template_data.db";
-             _myTemplatesData = new LiteDatabase(dbpath);
+             _myTemplatesData = new LiteDatabase("Filename=" + dbpath + ";Connection=shared");
         }
 
 
@@ -40,7 +40,7 @@ namespace SuperEmailSender.DB
             var templates = _myTemplatesData.GetCollection<EmailTemplate>("Templates");
             // A category's templates are deleted before the category itself. If this step throws,
             // the category is still present.
-            templates.Delete(x => x.ParentId.Equals(id));
+            templates.DeleteMany(x => x.ParentId.Equals(id));
             var templateCategories = _myTemplatesData.GetCollection<TemplateCategory>("Categories");
             templateCategories.Delete(id);
 
@@ -48,7 +48,7 @@ namespace SuperEmailSender.DB
             {
                 // Shrink reclaims the freed space. Errors are swallowed so the deletes above still
                 // stand.
-                _myTemplatesData.Shrink();
+                _myTemplatesData.Rebuild();
             }
             catch { }
 
@@ -120,7 +120,7 @@ namespace SuperEmailSender.DB
             emailTemplates.Delete(id);
             try
             {
-                _myTemplatesData.Shrink();
+                _myTemplatesData.Rebuild();
             }
             catch { }
         }

@@ -16,7 +16,7 @@ namespace SuperEmailSender.DB
 
         public DbWrapperUnSubscribers()
         {
-            _unSubsData = new LiteDatabase(_UnSubsDataPath);
+            _unSubsData = new LiteDatabase("Filename=" + _UnSubsDataPath + ";Connection=shared");
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_UnSubsDataPath))
+                using (var db = new LiteDatabase("Filename=" + _UnSubsDataPath + ";Connection=shared"))
                 {
                     var col = db.GetCollection<UnSubscribeRecord>("UnSubContacts");
 
@@ -71,7 +71,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase(_UnSubsDataPath))
+                using (var db = new LiteDatabase("Filename=" + _UnSubsDataPath + ";Connection=shared"))
                 {
                     var col = db.GetCollection<UnSubscribeRecord>("UnSubContacts");
 

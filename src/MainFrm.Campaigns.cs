@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Telerik.WinControls.UI;
+using SuperEmailSender.DB;
+using SuperEmailSender.Properties;
+
+namespace SuperEmailSender
+{
+    public partial class MainFrm : RadForm
+    {
+        //START CAMPAIGN BUILDER FUNCTIONS
+
+        /// <summary>
+        /// Reads the builder's controls on the UI thread, then writes the campaign (status 0,
+        /// waiting) and its delivery-service, template and header links. TimePause is in seconds;
+        /// -1 means a random pause between RandomPauseStart and RandomPauseEnd seconds. Rotation is
+        /// on when several services are checked. e.Result carries the reason when nothing was
+        /// created.
+        /// </summary>
+        private void CB_backgroundWorker_CreateCampaign_DoWork(object sender, DoWorkEventArgs e)
+        {
+            void Step() => _helpers.InvokeIfRequired(CB_progressBar_CreateCampaign, () => CB_progressBar_CreateCampaign.Value1 += 1);
+
+            try
+            {
+                string name = null;
+                int listId = -1, timePause = 0, randomStart = 0, randomEnd = 0;
+                bool simulation = false, randomPause = false;
+                var serviceIds = new List<int>();
+                var templateIds = new List<int>();
+                var headers = new List<string[]>();
+
+                // Controls belong to the UI thread, so the worker only uses these copies.
+                Invoke((MethodInvoker)delegate
+                {
+                    name = CB_TxtBx_CampaignName.Text.Trim();
+                    if (CB_DropList_EmailLists.SelectedItem != null)
+                        listId = Convert.ToInt32(CB_DropList_EmailLists.SelectedItem.Tag);
+                    serviceIds.AddRange(CB_List_SmtpServices.CheckedItems.Cast<ListViewDataItem>().Select(i => Convert.ToInt32(i.Tag)));
+                    templateIds.AddRange(CB_listview_Templates.CheckedItems.Cast<ListViewDataItem>().Select(i => Convert.ToInt32(i.Tag)));
+                    headers.AddRange(CB_ListBox_Headers.Items.Cast<ListViewItem>().Select(i => new[] { i.Text, i.SubItems[1].Text }));
+                    simulation = CB_CheckBox_SimulationMode.Checked;
+                    randomPause = CB_CheckBox_RandomTime.Checked;
+                    timePause = (int)CB_Numeric_TimePause.Value;
+                    randomStart = (int)Math.Min(CB_RangeSelector_RandomPause.StartRange, CB_RangeSelector_RandomPause.EndRange);
+                    randomEnd = (int)Math.Max(CB_RangeSelector_RandomPause.StartRange, CB_RangeSelector_RandomPause.EndRange);
+                });
+                Step();
+
+                string reason = string.IsNullOrWhiteSpace(name) || _campaignsDb.GetCampaignByName(name).Any()
+                    ? "Please Enter a Valid Unique Campaign Name" : null;
+                Step();
+
+                // A campaign needs a list, at least one delivery service and one template.
+                reason ??= listId == -1 ? "Please Select an Email List"
+                    : serviceIds.Count == 0 ? "Please Select at Least One Delivery Service"
+                    : templateIds.Count == 0 ? "Please Select at Least One Email Template"
+                    : serviceIds.Count > 1 && !Settings.Default.l_smtpRotation
+                        ? "Delivery Service Rotation is available in the premium version Only, please select one Delivery Service" : null;
+                if (reason != null)
+                {
+                    CB_CampaignCreated_Success = false;
+                    e.Result = reason;
+                    return;
+                }
+                Step();
+
+                int recipients = _listsDb.GetReadyContactsByEmailList(listId).Count();
+                Step();
+
+                int campaignId = _campaignsDb.AddCampaign(name, listId, DateTime.Now, 0, serviceIds.Count > 1,
+                    randomPause ? -1 : timePause, simulation, true, recipients,
+                    randomPause ? randomStart : 0, randomPause ? randomEnd : 0);
+                Step();
+
+                foreach (var serviceId in serviceIds)
+                    _campaignsDb.AddCampaignDeliveryServicesRecord(campaignId, serviceId);
+                Step();
+
+                foreach (var templateId in templateIds)
+                    _campaignsDb.AddCampaignTemplate(campaignId, templateId);
+                Step();
+
+                foreach (var header in headers)
+                    _campaignsDb.AddCampaignHeader(campaignId, header[0], header[1]);
+                Step();
+
+                // Read back so a campaign that was not stored is reported as a failure.
+                if (_campaignsDb.GetCampaign(campaignId) == null)
+                {
+                    CB_CampaignCreated_Success = false;
+                    e.Result = "The campaign could not be saved";
+                    return;
+                }
+                Step();
+
+                Step(); // done
+            }
+            catch (Exception ex)
+            {
+                //record errorlog and pass the error code to the completion message
+                _errorLogDb.RecordErrorLogRecord("CB001", ex.Message);
+                CB_CampaignCreated_Success = false;
+                e.Result = "Error Creating Campaign (CB001): " + ex.Message;
+            }
+        }
+
+        /// <summary>
+        /// Puts the progress, loading picture and button back. The inputs are cleared only after a
+        /// campaign was created, so a refused attempt can be corrected and retried.
+        /// </summary>
+        private void CB_backgroundWorker_CreateCampaign_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            CB_progressBar_CreateCampaign.Visible = false;
+            CB_progressBar_CreateCampaign.Value1 = 0;
+            CB_PictureBox_Loading.Visible = false;
+            CB_Btn_CreateCampaign.Enabled = true;
+
+            // DoWork catches everything, so e.Error is null and e.Result holds the reason of a
+            // refusal or failure.
+            if (CB_CampaignCreated_Success)
+            {
+                CB_TxtBx_CampaignName.Text = "";
+                CB_TxtBx_CampaignName.Tag = "0";
+                foreach (var item in CB_List_SmtpServices.CheckedItems.Cast<ListViewDataItem>().ToList())
+                    item.CheckState = Telerik.WinControls.Enumerations.ToggleState.Off;
+                foreach (var item in CB_listview_Templates.CheckedItems.Cast<ListViewDataItem>().ToList())
+                    item.CheckState = Telerik.WinControls.Enumerations.ToggleState.Off;
+                CB_ListBox_Headers.Items.Clear();
+                CB_TxtBx_HeaderName.Text = "";
+                CB_TxtBx_HeaderValue.Text = "";
+
+                LoadCampaigns(false);
+                MessageBox.Show("Campaign Created, you can run it from the Campaigns page", "Create Campaign", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            else
+            {
+                MessageBox.Show(e.Error == null && e.Result is string reason ? reason : "Campaign Not Created", "Create Campaign", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// Tag "0" refuses the name (empty or already used), "1" accepts it. BtnRunCampaign_Click
+        /// reads the Tag.
+        /// </summary>
+        private void CB_TxtBx_CampaignName_TextChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                var name = CB_TxtBx_CampaignName.Text.Trim();
+                CB_TxtBx_CampaignName.Tag = string.IsNullOrWhiteSpace(name) || _campaignsDb.GetCampaignByName(name).Any() ? "0" : "1";
+            }
+            catch (Exception ex)
+            {
+                _errorLogDb.RecordErrorLogRecord("CB002", ex.Message);
+                CB_TxtBx_CampaignName.Tag = "0";
+            }
+        }
+
+        /// <summary>
+        /// Column 0 is the header name and sub-item 1 its value, as the test email and the
+        /// campaign creation read them.
+        /// </summary>
+        private void CB_Btn_AddHeader_Click(object sender, EventArgs e)
+        {
+            var headerName = CB_TxtBx_HeaderName.Text.Trim();
+            var headerValue = CB_TxtBx_HeaderValue.Text.Trim();
+            if (headerName.Length == 0 || headerValue.Length == 0)
+            {
+                MessageBox.Show("Please Enter a Header Name and Value", "Custom Headers", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            var headerItem = new ListViewItem(headerName);
+            headerItem.SubItems.Add(headerValue);
+            CB_ListBox_Headers.Items.Add(headerItem);
+            CB_TxtBx_HeaderName.Text = "";
+            CB_TxtBx_HeaderValue.Text = "";
+        }
+
+        private void CB_Btn_RemoveHeader_Click(object sender, EventArgs e)
+        {
+            foreach (var item in CB_ListBox_Headers.SelectedItems.Cast<ListViewItem>().ToList())
+                CB_ListBox_Headers.Items.Remove(item);
+        }
+
+        //END CAMPAIGN BUILDER FUNCTIONS
+
+        /// <summary>
+        /// Starts the run worker for the selected waiting campaign. Its DoWork adds 1 to the
+        /// loading bar four times.
+        /// </summary>
+        private void CS_Btn_RunCampaign_Click(object sender, EventArgs e)
+        {
+            if (CP_backgroundWorker_RunCampaign.IsBusy || CP_List_Campaings.SelectedItems.Count == 0) return;
+            if (CP_List_Campaings.SelectedItem.SubItems[1].ToString().ToLower() != "waiting") return;
+
+            CP_Progressbar_LoadingCampaign.Maximum = 4;
+            CP_Progressbar_LoadingCampaign.Value1 = 0;
+            CP_Panel_Loading.Visible = true;
+            CP_backgroundWorker_RunCampaign.RunWorkerAsync();
+        }
+
+        /// <summary>
+        /// Puts a paused (2), finished (3) or stopped (4) campaign back to waiting (0), with its
+        /// progress, sent count and both stop flags cleared.
+        /// </summary>
+        private void CP_Btn_RestartCampaign_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (CP_List_Campaings.SelectedItems.Count == 0) return;
+
+                int selectedCampaignId = int.Parse(CP_List_Campaings.SelectedItem.Text);
+                int selectedItemIndex = CP_List_Campaings.SelectedIndex;
+                var campaign = _campaignsDb.GetCampaign(selectedCampaignId);
+                if (campaign == null || (campaign.Status != 2 && campaign.Status != 3 && campaign.Status != 4)) return;
+
+                _campaignsDb.UpdateCampaignStatus(0, selectedCampaignId);
+                _campaignsDb.UpdateCampaignProgress(0, selectedCampaignId);
+                _campaignsDb.UpdateCampaignSentEmails(0, selectedCampaignId);
+                _campaignsDb.UpdateCampaignStopFlag(false, selectedCampaignId);
+                _campaignsDb.UpdateCampaignStoppingFlag(false, selectedCampaignId);
+
+                LoadCampaigns(false);
+                CP_List_Campaings.SelectedIndex = selectedItemIndex;
+            }
+            catch (Exception ex)
+            {   //record errorlog and show error message with error code
+                _errorLogDb.RecordErrorLogRecord("CP004", ex.Message);
+                MessageBox.Show("Error Restarting Campaign! (CP004): " + ex.Message, "Restart Campaign", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+using SuperEmailSender;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the program's main window on its own STA thread with a message loop, as
+    /// Program.Main does, and answers the dialogs its handlers open, recording their texts.
+    /// </summary>
+    public sealed class AppHost : IDisposable
+    {
+        private const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        private readonly Thread _ui;
+        public MainFrm Form { get; private set; }
+        public readonly List<string> Dialogs = new List<string>();
+        public DialogResult Answer = DialogResult.Yes;
+        public string InputAnswer = "";
+
+        public static string DataDir => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+
+        /// <summary>Starts the window on empty data; the start-up worker finds no licence.</summary>
+        public AppHost(bool freshData = true)
+        {
+            if (freshData && Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+            var ready = new ManualResetEventSlim();
+            _ui = new Thread(() =>
+            {
+                Form = new MainFrm();
+                var timer = new System.Windows.Forms.Timer { Interval = 150 };
+                timer.Tick += (s, e) => AnswerDialogs();
+                timer.Start();
+                Form.Shown += (s, e) => ready.Set();
+                Application.Run(Form);
+                timer.Dispose();
+            });
+            _ui.SetApartmentState(ApartmentState.STA);
+            _ui.IsBackground = true;
+            _ui.Start();
+            if (!ready.Wait(60000)) throw new TimeoutException("main window did not show");
+            WaitWorkers();
+        }
+
+        /// <summary>
+        /// Passes the licence gate as the start-up worker does after the licence server's yes,
+        /// by the test's own call: the limits a licence server sends, then the pages enabled.
+        /// </summary>
+        public AppHost Licensed(int limit = -1)
+        {
+            var json = JsonConvert.SerializeObject(new
+            {
+                UserId = 7, ConcurrentCampaigns = 5, MaxCampaigns = limit, MaxMultiThreads = 4, ListLimit = limit,
+                ContactsPerList = limit == -1 ? 100000 : limit, ListActions = true, CreateListFromUnSent = true,
+                SMTPCount = limit, SMTPRotation = true, PostalAPIEnabled = true, GoogleAPIEnabled = true,
+                SMTPEnabled = true, TemplateRotation = true, SuppressList = true, RandomPause = true,
+                CustomerHeaders = true, UnSubscribeFeature = true, OpenTracking = true, ClickTracking = true,
+                OptinFeature = true, newUpdate = false, RemoveAds = true
+            });
+            object licence = JsonConvert.DeserializeObject(json);
+            Call("LoadSettingsByLicense", licence);
+            Call("DisableEnablePagesNoLicenseEntered", true, false);
+            return this;
+        }
+
+        public T Get<T>(string name)
+        {
+            var f = typeof(MainFrm).GetField(name, All);
+            if (f != null) return (T)f.GetValue(Form);
+            return (T)typeof(MainFrm).GetProperty(name, All).GetValue(Form);
+        }
+
+        public void Ui(Action a) => Form.Invoke(a);
+        public T Ui<T>(Func<T> f) => (T)Form.Invoke(f);
+
+        /// <summary>Calls one of the window's own methods on its thread.</summary>
+        public object Call(string method, params object[] args) =>
+            Ui(() => typeof(MainFrm).GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(Form, args));
+
+        /// <summary>Clicks a button as the user does, then waits for the workers it started.</summary>
+        public void Click(string button)
+        {
+            Ui(() => Get<Button>(button).PerformClick());
+            WaitWorkers();
+        }
+
+        public static void WaitFor(Func<bool> condition, int ms = 30000)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (!condition())
+            {
+                if (DateTime.Now > end) throw new TimeoutException("condition not met");
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>Waits until no background worker of the window is busy.</summary>
+        public void WaitWorkers(int ms = 60000)
+        {
+            var workers = typeof(MainFrm).GetFields(All).Where(f => f.FieldType == typeof(BackgroundWorker))
+                .Select(f => (BackgroundWorker)f.GetValue(Form)).Where(w => w != null).ToList();
+            Thread.Sleep(300);
+            WaitFor(() => workers.All(w => !w.IsBusy), ms);
+            Thread.Sleep(300);
+        }
+
+        private void AnswerDialogs()
+        {
+            foreach (var f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (f == Form || f.Tag as string == "answered") continue;
+                var text = f.GetType().GetField("msgbox_text", All)?.GetValue(f) as string;
+                var input = f.Controls.OfType<TextBox>().FirstOrDefault();
+                if (text == null && input == null) continue;
+                f.Tag = "answered";
+                lock (Dialogs) Dialogs.Add(text ?? f.Text);
+                f.BeginInvoke(new Action(() =>
+                {
+                    if (text == null) { input.Text = InputAnswer; f.DialogResult = InputAnswer.Length > 0 ? DialogResult.OK : DialogResult.Cancel; }
+                    else f.DialogResult = Answer;
+                }));
+            }
+        }
+
+        public string LastDialog { get { lock (Dialogs) return Dialogs.LastOrDefault(); } }
+
+        public void Dispose()
+        {
+            try { Form.Invoke(new Action(() => Form.Close())); } catch { }
+            _ui.Join(10000);
+        }
+    }
+}
