@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using SuperEmailSender.DB;
-using SuperEmailSender.Properties;
 
 namespace SuperEmailSender
 {
@@ -57,9 +56,7 @@ namespace SuperEmailSender
                 // A campaign needs a list, at least one delivery service and one template.
                 reason ??= listId == -1 ? "Please Select an Email List"
                     : serviceIds.Count == 0 ? "Please Select at Least One Delivery Service"
-                    : templateIds.Count == 0 ? "Please Select at Least One Email Template"
-                    : serviceIds.Count > 1 && !Settings.Default.l_smtpRotation
-                        ? "Delivery Service Rotation is available in the premium version Only, please select one Delivery Service" : null;
+                    : templateIds.Count == 0 ? "Please Select at Least One Email Template" : null;
                 if (reason != null)
                 {
                     CB_CampaignCreated_Success = false;

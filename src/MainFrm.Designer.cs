@@ -227,7 +227,7 @@ public partial class MainFrm
         var listViewDetailColumn13 = new ListViewDetailColumn("Column 13", "List");
         var listViewDetailColumn14 = new ListViewDetailColumn("Column 14", "Sent");
         var listViewDetailColumn15 = new ListViewDetailColumn("Column 15", "Progress");
-        var listViewDetailColumn16 = new ListViewDetailColumn("Column 16", "Created");
+        var listViewDetailColumn16 = new ListViewDetailColumn("Column 16", "Start Time");
         var listViewDetailColumn17 = new ListViewDetailColumn("Column 17", "Name");
         var listViewDetailColumn18 = new ListViewDetailColumn("Column 18", "Type");
         var listViewDetailColumn19 = new ListViewDetailColumn("Column 19", "From");
@@ -504,6 +504,7 @@ public partial class MainFrm
         radPageViewPageCB.Controls.Add(CB_progressBar_CreateCampaign);
         radPageViewPageCB.Location = new Point(5, 31);
         radPageViewPageCB.Name = "radPageViewPageCB";
+        radPageViewPageCB.Enabled = false;
         radPageViewPageCB.Size = new Size(1150, 660);
         radPageViewPageCB.Text = "Campaign Builder";
         // 
@@ -525,6 +526,7 @@ public partial class MainFrm
         radPageViewPageCP.Controls.Add(CP_PicAd);
         radPageViewPageCP.Location = new Point(5, 31);
         radPageViewPageCP.Name = "radPageViewPageCP";
+        radPageViewPageCP.Enabled = false;
         radPageViewPageCP.Size = new Size(1150, 660);
         radPageViewPageCP.Text = "Campaigns";
         // 
@@ -552,6 +554,7 @@ public partial class MainFrm
         radPageViewPageLM.Controls.Add(LM_picAd);
         radPageViewPageLM.Location = new Point(5, 31);
         radPageViewPageLM.Name = "radPageViewPageLM";
+        radPageViewPageLM.Enabled = false;
         radPageViewPageLM.Size = new Size(1150, 660);
         radPageViewPageLM.Text = "Lists";
         // 
@@ -565,6 +568,7 @@ public partial class MainFrm
         radPageViewPageDS.Controls.Add(DS_picAd);
         radPageViewPageDS.Location = new Point(5, 31);
         radPageViewPageDS.Name = "radPageViewPageDS";
+        radPageViewPageDS.Enabled = false;
         radPageViewPageDS.Size = new Size(1150, 660);
         radPageViewPageDS.Text = "Delivery Services";
         // 
@@ -585,6 +589,7 @@ public partial class MainFrm
         radPageViewPageTP.Controls.Add(TP_picAd);
         radPageViewPageTP.Location = new Point(5, 31);
         radPageViewPageTP.Name = "radPageViewPageTP";
+        radPageViewPageTP.Enabled = false;
         radPageViewPageTP.Size = new Size(1150, 660);
         radPageViewPageTP.Text = "Templates";
         radPageViewPageTP.Paint += radPageViewPageTP_Paint;
@@ -609,6 +614,7 @@ public partial class MainFrm
         radPageViewPageSL.Controls.Add(LOG_radListView_SentLog);
         radPageViewPageSL.Location = new Point(5, 31);
         radPageViewPageSL.Name = "radPageViewPageSL";
+        radPageViewPageSL.Enabled = false;
         radPageViewPageSL.Size = new Size(1150, 660);
         radPageViewPageSL.Text = "Logs";
         // 
@@ -641,6 +647,7 @@ public partial class MainFrm
         radPageViewPageTR.Controls.Add(TR_PicAd);
         radPageViewPageTR.Location = new Point(5, 31);
         radPageViewPageTR.Name = "radPageViewPageTR";
+        radPageViewPageTR.Enabled = false;
         radPageViewPageTR.Size = new Size(1150, 660);
         radPageViewPageTR.Text = "Tracking";
         // 
@@ -1009,7 +1016,7 @@ public partial class MainFrm
         listViewDetailColumn13.HeaderText = "List";
         listViewDetailColumn14.HeaderText = "Sent";
         listViewDetailColumn15.HeaderText = "Progress";
-        listViewDetailColumn16.HeaderText = "Created";
+        listViewDetailColumn16.HeaderText = "Start Time";
         CP_List_Campaings.Columns.AddRange(new ListViewDetailColumn[] { listViewDetailColumn11, listViewDetailColumn12, listViewDetailColumn13, listViewDetailColumn14, listViewDetailColumn15, listViewDetailColumn16 });
         CP_List_Campaings.Location = new Point(10, 45);
         CP_List_Campaings.Name = "CP_List_Campaings";

@@ -18,7 +18,7 @@ namespace Tests
     public sealed class AppHost : IDisposable
     {
         private const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        private readonly Thread _ui;
+        private static AppHost _current;
         public MainFrm Form { get; private set; }
         public readonly List<string> Dialogs = new List<string>();
         public DialogResult Answer = DialogResult.Yes;
@@ -30,20 +30,15 @@ namespace Tests
         public AppHost(bool freshData = true)
         {
             if (freshData && Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+            if (freshData) SuperEmailSender.Properties.Settings.Default.Reset();
+            _current = this;
             var ready = new ManualResetEventSlim();
-            _ui = new Thread(() =>
+            UiThread.Invoke(() =>
             {
                 Form = new MainFrm();
-                var timer = new System.Windows.Forms.Timer { Interval = 150 };
-                timer.Tick += (s, e) => AnswerDialogs();
-                timer.Start();
                 Form.Shown += (s, e) => ready.Set();
-                Application.Run(Form);
-                timer.Dispose();
+                Form.Show();
             });
-            _ui.SetApartmentState(ApartmentState.STA);
-            _ui.IsBackground = true;
-            _ui.Start();
             if (!ready.Wait(60000)) throw new TimeoutException("main window did not show");
             WaitWorkers();
         }
@@ -86,7 +81,14 @@ namespace Tests
         /// <summary>Clicks a button as the user does, then waits for the workers it started.</summary>
         public void Click(string button)
         {
-            Ui(() => Get<Button>(button).PerformClick());
+            Ui(() =>
+            {
+                var b = Get<Button>(button);
+                // A button is clicked on its page, as the user sees it.
+                for (Control c = b; c != null; c = c.Parent)
+                    if (c is Telerik.WinControls.UI.RadPageViewPage page) Get<Telerik.WinControls.UI.RadPageView>("radPageViewMain").SelectedPage = page;
+                b.PerformClick();
+            });
             WaitWorkers();
         }
 
@@ -104,10 +106,45 @@ namespace Tests
         public void WaitWorkers(int ms = 60000)
         {
             var workers = typeof(MainFrm).GetFields(All).Where(f => f.FieldType == typeof(BackgroundWorker))
-                .Select(f => (BackgroundWorker)f.GetValue(Form)).Where(w => w != null).ToList();
+                .Where(f => f.GetValue(Form) != null).ToList();
             Thread.Sleep(300);
-            WaitFor(() => workers.All(w => !w.IsBusy), ms);
+            try { WaitFor(() => workers.All(w => !((BackgroundWorker)w.GetValue(Form)).IsBusy), ms); }
+            catch (TimeoutException) { throw new TimeoutException("busy: " + string.Join(",", workers.Where(w => ((BackgroundWorker)w.GetValue(Form)).IsBusy).Select(w => w.Name))); }
             Thread.Sleep(300);
+        }
+
+        /// <summary>
+        /// One message-loop thread serves every window of the test run, as Mono's Windows Forms
+        /// expects one UI thread per process.
+        /// </summary>
+        private static class UiThread
+        {
+            private static Control _marshal;
+
+            private static void Start()
+            {
+                var ready = new ManualResetEventSlim();
+                var thread = new Thread(() =>
+                {
+                    _marshal = new Control();
+                    _marshal.CreateControl();
+                    var timer = new System.Windows.Forms.Timer { Interval = 150 };
+                    timer.Tick += (s, e) => _current?.AnswerDialogs();
+                    timer.Start();
+                    ready.Set();
+                    Application.Run();
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.IsBackground = true;
+                thread.Start();
+                ready.Wait();
+            }
+
+            public static void Invoke(Action a)
+            {
+                lock (typeof(UiThread)) if (_marshal == null) Start();
+                _marshal.Invoke(a);
+            }
         }
 
         private void AnswerDialogs()
@@ -133,7 +170,6 @@ namespace Tests
         public void Dispose()
         {
             try { Form.Invoke(new Action(() => Form.Close())); } catch { }
-            _ui.Join(10000);
         }
     }
 }

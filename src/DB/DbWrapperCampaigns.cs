@@ -295,7 +295,7 @@ namespace SuperEmailSender.DB
         {
             var col = _campaignsData.GetCollection<Campaign>("campaigns");
             // Includes campaigns of any status as long as they have not been archived.
-            var resut = col.Find(x => x.Archived.Equals(false));
+            var resut = col.Find(x => x.Archived == false);
             return resut;
         }
         public IEnumerable<Campaign> GetWaitingActiveCampaignsList()

@@ -328,7 +328,7 @@ namespace SuperEmailSender.DB
                     // A contact is ready for sending only when it is both not blocked and
                     // subscribed. Dropping either test would let blocked or unsubscribed addresses
                     // into a send.
-                    var emailContacts = contactsCollection.Find(x => (x.EmailListId.Equals(listId) && x.Blocked.Equals(false)) && x.Subscribed.Equals(true), 0, int.MaxValue); // Skip and limit
+                    var emailContacts = contactsCollection.Find(x => (x.EmailListId.Equals(listId) && x.Blocked == false) && x.Subscribed == true, 0, int.MaxValue); // Skip and limit
                     // read for Send Email process
                     // must not be blocked and must have subscribed=true
                     return emailContacts.ToList(); // all but blocked records
@@ -544,7 +544,7 @@ namespace SuperEmailSender.DB
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
-                    var emailContacts = contactsCollection.Find(x => x.EmailListId.Equals(listId) && x.Blocked.Equals(true),
+                    var emailContacts = contactsCollection.Find(x => x.EmailListId.Equals(listId) && x.Blocked == true,
                         0, int.MaxValue); // Skip and limit
 
                     var count = emailContacts.Count();
