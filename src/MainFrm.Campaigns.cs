@@ -183,6 +183,16 @@ namespace SuperEmailSender
                 CB_ListBox_Headers.Items.Remove(item);
         }
 
+        /// <summary>
+        /// The builder's template list follows its category drop-down. Clearing the drop-down
+        /// leaves no selection, and then there is nothing to load.
+        /// </summary>
+        private void CB_DropList_TemplateCategories_SelectedIndexChanged(object sender, Telerik.WinControls.UI.Data.PositionChangedEventArgs e)
+        {
+            if (CB_DropList_TemplateCategories.SelectedIndex >= 0)
+                CB_LoadEmailTemplates();
+        }
+
         //END CAMPAIGN BUILDER FUNCTIONS
 
         /// <summary>

@@ -776,6 +776,7 @@ public partial class MainFrm
         CB_DropList_TemplateCategories.Name = "CB_DropList_TemplateCategories";
         CB_DropList_TemplateCategories.Size = new Size(350, 20);
         CB_DropList_TemplateCategories.TabIndex = 7;
+        CB_DropList_TemplateCategories.SelectedIndexChanged += CB_DropList_TemplateCategories_SelectedIndexChanged;
         // 
         // CB_Lbl_Templates
         // 

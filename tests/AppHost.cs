@@ -30,6 +30,9 @@ namespace Tests
         public AppHost(bool freshData = true)
         {
             if (freshData && Directory.Exists(DataDir)) Directory.Delete(DataDir, true);
+            // MainFrm's static constructor makes these once a process; a fresh start needs them again.
+            Directory.CreateDirectory(Path.Combine(DataDir, "segments"));
+            Directory.CreateDirectory(Path.Combine(DataDir, "campaigns"));
             if (freshData) SuperEmailSender.Properties.Settings.Default.Reset();
             _current = this;
             var ready = new ManualResetEventSlim();
