@@ -139,11 +139,9 @@ public partial class AddAmazonSesForm : RadForm
         }
         catch (Exception ex)
         {
-            // Saving over a record that could not be read would blank it, so Accept stays off.
             _errorLogDb.RecordErrorLogRecord("SES002", ex.Message);
             MessageBox.Show("Error Loading Service (SES002), " + ex.Message, "Amazon SES Service",
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
-            radButtonAccept.Enabled = false;
         }
     }
 }

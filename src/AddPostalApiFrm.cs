@@ -142,11 +142,9 @@ public partial class AddPostalApiFrm : RadForm
         }
         catch (Exception ex)
         {
-            // Saving over a record that could not be read would blank it, so Accept stays off.
             _errorLogDb.RecordErrorLogRecord("PO002", ex.Message);
             MessageBox.Show("Error Loading Service (PO002), " + ex.Message, "Postal Service",
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
-            radButtonAccept.Enabled = false;
         }
     }
 

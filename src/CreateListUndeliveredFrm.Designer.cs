@@ -91,7 +91,7 @@ public partial class CreateListUndeliveredFrm
         label3.Name = "label3";
         label3.Size = new Size(323, 30);
         label3.TabIndex = 63;
-        label3.Text = "Contacts of the campaign's list it did not send to (blocked and unsubscribed left out).";
+        label3.Text = "Contacts of the campaign's list it did not send to.";
         // 
         // labelStatus
         // 

@@ -11,8 +11,7 @@ namespace SuperEmailSender;
 
 /// <summary>
 /// Makes a new list of the contacts of a campaign's list that the campaign did not send to: the
-/// list's unblocked, subscribed contacts whose address is in none of the campaign's per-thread
-/// sent records.
+/// list's contacts whose address is in none of the campaign's per-thread sent records.
 /// </summary>
 public partial class CreateListUndeliveredFrm : RadForm
 {
@@ -60,16 +59,6 @@ public partial class CreateListUndeliveredFrm : RadForm
             return;
         }
 
-        // -1 means no limit; otherwise the same list limit as a new list on the list page.
-        if (Properties.Settings.Default.l_listLimit != -1 &&
-            (_listsDb.GetEmailLists()?.Count() ?? 0) > Properties.Settings.Default.l_listLimit - 1)
-        {
-            MessageBox.Show("You can add a maximum of " + Properties.Settings.Default.l_listLimit +
-                            " Lists in this version, Contact Support for more Info.", @"Email Lists Limit",
-                MessageBoxButtons.OK, MessageBoxIcon.Error);
-            return;
-        }
-
         textBoxListName.Enabled = false;
         radButtonCreate.Enabled = false;
         radButtonCreate.Text = "...";
@@ -112,11 +101,8 @@ public partial class CreateListUndeliveredFrm : RadForm
                 throw new Exception("Error reading the campaign's list");
             }
 
-            // Blocked and unsubscribed contacts were never meant to be sent to, and AddContact
-            // would store them unblocked and subscribed, so they are left out.
             var undelivered = contacts
-                .Where(c => !c.Blocked && c.Subscribed && c.EmailAddress != null &&
-                            !sent.Contains(c.EmailAddress.Trim()))
+                .Where(c => c.EmailAddress != null && !sent.Contains(c.EmailAddress.Trim()))
                 .ToList();
             _undelivered = undelivered.Count;
             if (_undelivered == 0)

@@ -148,11 +148,9 @@ public partial class EditContactFrm : RadForm
         }
         catch (Exception ex)
         {
-            // Saving over a contact that could not be read would blank it, so Save stays off.
             _errorLogDb.RecordErrorLogRecord("EC001", ex.Message);
             MessageBox.Show("Error Loading Contact (EC001), " + ex.Message, "Edit Contact", MessageBoxButtons.OK,
                 MessageBoxIcon.Error);
-            radButtonAccept.Enabled = false;
         }
     }
 }

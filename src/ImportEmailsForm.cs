@@ -39,7 +39,6 @@ public partial class ImportEmailsForm : RadForm
     // Results of the last run, written by the worker and read once it has completed.
     private int _imported;
     private int _skipped;
-    private bool _limitReached;
     private string _error;
 
     private void radButtonBrowse_Click(object sender, EventArgs e)
@@ -75,15 +74,9 @@ public partial class ImportEmailsForm : RadForm
     {
         _imported = 0;
         _skipped = 0;
-        _limitReached = false;
         _error = null;
         try
         {
-            // The per-list contact limit the list page checks before opening this form also holds
-            // for the rows of the file.
-            var existing = _listsDb.GetContactsByEmailList(ListId)?.Count() ?? 0;
-            var room = Properties.Settings.Default.l_contactslimit - existing;
-
             var lines = File.ReadAllLines((string)e.Argument, Encoding.UTF8);
             var delimiter = PickDelimiter(lines);
             var first = true;
@@ -104,12 +97,6 @@ public partial class ImportEmailsForm : RadForm
                 {
                     _skipped++;
                     continue;
-                }
-
-                if (_imported >= room)
-                {
-                    _limitReached = true;
-                    break;
                 }
 
                 var firstName = fields.Count > 1 ? fields[1].Trim() : string.Empty;
@@ -155,12 +142,6 @@ public partial class ImportEmailsForm : RadForm
         {
             MessageBox.Show("Error Importing Contacts (IM001), " + _error + "\n" + summary, "Import Contacts",
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
-        }
-        else if (_limitReached)
-        {
-            MessageBox.Show("You can add a maximum of " + Properties.Settings.Default.l_contactslimit +
-                            " Emails per list in this version, the rest of the file was not imported.\n" + summary,
-                "Import Contacts", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
         else
         {

@@ -94,6 +94,7 @@ namespace SuperEmailSender
                     LOG_Btn_CreateListFromUnDelivered.Enabled = false;
                     return;
                 }
+                LOG_Btn_CreateListFromUnDelivered.Enabled = true;
 
                 // The column indices below depend on the property order of the returned record
                 // type. Only ID (0), name (1) and Sent (12) remain visible.
@@ -161,6 +162,7 @@ namespace SuperEmailSender
                     LOG_Btn_CreateListFromUnDelivered.Enabled = false;
                     return;
                 }
+                LOG_Btn_CreateListFromUnDelivered.Enabled = true;
 
                 // Cell 0 must hold a boxed int. Any other type makes this unboxing cast throw,
                 // which is reported as SL002.

@@ -156,7 +156,8 @@ namespace Tests
             {
                 if (f == Form || f.Tag as string == "answered") continue;
                 var text = f.GetType().GetField("msgbox_text", All)?.GetValue(f) as string;
-                var input = f.Controls.OfType<TextBox>().FirstOrDefault();
+                // Interaction.InputBox shows a plain Form with a text box; the program's own forms derive from RadForm.
+                var input = f.GetType() == typeof(Form) ? f.Controls.OfType<TextBox>().FirstOrDefault() : null;
                 if (text == null && input == null) continue;
                 f.Tag = "answered";
                 lock (Dialogs) Dialogs.Add(text ?? f.Text);

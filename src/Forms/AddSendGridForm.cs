@@ -123,11 +123,9 @@ public partial class AddSendGridForm : RadForm
         }
         catch (Exception ex)
         {
-            // Saving over a record that could not be read would blank it, so Accept stays off.
             _errorLogDb.RecordErrorLogRecord("SG002", ex.Message);
             MessageBox.Show("Error Loading Service (SG002), " + ex.Message, "SendGrid Service",
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
-            radButtonAccept.Enabled = false;
         }
     }
 }
