@@ -136,7 +136,16 @@ namespace SuperEmailSender
                
                 if (HasMethod(control) == true)
                 {
-                    if (control.InvokeRequired)
+                    // Mono answers InvokeRequired false for a control that has no handle yet, and
+                    // the action would then make the handle on the worker; .NET answers for the
+                    // nearest parent that has one, so that parent is asked.
+                    Control owner = control as Control;
+                    while (owner != null && !owner.IsHandleCreated && owner.Parent != null) owner = owner.Parent;
+                    if (owner != null && owner.InvokeRequired)
+                    {
+                        owner.Invoke(action);
+                    }
+                    else if (owner == null && control.InvokeRequired)
                     {
                         control.Invoke(action);
                     }

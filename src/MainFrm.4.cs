@@ -539,11 +539,11 @@ namespace SuperEmailSender
                 }
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.Gmail)
                 {
-                    _smtpDb.DeleteSMTP(_smtpDb.GetGsuiteServiceByParentId(SelectedServiceId).Id);
+                    _smtpDb.DeleteGsuiteService(_smtpDb.GetGsuiteServiceByParentId(SelectedServiceId).Id);
                 }
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.Postal)
                 {
-                    _smtpDb.DeleteSMTP(_smtpDb.GetPostalServiceByParentId(SelectedServiceId).Id);
+                    _smtpDb.DeletePostalService(_smtpDb.GetPostalServiceByParentId(SelectedServiceId).Id);
                 }
 
                 LoadSmtpServers();
