@@ -167,13 +167,17 @@ namespace SuperEmailSender
         /// </summary>
         private void CleanCampaignFiles()
         {
-            var campaignRecords = _campaignsLogDb.GetDeletedRecords();
+            // Read at once: the loop removes records while it walks them.
+            var campaignRecords = _campaignsLogDb.GetDeletedRecords().ToList();
             foreach (var deletedCampaignLog in campaignRecords)
             {
                 var filePath = Application.StartupPath + "\\data\\campaigns\\" + deletedCampaignLog.CampaignId;
                 if (System.IO.File.Exists(filePath))
                 {
                     System.IO.File.Delete(filePath);
+                    // LiteDB 5 keeps a file's newest pages in "<file>-log", which a later file of
+                    // the same name would read back, so it goes with the file.
+                    System.IO.File.Delete(filePath + "-log");
                 }
 
                 // With ThreadsCount 0 this loop does nothing and only the main file is handled.
@@ -183,12 +187,14 @@ namespace SuperEmailSender
                     if (System.IO.File.Exists(filePath2))
                     {
                         System.IO.File.Delete(filePath2);
+                        System.IO.File.Delete(filePath2 + "-log");
                     }
 
                     var filePath3 = Application.StartupPath + "\\data\\campaigns\\" + deletedCampaignLog.CampaignId + "_" + i + "_SENT";
                     if (System.IO.File.Exists(filePath3))
                     {
                         System.IO.File.Delete(filePath3);
+                        System.IO.File.Delete(filePath3 + "-log");
                     }
                 }
 
@@ -207,7 +213,11 @@ namespace SuperEmailSender
                 if (System.IO.File.Exists(filePath))
                 {
                     System.IO.File.Delete(filePath);
+                    System.IO.File.Delete(filePath + "-log"); // as in CleanCampaignFiles
                 }
+
+                // As for campaigns, the record goes once its file is gone.
+                _listsDb.RemoveDeletedRecord(deletedList.Id);
             }
         }
         /// <summary>

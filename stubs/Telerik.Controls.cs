@@ -302,6 +302,20 @@ namespace Telerik.WinControls.UI
         public RadTrackBar()
         {
             base.Maximum = 20;
+            base.ValueChanged += (s, e) => { if (!_creatingHandle) ValueChanged?.Invoke(this, e); };
+        }
+
+        // Mono's TrackBar raises ValueChanged when its window is made, with no change of value;
+        // RadTrackBar raises it only when the value changes.
+        private bool _creatingHandle;
+
+        public new event EventHandler ValueChanged;
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            _creatingHandle = true;
+            try { base.OnHandleCreated(e); }
+            finally { _creatingHandle = false; }
         }
 
         public string ThemeName { get; set; }

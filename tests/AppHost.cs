@@ -154,13 +154,17 @@ namespace Tests
         {
             foreach (var f in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (f == Form || f.Tag as string == "answered") continue;
+                if (f == Form) continue;
                 var text = f.GetType().GetField("msgbox_text", All)?.GetValue(f) as string;
                 // Interaction.InputBox shows a plain Form with a text box; the program's own forms derive from RadForm.
                 var input = f.GetType() == typeof(Form) ? f.Controls.OfType<TextBox>().FirstOrDefault() : null;
                 if (text == null && input == null) continue;
-                f.Tag = "answered";
-                lock (Dialogs) Dialogs.Add(text ?? f.Text);
+                // Answered again at each tick while open: an answer given before the dialog's loop starts is lost.
+                if (f.Tag as string != "answered")
+                {
+                    f.Tag = "answered";
+                    lock (Dialogs) Dialogs.Add(text ?? f.Text);
+                }
                 f.BeginInvoke(new Action(() =>
                 {
                     if (text == null) { input.Text = InputAnswer; f.DialogResult = InputAnswer.Length > 0 ? DialogResult.OK : DialogResult.Cancel; }

@@ -26,6 +26,11 @@ namespace SuperEmailSender.DB
             // so each file can be dropped or shrunk on its own.
             var campaignsDataPath = Application.StartupPath + "\\data\\campaigns_data.db";
             _campaignsData = new LiteDatabase("Filename=" + campaignsDataPath + ";Connection=shared");
+            // LiteDB 5's shared BsonMapper can hand a type's map, still half built, to a second
+            // thread ("Member CampaignId not found on BsonMapper"): the maps of the types the send
+            // threads first use at the same moment are built here, before those threads start.
+            foreach (var type in new[] { typeof(CampaignHeaders), typeof(CampaignTemplate), typeof(DbWrapperTemplates.EmailTemplate), typeof(DbWrapperCampaignLogs.CampaignSendingThreadLog), typeof(DbWrapperCampaignLogs.CampaignSendingLog) })
+                BsonMapper.Global.ToDocument(type, Activator.CreateInstance(type));
         }
 
         public class CampaignDeliveryServices
@@ -265,9 +270,13 @@ namespace SuperEmailSender.DB
                 StoppingFlag = false
             };
 
+            // As in DbWrapperEmails.AddEmailList: LiteDB 5 would hand on the id, and the log
+            // files, of a campaign deleted since the last start, so those ids are skipped.
+            rec.Id = col.FindAll().Select(c => c.Id)
+                .Concat(new DbWrapperCampaignLogs().GetDeletedRecords().Select(d => d.CampaignId)).DefaultIfEmpty().Max() + 1;
             col.Insert(rec);
 
-            // The Id assigned by the insert is the CampaignId the link collections expect.
+            // This Id is the CampaignId the link collections expect.
             return rec.Id;
         }
         public IEnumerable<Campaign> GetCampaignByName(string campName)

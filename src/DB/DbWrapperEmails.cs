@@ -86,6 +86,24 @@ namespace SuperEmailSender.DB
         }
 
         /// <summary>
+        /// Drops one DeletedEmailList record by its own Id, once start-up has removed the list's file.
+        /// </summary>
+        public void RemoveDeletedRecord(int deletedRecordId)
+        {
+            try
+            {
+                using (var db = new LiteDatabase("Filename=" + _listsDeleteDataPath + ";Connection=shared"))
+                {
+                    db.GetCollection<DeletedEmailList>("DeleteLists").Delete(deletedRecordId);
+                }
+            }
+            catch (Exception ex)
+            {
+                _errorLogDb.RecordErrorLogRecord("E006", ex.Message);
+            }
+        }
+
+        /// <summary>
         /// Create a new email data collection
         ///  we create a new list, a new email Id, so we create a new collection of records
         ///  for that email list id
@@ -100,12 +118,17 @@ namespace SuperEmailSender.DB
                 {
                     var emailListCollection = db.GetCollection<EmailList>("EmailLists");
 
-                    var record = new EmailList { ListName = name };
+                    // LiteDB 5 numbers from the highest id stored, not from a kept counter as
+                    // LiteDB 4 did, so a list deleted since the last start would hand on its id
+                    // and its _SEGMENT file, which that start-up then removes: the ids of lists
+                    // still recorded as deleted are skipped.
+                    var lastId = emailListCollection.FindAll().Select(l => l.Id)
+                        .Concat(GetDeletedRecords().Select(d => d.ListId)).DefaultIfEmpty().Max();
+                    var record = new EmailList { ListName = name, Id = lastId + 1 };
 
                     emailListCollection.Insert(record);
 
-                    // Insert has filled in the auto-assigned Id by this point. Callers get -1 on
-                    // failure instead.
+                    // Callers get -1 on failure instead.
                     return record.Id;
                 }
             }
@@ -385,7 +408,8 @@ namespace SuperEmailSender.DB
                     // is "YES" or "NO"; any other string is an exception message.
                     var emailContacts = contactsCollection.Find(x => x.EmailAddress.Equals(email) && x.EmailListId.Equals(listId), 0, int.MaxValue); // Skip and limit
 
-                    return emailContacts.Any()?"YES":"NO"; 
+                    // LiteDB 5 compares strings ignoring case, so the match is taken again here.
+                    return emailContacts.Any(x => x.EmailAddress.Equals(email))?"YES":"NO"; 
                 }
             }
             catch (Exception ex)

@@ -64,7 +64,7 @@ namespace SuperEmailSender.classes
         /// </summary>
         private void AddNewActiveThread(int id)
         {
-            _runningThreadsData.Add(id);
+            lock (_runningThreadsData) _runningThreadsData.Add(id);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace SuperEmailSender.classes
         /// </summary>
         private void StopActiveThread(int id)
         {
-            _runningThreadsData.Remove(id);
+            lock (_runningThreadsData) _runningThreadsData.Remove(id);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace SuperEmailSender.classes
         /// </summary>
         private bool CheckIfAnyThreadIsStillActive()
         {
-            return _runningThreadsData.Count > 0;
+            lock (_runningThreadsData) return _runningThreadsData.Count > 0;
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace SuperEmailSender.classes
         /// </summary>
         private void stopAllThreads()
         {
-            _runningThreadsData.Clear();
+            lock (_runningThreadsData) _runningThreadsData.Clear();
         }
         /// <summary>
         /// Use GmailWrapper to connect and send email.
@@ -297,7 +297,7 @@ namespace SuperEmailSender.classes
                                 _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Done!", false, emailListThreadCounter);
                                 //add to total emails sent of this whole campaign
-                                TotalEmailSentCount += 1;
+                                Interlocked.Increment(ref TotalEmailSentCount);
                             }
                             else
                             {
@@ -333,7 +333,7 @@ namespace SuperEmailSender.classes
                                     _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                     _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Sent (Simulation)!", false, emailListThreadCounter);
                                     //add to total emails sent of this whole campaign
-                                    TotalEmailSentCount += 1;
+                                    Interlocked.Increment(ref TotalEmailSentCount);
                                 }
                                 else
                                 {
@@ -358,7 +358,7 @@ namespace SuperEmailSender.classes
                                     _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                     _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Sent Successfully", false, emailListThreadCounter);
                                     //add to total emails sent of this whole campaign
-                                    TotalEmailSentCount += 1;
+                                    Interlocked.Increment(ref TotalEmailSentCount);
                                 }
                                 catch (Exception ex)
                                 {
@@ -407,7 +407,7 @@ namespace SuperEmailSender.classes
                                         _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                         _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Sent Successfully", false, emailListThreadCounter);
                                         //add to total emails sent of this whole campaign
-                                        TotalEmailSentCount += 1;
+                                        Interlocked.Increment(ref TotalEmailSentCount);
                                     }
                                     catch (Exception ex)
                                     {
@@ -677,7 +677,7 @@ namespace SuperEmailSender.classes
                                 _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Done!", false, emailListThreadCounter);
                                 //add to total emails sent of this whole campaign
-                                TotalEmailSentCount += 1;
+                                Interlocked.Increment(ref TotalEmailSentCount);
                             }
                             else
                             {
@@ -714,7 +714,7 @@ namespace SuperEmailSender.classes
                                     _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                     _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Sent (Simulation)!", false, emailListThreadCounter);
                                     //add to total emails sent of this whole campaign
-                                    TotalEmailSentCount += 1;
+                                    Interlocked.Increment(ref TotalEmailSentCount);
                                 }
                                 else
                                 {
@@ -738,7 +738,7 @@ namespace SuperEmailSender.classes
                                     _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                     _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Sent Successfully", false, emailListThreadCounter);
                                     //add to total emails sent of this whole campaign
-                                    TotalEmailSentCount += 1;
+                                    Interlocked.Increment(ref TotalEmailSentCount);
                                 }
                                 catch (Exception ex)
                                 {
@@ -787,7 +787,7 @@ namespace SuperEmailSender.classes
                                         _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                         _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Sent Successfully", false, emailListThreadCounter);
                                         //add to total emails sent of this whole campaign
-                                        TotalEmailSentCount += 1;
+                                        Interlocked.Increment(ref TotalEmailSentCount);
                                     }
                                     catch (Exception ex)
                                     {
@@ -1027,7 +1027,7 @@ namespace SuperEmailSender.classes
                             _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Done!", false, emailListThreadCounter);
                             //add to total emails sent of this whole campaign
-                            TotalEmailSentCount += 1;
+                            Interlocked.Increment(ref TotalEmailSentCount);
                         }
                         else
                         {
@@ -1039,7 +1039,7 @@ namespace SuperEmailSender.classes
                                 _campaignsLogDb.AddCampaignSentRecord(campaign.Id, er.Id, er.EmailAddress, emailListThreadCounter.ToString());
                                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Sent Successfully", false, emailListThreadCounter);
                                 //add to total emails sent of this whole campaign
-                                TotalEmailSentCount += 1;
+                                Interlocked.Increment(ref TotalEmailSentCount);
                             }
                             else
                             {

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using SuperEmailSender.Properties;
+using Telerik.WinControls;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The settings page: options saved at once, unsubscriber sync, help links.</summary>
+    [Collection("ui")]
+    public class SettingsTests
+    {
+        private static readonly string[] Boxes =
+        {
+            "ST_CheckBox_LoadContactsAutomatically", "ST_CheckBox_LoadContactsAutomaticallyAfterContactModify",
+            "ST_Checkbox_ToTray", "ST_CheckBox_HandleUnSubscribes", "ST_CheckBox_EnableOpenTracking"
+        };
+
+        [Fact]
+        public void SliderOptionsAndDefaultTrackingDomainAreSavedAtOnceAndShownAtNextStart()
+        {
+            using (var app = new AppHost().Licensed())
+            {
+                app.Ui(() =>
+                {
+                    app.Get<RadTrackBar>("ST_TrackBar_PerBatch").Value = 3;
+                    foreach (var box in Boxes) app.Get<RadCheckBox>(box).Checked = true;
+                    app.Get<Control>("ST_txt_trackingDomain").Text = "other.example";
+                });
+                app.Click("ST_btn_useDefaultTrackingDomain");
+                Assert.Equal("3", app.Ui(() => app.Get<Control>("ST_Lbl_PerBatch").Text));
+            }
+
+            // What was written to the settings file, not only what this run holds.
+            Settings.Default.Reload();
+            var s = Settings.Default;
+            Assert.Equal(3, s.EmailsPerBatch);
+            Assert.True(s.LoadContactsAutomatically && s.LoadContactsAutomaticallyAfterModify && s.MinimizeToTray && s.unSubscribes_OnStartup && s.enableOpenTracking);
+            Assert.Equal("tracking-service.example", s.TrackingDomain);
+            Assert.True(s.TrackingDomainHTTPS);
+
+            using (var app = new AppHost(freshData: false).Licensed())
+            {
+                app.Call("LoadSavedSettings");
+                Assert.Equal(3f, app.Ui(() => app.Get<RadTrackBar>("ST_TrackBar_PerBatch").Value));
+                Assert.Equal("3", app.Ui(() => app.Get<Control>("ST_Lbl_PerBatch").Text));
+                Assert.All(Boxes, box => Assert.True(app.Ui(() => app.Get<RadCheckBox>(box).Checked)));
+                Assert.Equal("tracking-service.example", app.Ui(() => app.Get<Control>("ST_txt_trackingDomain").Text));
+            }
+        }
+
+        [Fact]
+        public void SyncingUnsubscribersEndsInItsErrorPathWithTheControlsReset()
+        {
+            using var app = new AppHost().Licensed();
+            var lastSync = Settings.Default.unSubscribes_LastSync;
+            app.Click("ST_BtnHandleUnsubs");
+            Assert.Equal(new[] { "US002" }, LogsTests.ErrorCodes());
+            Assert.Equal(lastSync, Settings.Default.unSubscribes_LastSync);
+            Assert.Empty(app.Dialogs);
+            Assert.True(app.Ui(() => app.Get<Control>("ST_BtnHandleUnsubs").Enabled));
+            Assert.False(app.Ui(() => app.Get<Control>("ST_progressUnSubs").Visible || app.Get<Control>("ST_Pic_UnSubHandle").Visible));
+            Assert.Equal(ElementVisibility.Collapsed, app.Ui(() => app.Get<RadLabelElement>("StatusLabelElementHandleUnSubs").Visibility));
+        }
+
+        /// <summary>
+        /// Mono starts a URL as a program looked up on PATH, so a script put at each address
+        /// records that Process.Start was called with it.
+        /// </summary>
+        [Fact]
+        public void HelpLinksStartTheirAddresses()
+        {
+            var bin = Path.Combine(Path.GetTempPath(), "links-" + Guid.NewGuid().ToString("N"));
+            var opened = Path.Combine(bin, "opened");
+            var links = new[]
+            {
+                ("ST_btn_Tutorials", "http://links.example/super-email-sender-tutorials"),
+                ("ST_BtnSuggestFeature", "http://links.example/super-email-sender-suggest"),
+                ("ST_Btn_GetSupport", "http://links.example/super-email-sender-forum"),
+                ("ST_BtnMoreFreeTools", "http://links.example/super-email-sender-more"),
+                ("ST_Donate", "http://short-links.example/super-email-sender-donate"),
+                ("ST_linkGetLicenseAccount", "http://signup.example/account")
+            };
+            foreach (var (_, url) in links)
+            {
+                var script = Path.Combine(bin, url.Replace("//", "/"));
+                Directory.CreateDirectory(Path.GetDirectoryName(script));
+                File.WriteAllText(script, "#!/bin/sh\necho " + url + " >> " + opened + "\n");
+            }
+            System.Diagnostics.Process.Start("chmod", "-R +x " + bin).WaitForExit();
+            var path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                using var app = new AppHost().Licensed();
+                foreach (var (control, _) in links.Take(5)) app.Click(control);
+                app.Ui(() =>
+                {
+                    var link = app.Get<LinkLabel>("ST_linkGetLicenseAccount");
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                });
+                AppHost.WaitFor(() => File.Exists(opened) && File.ReadAllLines(opened).Length == links.Length, 10000);
+                Assert.Equal(links.Select(l => l.Item2).OrderBy(u => u), File.ReadAllLines(opened).OrderBy(u => u));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(bin, true);
+            }
+        }
+    }
+}
