@@ -1,6 +1,6 @@
 // Stand-in for Telerik UI for WinForms (Telerik.WinControls, Telerik.WinControls.UI and related
-// assemblies), which NuGet does not serve here: the form, buttons, labels, text and check boxes,
-// group box, panel, page view, progress bar, track bar, spin editor, range selector, radial gauge,
+// assemblies), which NuGet does not serve here: the form, buttons, labels, check boxes,
+// group box, panel, page view, progress bar, track bar, range selector, radial gauge,
 // status strip elements, themes and enums. Each control is a System.Windows.Forms control; only the
 // types and members the project calls exist. ThemeName and the theme components are accepted and
 // change nothing.
@@ -136,13 +136,6 @@ namespace Telerik.WinControls.UI
         void ISupportInitialize.EndInit() { }
     }
 
-    public class RadTextBox : TextBox, ISupportInitialize
-    {
-        public string ThemeName { get; set; }
-        void ISupportInitialize.BeginInit() { }
-        void ISupportInitialize.EndInit() { }
-    }
-
     public delegate void StateChangedEventHandler(object sender, StateChangedEventArgs args);
 
     public class StateChangedEventArgs : EventArgs
@@ -217,12 +210,6 @@ namespace Telerik.WinControls.UI
         public string ThemeName { get; set; }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
-    }
-
-    /// <summary>A numeric spin box (NumericUpDown already implements ISupportInitialize).</summary>
-    public class RadSpinEditor : NumericUpDown
-    {
-        public string ThemeName { get; set; }
     }
 
     /// <summary>
