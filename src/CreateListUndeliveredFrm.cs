@@ -11,7 +11,8 @@ namespace SuperEmailSender;
 
 /// <summary>
 /// Makes a new list of the contacts of a campaign's list that the campaign did not send to: the
-/// list's contacts whose address is in none of the campaign's per-thread sent records.
+/// list's ready contacts (the campaign's recipients) whose address is in none of the campaign's
+/// per-thread sent records.
 /// </summary>
 public partial class CreateListUndeliveredFrm : RadForm
 {
@@ -59,6 +60,16 @@ public partial class CreateListUndeliveredFrm : RadForm
             return;
         }
 
+        // -1 means no limit, as for New List.
+        if (Properties.Settings.Default.l_listLimit != -1 &&
+            _listsDb.GetEmailLists().Count() > Properties.Settings.Default.l_listLimit - 1)
+        {
+            MessageBox.Show("You can add a maximum of " + Properties.Settings.Default.l_listLimit +
+                            " Lists in this version, Contact Support for more Info.", @"Email Lists Limit",
+                MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return;
+        }
+
         textBoxListName.Enabled = false;
         radButtonCreate.Enabled = false;
         radButtonCreate.Text = "...";
@@ -95,7 +106,7 @@ public partial class CreateListUndeliveredFrm : RadForm
                 }
             }
 
-            var contacts = _listsDb.GetContactsByEmailList(Campaign.ListId);
+            var contacts = _listsDb.GetReadyContactsByEmailList(Campaign.ListId);
             if (contacts == null)
             {
                 throw new Exception("Error reading the campaign's list");

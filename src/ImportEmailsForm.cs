@@ -40,6 +40,7 @@ public partial class ImportEmailsForm : RadForm
     private int _imported;
     private int _skipped;
     private string _error;
+    private bool _limitReached;
 
     private void radButtonBrowse_Click(object sender, EventArgs e)
     {
@@ -75,8 +76,12 @@ public partial class ImportEmailsForm : RadForm
         _imported = 0;
         _skipped = 0;
         _error = null;
+        _limitReached = false;
         try
         {
+            // -1 means no limit; otherwise the list stops at l_contactslimit contacts.
+            var contactsLimit = Properties.Settings.Default.l_contactslimit;
+            var listCount = _listsDb.GetContactsByEmailList(ListId).Count();
             var lines = File.ReadAllLines((string)e.Argument, Encoding.UTF8);
             var delimiter = PickDelimiter(lines);
             var first = true;
@@ -97,6 +102,12 @@ public partial class ImportEmailsForm : RadForm
                 {
                     _skipped++;
                     continue;
+                }
+
+                if (contactsLimit != -1 && listCount + _imported > contactsLimit - 1)
+                {
+                    _limitReached = true;
+                    break;
                 }
 
                 var firstName = fields.Count > 1 ? fields[1].Trim() : string.Empty;
@@ -136,6 +147,9 @@ public partial class ImportEmailsForm : RadForm
         radButtonImport.Text = "Import";
 
         var summary = "Imported: " + _imported + ", skipped (no valid email): " + _skipped;
+        if (_limitReached)
+            summary += "\nYou can add a maximum of " + Properties.Settings.Default.l_contactslimit +
+                       " Emails per list in this version, Contact Support for more Info.";
         labelStatus.Text = summary;
 
         if (_error != null)

@@ -69,6 +69,26 @@ namespace SuperEmailSender
 		}
 
 		/// <summary>
+		/// With "Minimize to tray" set, a minimised window is hidden and shown again from the
+		/// tray icon.
+		/// </summary>
+		private void MainFrm_Resize(object sender, EventArgs e)
+		{
+			// While the icon shows, the window is already in the tray: Show() raises Resize while
+			// the window is still minimised.
+			if (WindowState != FormWindowState.Minimized || !Settings.Default.MinimizeToTray || notifyIconTray.Visible) return;
+			Hide();
+			notifyIconTray.Visible = true;
+		}
+
+		private void notifyIconTray_DoubleClick(object sender, EventArgs e)
+		{
+			Show();
+			WindowState = FormWindowState.Normal;
+			notifyIconTray.Visible = false;
+		}
+
+		/// <summary>
 		/// Fills the campaigns page with the unarchived campaigns: item Text is the campaign id,
 		/// sub-items are name, status word, list, sent / recipients, progress and start time. The
 		/// handlers read the status word from sub-item 1. onStartup is true for the first load

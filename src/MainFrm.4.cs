@@ -568,6 +568,19 @@ namespace SuperEmailSender
             }
         }
 
+        private void CB_List_SmtpServices_ItemCheckedChanged(object sender, ListViewItemEventArgs e)
+        {
+            //without rotation in the licence, 1 delivery service only can be selected
+            if (CB_List_SmtpServices.CheckedItems.Count > 1)
+            {
+                if (!Settings.Default.l_smtpRotation)
+                {
+                    MessageBox.Show("You can select 1 Delivery Service Only in the Free Version, Delivery Service Rotation is available in the premium version Only", "Delivery Service Rotation", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    e.Item.CheckState = Telerik.WinControls.Enumerations.ToggleState.Off;
+                }
+            }
+        }
+
          private void TP_Combo_templateCategories_SelectedIndexChanged(object sender, Telerik.WinControls.UI.Data.PositionChangedEventArgs e)
         {
             LoadEmailTemplates(false);

@@ -113,6 +113,7 @@ namespace SuperEmailSender
                 _templateDb.AddTemplate(templateName, "New Subject", "New Template", "New Template",
                     (int) TP_Combo_templateCategories.SelectedItem.Tag);
             LoadEmailTemplates(true);
+            CB_LoadEmailTemplates();
         }
 
         private void BtnEditTemplate_Click(object sender, EventArgs e)
@@ -125,6 +126,7 @@ namespace SuperEmailSender
                 _templateDb.UpdateTemplateName(templateName,
                     int.Parse(TP_ListViewMain_TemplatesList.SelectedItems[0].Tag.ToString()));
             LoadEmailTemplates(true);
+            CB_LoadEmailTemplates();
         }
 
         private void BtnDeleteTemplate_Click(object sender, EventArgs e)
@@ -154,6 +156,7 @@ namespace SuperEmailSender
                         // template.
                         TP_WinEditor_TemplateEditor.BodyHtml = string.Empty;
                         LoadEmailTemplates(false);
+                        CB_LoadEmailTemplates();
                     }
                 }
             }

@@ -152,6 +152,9 @@ namespace SuperEmailSender
         {
             ST_pic_Loading.Visible = false;
             ST_Btn_CheckLicense.Enabled = true;
+
+            // The page is enabled in every outcome, as after the start-up check.
+            radPageViewPageST.Enabled = true;
         }
 
         #endregion

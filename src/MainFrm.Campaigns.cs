@@ -204,6 +204,16 @@ namespace SuperEmailSender
             if (CP_backgroundWorker_RunCampaign.IsBusy || CP_List_Campaings.SelectedItems.Count == 0) return;
             if (CP_List_Campaings.SelectedItem.SubItems[1].ToString().ToLower() != "waiting") return;
 
+            // -1 means no limit; otherwise Count > max - 1 is the same as Count >= max.
+            if (Properties.Settings.Default.l_concurrentcampaigns != -1 &&
+                NumberOfRunningCampaigns > Properties.Settings.Default.l_concurrentcampaigns - 1)
+            {
+                MessageBox.Show("You can run a maximum of " + Properties.Settings.Default.l_concurrentcampaigns +
+                    " campaigns at the same time in this version, please wait for a running campaign to end then try again",
+                    "Run Campaign", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
+
             CP_Progressbar_LoadingCampaign.Maximum = 4;
             CP_Progressbar_LoadingCampaign.Value1 = 0;
             CP_Panel_Loading.Visible = true;

@@ -200,6 +200,7 @@ public partial class MainFrm
     private BackgroundWorker LM_backgroundWorker_ListFromContacts;
     private BackgroundWorker TR_BackWorker_RefreshTracking;
     private SaveFileDialog saveFileDialogExportList;
+    private NotifyIcon notifyIconTray;
 
     private IContainer components = null;
 
@@ -425,6 +426,7 @@ public partial class MainFrm
         LM_backgroundWorker_ListFromContacts = new BackgroundWorker();
         TR_BackWorker_RefreshTracking = new BackgroundWorker();
         saveFileDialogExportList = new SaveFileDialog();
+        notifyIconTray = new NotifyIcon(components);
         ((ISupportInitialize)CB_picAd).BeginInit();
         ((ISupportInitialize)CB_Numeric_TimePause).BeginInit();
         ((ISupportInitialize)CB_PictureBox_Loading).BeginInit();
@@ -707,6 +709,7 @@ public partial class MainFrm
         CB_List_SmtpServices.Size = new Size(350, 155);
         CB_List_SmtpServices.TabIndex = 2;
         CB_List_SmtpServices.ViewType = ListViewType.DetailsView;
+        CB_List_SmtpServices.ItemCheckedChanged += CB_List_SmtpServices_ItemCheckedChanged;
         CB_List_SmtpServices.SelectedItemChanged += CB_List_SmtpServices_SelectedItemChanged;
         // 
         // CB_picAd
@@ -2234,6 +2237,12 @@ public partial class MainFrm
         TR_BackWorker_RefreshTracking.DoWork += TR_BackWorker_RefreshTracking_DoWork;
         TR_BackWorker_RefreshTracking.RunWorkerCompleted += TR_BackWorker_RefreshTracking_RunWorkerCompleted;
         // 
+        // notifyIconTray
+        // 
+        notifyIconTray.Icon = SystemIcons.Application;
+        notifyIconTray.Text = "Super Email Sender";
+        notifyIconTray.DoubleClick += notifyIconTray_DoubleClick;
+        // 
         // MainFrm
         // 
         AutoScaleMode = AutoScaleMode.None;
@@ -2244,6 +2253,7 @@ public partial class MainFrm
         StartPosition = FormStartPosition.CenterScreen;
         Text = "Super Email Sender";
         Shown += MainFrm_Shown;
+        Resize += MainFrm_Resize;
         ((ISupportInitialize)CB_picAd).EndInit();
         ((ISupportInitialize)CB_Numeric_TimePause).EndInit();
         ((ISupportInitialize)CB_PictureBox_Loading).EndInit();

@@ -54,9 +54,9 @@ namespace Tests
         {
             var json = JsonConvert.SerializeObject(new
             {
-                UserId = 7, ConcurrentCampaigns = 5, MaxCampaigns = limit, MaxMultiThreads = 4, ListLimit = limit,
+                UserId = 7, ConcurrentCampaigns = limit == -1 ? 5 : limit, MaxCampaigns = limit, MaxMultiThreads = 4, ListLimit = limit,
                 ContactsPerList = limit == -1 ? 100000 : limit, ListActions = true, CreateListFromUnSent = true,
-                SMTPCount = limit, SMTPRotation = true, PostalAPIEnabled = true, GoogleAPIEnabled = true,
+                SMTPCount = limit, SMTPRotation = limit == -1, PostalAPIEnabled = true, GoogleAPIEnabled = true,
                 SMTPEnabled = true, TemplateRotation = true, SuppressList = true, RandomPause = true,
                 CustomerHeaders = true, UnSubscribeFeature = true, OpenTracking = true, ClickTracking = true,
                 OptinFeature = true, newUpdate = false, RemoveAds = true

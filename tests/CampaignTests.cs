@@ -36,11 +36,11 @@ namespace Tests
         /// The licensed window on empty data with one template and a list of ready + 2 contacts,
         /// the last two blocked and unsubscribed, loaded by the window's own loaders.
         /// </summary>
-        private static AppHost Start(out int listId, int ready = 2)
+        private static AppHost Start(out int listId, int ready = 2, int limit = -1)
         {
             Directory.CreateDirectory(MailDir);
             foreach (var f in Directory.GetFiles(MailDir, "*.eml")) File.Delete(f);
-            var app = new AppHost().Licensed();
+            var app = new AppHost().Licensed(limit);
             // MainFrm's static constructor makes these folders once per process; AppHost deletes data\ per test.
             foreach (var dir in new[] { "segments", "campaigns" }) Directory.CreateDirectory(Path.Combine(AppHost.DataDir, dir));
             var templates = app.Get<DbWrapperTemplates>("_templateDb");
@@ -210,12 +210,14 @@ namespace Tests
             Assert.Equal("Please Enter a Valid Unique Campaign Name", app.LastDialog);
             Create(app, "Spring", true, 0, smtp);
             Assert.Equal("Please Enter a Valid Unique Campaign Name", app.LastDialog);
+            Create(app, "spring", true, 0, smtp); // names compare with their case
+            Assert.Equal("Campaign Created, you can run it from the Campaigns page", app.LastDialog);
             Assert.Equal(0, Create(app, "Summer", true, 0));
             Assert.Equal("Please Select at Least One Delivery Service", app.LastDialog);
             Check(app, false, smtp);
             app.Click("CB_Btn_CreateCampaign");
             Assert.Equal("Please Select at Least One Email Template", app.LastDialog);
-            Assert.Single(Campaigns(app).GetAllCampaignsList());
+            Assert.Equal(2, Campaigns(app).GetAllCampaignsList().Count());
 
             AddHeader(app, "X-Empty", "");
             Assert.Equal("Please Enter a Header Name and Value", app.LastDialog);
@@ -286,6 +288,43 @@ namespace Tests
             Assert.Equal("2,2,1", string.Join(",", Enumerable.Range(0, 3).Select(t => Sent(app, id, t))));
             AppHost.WaitFor(() => Mail().Count == 5);
             Assert.Equal("a@example.com:2,b@example.com:3", string.Join(",", Mail().GroupBy(m => m.From.Mailboxes.Single().Address).OrderBy(g => g.Key).Select(g => g.Key + ":" + g.Count())));
+        }
+
+        [Fact]
+        public void LicenceOfLimitOneRefusesASecondServiceASecondRunAnImportPastItAndAnUndeliveredList()
+        {
+            using var app = Start(out var list, limit: 1);
+            int a = AddService(app, DeliveryServiceType.Smtp, "a"), b = AddService(app, DeliveryServiceType.Smtp, "b");
+            Check(app, true, a, b);
+            Assert.StartsWith("You can select 1 Delivery Service Only", app.LastDialog);
+            Assert.Equal(1, app.Ui(() => app.Get<RadListView>("CB_List_SmtpServices").CheckedItems.Count));
+
+            var first = Create(app, "Slow", true, 3, a);
+            var second = Campaigns(app).AddCampaign("Other", list, DateTime.Now, 0, false, 0, true, true, 2, 0, 0);
+            app.Call("LoadCampaigns", false);
+            foreach (var id in new[] { first, second })
+            {
+                Select(app, id);
+                app.Click("CS_Btn_RunCampaign");
+            }
+            Assert.StartsWith("You can run a maximum of 1 campaigns at the same time", app.LastDialog);
+            Assert.Equal("waiting", Status(app, second));
+            AppHost.WaitFor(() => app.Form.NumberOfRunningCampaigns == 0, 60000);
+
+            var lists = app.Get<DbWrapperEmails>("_listsDb");
+            var empty = lists.AddEmailList("Empty");
+            app.Call("LoadListsInListManager");
+            app.WaitWorkers();
+            app.Ui(() => app.Get<RadDropDownList>("LM_Combo_Lists").SelectedIndex = 1);
+            app.WaitWorkers();
+            Assert.EndsWith("0\nYou can add a maximum of 1 Emails per list in this version, Contact Support for more Info.", FormsTests.Import(app));
+            Assert.Single(lists.GetContactsByEmailList(empty));
+
+            var click = FormsTests.CreateUndelivered(app, "Undelivered");
+            Assert.Equal("You can add a maximum of 1 Lists in this version, Contact Support for more Info.", app.LastDialog);
+            app.Ui(() => Application.OpenForms.OfType<SuperEmailSender.CreateListUndeliveredFrm>().Single().Close());
+            Assert.True(click.Wait(60000));
+            Assert.Equal(2, lists.GetEmailLists().Count());
         }
 
         [Fact]

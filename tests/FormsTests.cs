@@ -116,26 +116,7 @@ namespace Tests
             using var app = new AppHost().Licensed();
             app.InputAnswer = "Imported";
             app.Click("LM_Btn_NewList");
-            var csv = Path.Combine(Path.GetTempPath(), "forms-tests-three.csv");
-            File.WriteAllLines(csv, new[]
-            {
-                "email,first name,last name,website",
-                "ann@example.com,Ann,Lee,ann.example",
-                "bob@example.com,Bob,,",
-                "\"cy@example.com\",\"Cy, Jr\",Moe,cy.example"
-            });
-
-            Task click = null;
-            var import = Open<ImportEmailsForm>(app, () => click = Click(app, "LM_Btn_ImportContacts"));
-            app.Ui(() =>
-            {
-                Set(import, "textBoxFilePath", csv);
-                Field<Button>(import, "radButtonImport").PerformClick();
-            });
-            AppHost.WaitFor(() => app.LastDialog?.StartsWith("Imported: ") == true);
-            Assert.Equal("Imported: 3, skipped (no valid email): 0", app.LastDialog);
-            app.Ui(() => import.Close());
-            Assert.True(click.Wait(60000));
+            Assert.Equal("Imported: 3, skipped (no valid email): 0", Import(app));
 
             Assert.Equal("3", app.Ui(() => app.Get<Control>("lblemailsCount").Text));
             Assert.Equal(new[]
@@ -166,7 +147,44 @@ namespace Tests
             var logs = new DbWrapperCampaignLogs();
             foreach (var c in lists.GetContactsByEmailList(listId).Where(c => c.EmailAddress is "a@example.com" or "c@example.com"))
                 logs.AddCampaignSentRecord(campaignId, c.Id, c.EmailAddress, "0");
+            lists.BlockEmailRecord(4, listId); // d was never a recipient
 
+            Assert.True(CreateUndelivered(app, "Spring undelivered").Wait(60000));
+
+            Assert.Equal("Operation Done, List Created with 1 Contacts", app.LastDialog);
+            var made = lists.GetEmailLists().Single(l => l.ListName == "Spring undelivered");
+            Assert.Equal(new[] { "b@example.com" }, lists.GetContactsByEmailList(made.Id).Select(c => c.EmailAddress));
+            Assert.Contains("Spring undelivered", app.Ui(() => app.Get<RadDropDownList>("LM_Combo_Lists").Items.Select(i => i.Text).ToArray()));
+        }
+
+        /// <summary>Imports a CSV of three contacts into the selected list; returns the summary shown.</summary>
+        internal static string Import(AppHost app)
+        {
+            var csv = Path.Combine(Path.GetTempPath(), "forms-tests-three.csv");
+            File.WriteAllLines(csv, new[]
+            {
+                "email,first name,last name,website",
+                "ann@example.com,Ann,Lee,ann.example",
+                "bob@example.com,Bob,,",
+                "\"cy@example.com\",\"Cy, Jr\",Moe,cy.example"
+            });
+            Task click = null;
+            var import = Open<ImportEmailsForm>(app, () => click = Click(app, "LM_Btn_ImportContacts"));
+            app.Ui(() =>
+            {
+                Set(import, "textBoxFilePath", csv);
+                Field<Button>(import, "radButtonImport").PerformClick();
+            });
+            AppHost.WaitFor(() => app.LastDialog?.StartsWith("Imported: ") == true);
+            var summary = app.LastDialog;
+            app.Ui(() => import.Close());
+            Assert.True(click.Wait(60000));
+            return summary;
+        }
+
+        /// <summary>Logs page: the first archived campaign selected, List From Undelivered with this name clicked.</summary>
+        internal static Task CreateUndelivered(AppHost app, string name)
+        {
             app.Click("LOG_Btn_LoadCampaings");
             app.Ui(() =>
             {
@@ -178,16 +196,10 @@ namespace Tests
             var form = Open<CreateListUndeliveredFrm>(app, () => click = Click(app, "LOG_Btn_CreateListFromUnDelivered"));
             app.Ui(() =>
             {
-                Set(form, "textBoxListName", "Spring undelivered");
+                Set(form, "textBoxListName", name);
                 Field<Button>(form, "radButtonCreate").PerformClick();
             });
-            Assert.True(click.Wait(60000));
-
-            Assert.Equal("Operation Done, List Created with 2 Contacts", app.LastDialog);
-            var made = lists.GetEmailLists().Single(l => l.ListName == "Spring undelivered");
-            Assert.Equal(new[] { "b@example.com", "d@example.com" },
-                lists.GetContactsByEmailList(made.Id).Select(c => c.EmailAddress).OrderBy(a => a));
-            Assert.Contains("Spring undelivered", app.Ui(() => app.Get<RadDropDownList>("LM_Combo_Lists").Items.Select(i => i.Text).ToArray()));
+            return click;
         }
 
         // Delivery Services page: Add, the chooser's button, then the service form filled and accepted.

@@ -20,6 +20,37 @@ namespace Tests
         };
 
         [Fact]
+        public void MinimizingHidesTheWindowToTheTrayOnlyWithTheOptionAndTheIconBringsItBack()
+        {
+            // Only a window manager minimises a mapped window: openbox, on the test's screen.
+            using var wm = System.Diagnostics.Process.Start("openbox");
+            try
+            {
+                System.Threading.Thread.Sleep(2000);
+                using var app = new AppHost().Licensed();
+                var icon = app.Get<NotifyIcon>("notifyIconTray");
+                string Minimize(bool toTray)
+                {
+                    app.Ui(() =>
+                    {
+                        app.Get<RadCheckBox>("ST_Checkbox_ToTray").Checked = toTray;
+                        app.Form.WindowState = FormWindowState.Minimized;
+                    });
+                    System.Threading.Thread.Sleep(1000);
+                    return app.Ui(() => app.Form.Visible + "," + icon.Visible);
+                }
+                Assert.Equal("True,False", Minimize(false));
+                app.Ui(() => app.Form.WindowState = FormWindowState.Normal);
+                System.Threading.Thread.Sleep(1000);
+                Assert.Equal("False,True", Minimize(true));
+                app.Ui(() => typeof(NotifyIcon).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(icon, new object[] { EventArgs.Empty }));
+                System.Threading.Thread.Sleep(1000);
+                Assert.Equal("True,False,Normal", app.Ui(() => app.Form.Visible + "," + icon.Visible + "," + app.Form.WindowState));
+            }
+            finally { wm.Kill(); }
+        }
+
+        [Fact]
         public void SliderOptionsAndDefaultTrackingDomainAreSavedAtOnceAndShownAtNextStart()
         {
             using (var app = new AppHost().Licensed())

@@ -27,5 +27,15 @@ namespace Tests
             Assert.Equal("No License", app.Ui(() => app.Get<Control>("ST_Txt_LicenseStatus").Text));
             Assert.False(app.Ui(() => app.Get<RadPageViewPage>("radPageViewPageCB").Enabled));
         }
+
+        [Fact]
+        public void CheckLicenseWithAnEmptyKeyLeavesTheSettingsPageUsable()
+        {
+            using var app = new AppHost();
+            app.Ui(() => app.Get<Control>("ST_Txt_Email").Text = "user@example.com");
+            app.Click("ST_Btn_CheckLicense");
+            Assert.Equal("No License", app.Ui(() => app.Get<Control>("ST_Txt_LicenseStatus").Text));
+            Assert.True(app.Ui(() => app.Get<Control>("ST_Txt_Key").Enabled && app.Get<Control>("ST_Btn_CheckLicense").Enabled));
+        }
     }
 }

@@ -39,9 +39,11 @@ namespace Tests
             Add(app, "TP_Btn_AddTemplate", "Offer");
             Add(app, "TP_Btn_RenameTemplate", "Hello");
             Assert.Equal(new[] { "Hello", "Offer" }, Templates(app));
+            Assert.Equal(new[] { "Hello", "Offer" }, BuilderTemplates(app));
 
             app.Click("TP_Btn_DeleteTemplate");
             Assert.Equal(new[] { "Offer" }, Templates(app));
+            Assert.Equal(new[] { "Offer" }, BuilderTemplates(app));
             using var db = new DbWrapperTemplates();
             Assert.Equal("Offer", db.GetAllTemplates().Single().TemplateName);
         }
@@ -83,6 +85,9 @@ namespace Tests
 
         private static string[] Categories(AppHost app) =>
             app.Ui(() => app.Get<RadDropDownList>("TP_Combo_templateCategories").Items.Select(i => i.Text).ToArray());
+
+        private static string[] BuilderTemplates(AppHost app) =>
+            app.Ui(() => app.Get<RadListView>("CB_listview_Templates").Items.Select(i => i[0].ToString()).ToArray());
 
         private static string[] Templates(AppHost app) =>
             app.Ui(() => app.Get<ListView>("TP_ListViewMain_TemplatesList").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());

@@ -285,7 +285,8 @@ namespace SuperEmailSender.DB
             // Exact, case-sensitive match. Names are not unique here, so several campaigns can
             // come back.
             var resut = col.Find(x => x.Name.Equals(campName));
-            return resut;
+            // LiteDB 5 compares strings ignoring case, so the match is taken again here.
+            return resut.Where(x => x.Name.Equals(campName));
         }
         public IEnumerable<Campaign> GetAllCampaignsList()
         {
