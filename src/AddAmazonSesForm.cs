@@ -100,7 +100,7 @@ public partial class AddAmazonSesForm : RadForm
         }
         catch (Exception ex)
         {
-            _errorLogDb.RecordErrorLogRecord("SES001", ex.Message);
+            _errorLogDb.RecordErrorLogRecord("DS002", ex.Message);
             MessageBox.Show("Error Saving Service, " + ex.Message, "Amazon SES Service", MessageBoxButtons.OK,
                 MessageBoxIcon.Error);
             radButtonAccept.Enabled = true;
@@ -123,25 +123,16 @@ public partial class AddAmazonSesForm : RadForm
 
         Text = @"Edit Amazon SES Service";
         label1.Text = @"Edit Amazon SES";
-        try
-        {
-            var sesService = _smtpDb.GetSesServiceById(SesId);
-            var deliveryService = _smtpDb.GetDeliveryServiceById(DeliveryServiceId);
-            textBoxAccessKey.Text = sesService.ApiKey;
-            textBoxSecret.Text = sesService.ApiSecret;
-            // A stored value outside 0..2 is sent through us-west-2 by AmazonSesWrapper, so it is
-            // shown as item 0.
-            CB_DropList_Region.SelectedIndex = sesService.Region is >= 0 and <= 2 ? sesService.Region : 0;
-            TxtBxFriendlyName.Text = deliveryService.FriendlyName;
-            textBoxFromName.Text = deliveryService.FromName;
-            textBoxFromEmail.Text = deliveryService.FromAddress;
-            textBoxReplyTo.Text = deliveryService.ReplyTo;
-        }
-        catch (Exception ex)
-        {
-            _errorLogDb.RecordErrorLogRecord("SES002", ex.Message);
-            MessageBox.Show("Error Loading Service (SES002), " + ex.Message, "Amazon SES Service",
-                MessageBoxButtons.OK, MessageBoxIcon.Error);
-        }
+        var sesService = _smtpDb.GetSesServiceById(SesId);
+        var deliveryService = _smtpDb.GetDeliveryServiceById(DeliveryServiceId);
+        textBoxAccessKey.Text = sesService.ApiKey;
+        textBoxSecret.Text = sesService.ApiSecret;
+        // A stored value outside 0..2 is sent through us-west-2 by AmazonSesWrapper, so it is
+        // shown as item 0.
+        CB_DropList_Region.SelectedIndex = sesService.Region is >= 0 and <= 2 ? sesService.Region : 0;
+        TxtBxFriendlyName.Text = deliveryService.FriendlyName;
+        textBoxFromName.Text = deliveryService.FromName;
+        textBoxFromEmail.Text = deliveryService.FromAddress;
+        textBoxReplyTo.Text = deliveryService.ReplyTo;
     }
 }

@@ -21,8 +21,8 @@ public partial class AddPostalApiFrm : RadForm
     public bool showAds { get; set; }
 
     /// <summary>
-    /// Returns true when a required field is blank or the server address is not an http:// or
-    /// https:// address with a host, so true means "stop". Only the first problem is reported.
+    /// Returns true when a required field is blank, so true means "stop". Only the first blank
+    /// field is reported.
     /// </summary>
     private bool CheckBoxesIfValid()
     {
@@ -50,10 +50,7 @@ public partial class AddPostalApiFrm : RadForm
             return true;
         }
 
-        // PostalWrapper joins the address straight to "/api/v1/send/message", so it needs the
-        // scheme.
-        if (!Uri.TryCreate(textBoxServerAddress.Text.Trim(), UriKind.Absolute, out var uri) ||
-            (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
+        if (textBoxServerAddress.Text.Trim().Length == 0)
         {
             MessageBox.Show("Please Enter Postal Server Address ex: https://postal.example.com");
             return true;
@@ -104,7 +101,7 @@ public partial class AddPostalApiFrm : RadForm
         }
         catch (Exception ex)
         {
-            _errorLogDb.RecordErrorLogRecord("PO001", ex.Message);
+            _errorLogDb.RecordErrorLogRecord("DS007", ex.Message);
             MessageBox.Show("Error Saving Service, " + ex.Message, "Postal Service", MessageBoxButtons.OK,
                 MessageBoxIcon.Error);
             radButtonAccept.Enabled = true;
@@ -129,34 +126,18 @@ public partial class AddPostalApiFrm : RadForm
 
         Text = @"Edit Postal Service";
         label1.Text = @"Edit Postal API";
-        try
-        {
-            var postalService = _smtpDb.GetPostalServiceById(PostalId);
-            var deliveryService = _smtpDb.GetDeliveryServiceById(DeliveryServiceId);
-            textBoxServerAddress.Text = postalService.Address;
-            textBoxApiKey.Text = postalService.ApiKey;
-            TxtBxFriendlyName.Text = deliveryService.FriendlyName;
-            textBoxFromName.Text = deliveryService.FromName;
-            textBoxFromEmail.Text = deliveryService.FromAddress;
-            textBoxReplyTo.Text = deliveryService.ReplyTo;
-        }
-        catch (Exception ex)
-        {
-            _errorLogDb.RecordErrorLogRecord("PO002", ex.Message);
-            MessageBox.Show("Error Loading Service (PO002), " + ex.Message, "Postal Service",
-                MessageBoxButtons.OK, MessageBoxIcon.Error);
-        }
+        var postalService = _smtpDb.GetPostalServiceById(PostalId);
+        var deliveryService = _smtpDb.GetDeliveryServiceById(DeliveryServiceId);
+        textBoxServerAddress.Text = postalService.Address;
+        textBoxApiKey.Text = postalService.ApiKey;
+        TxtBxFriendlyName.Text = deliveryService.FriendlyName;
+        textBoxFromName.Text = deliveryService.FromName;
+        textBoxFromEmail.Text = deliveryService.FromAddress;
+        textBoxReplyTo.Text = deliveryService.ReplyTo;
     }
 
     private void PictureBoxAd1_Click(object sender, EventArgs e)
     {
-        try
-        {
-            System.Diagnostics.Process.Start("http://promo.example/ad1");
-        }
-        catch
-        {
-            // No browser to open the link with; nothing else depends on it.
-        }
+        System.Diagnostics.Process.Start("http://promo.example/ad1");
     }
 }

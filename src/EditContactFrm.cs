@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using SuperEmailSender.DB;
 using Telerik.WinControls.UI;
@@ -26,9 +25,8 @@ public partial class EditContactFrm : RadForm
     private readonly DbWrapperErrorLog _errorLogDb = new();
 
     /// <summary>
-    /// Returns true when the address is blank or does not look like an address, so true means
-    /// "stop". Names and website are optional. The address is not checked while editing, where
-    /// it cannot be changed.
+    /// Returns true when the address is blank, so true means "stop". Names and website are
+    /// optional. The address is not checked while editing, where it cannot be changed.
     /// </summary>
     private bool CheckBoxesIfValid()
     {
@@ -37,12 +35,6 @@ public partial class EditContactFrm : RadForm
         if (textBoxEmail.Text.Trim().Length == 0)
         {
             MessageBox.Show("Please Enter Email Address");
-            return true;
-        }
-
-        if (!Regex.IsMatch(textBoxEmail.Text.Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$"))
-        {
-            MessageBox.Show("Please Enter a Valid Email Address ex: name@example.com");
             return true;
         }
 
@@ -131,26 +123,12 @@ public partial class EditContactFrm : RadForm
         Text = @"Edit Contact";
         label1.Text = @"Edit Contact";
         textBoxEmail.ReadOnly = true;
-        try
-        {
-            var contact = _listsDb.GetContactById(ContactId, ListId);
-            if (contact == null)
-            {
-                throw new Exception("Contact not found");
-            }
-
-            textBoxEmail.Text = contact.EmailAddress;
-            textBoxFirstName.Text = contact.FirstName;
-            textBoxLastName.Text = contact.LastName;
-            textBoxWebsite.Text = contact.WebSite;
-            checkBoxBlocked.Checked = contact.Blocked;
-            checkBoxSubscribed.Checked = contact.Subscribed;
-        }
-        catch (Exception ex)
-        {
-            _errorLogDb.RecordErrorLogRecord("EC001", ex.Message);
-            MessageBox.Show("Error Loading Contact (EC001), " + ex.Message, "Edit Contact", MessageBoxButtons.OK,
-                MessageBoxIcon.Error);
-        }
+        var contact = _listsDb.GetContactById(ContactId, ListId);
+        textBoxEmail.Text = contact.EmailAddress;
+        textBoxFirstName.Text = contact.FirstName;
+        textBoxLastName.Text = contact.LastName;
+        textBoxWebsite.Text = contact.WebSite;
+        checkBoxBlocked.Checked = contact.Blocked;
+        checkBoxSubscribed.Checked = contact.Subscribed;
     }
 }

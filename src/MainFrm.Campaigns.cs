@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,78 +11,94 @@ namespace SuperEmailSender
     {
         //START CAMPAIGN BUILDER FUNCTIONS
 
+        private void CB_IncrementCreateCampaignProgressBar(int value)
+        {
+            // Called from the create worker's DoWork; a created campaign adds 1 ten times.
+            _helpers.InvokeIfRequired(CB_progressBar_CreateCampaign, () =>
+            {
+                CB_progressBar_CreateCampaign.Value1 += value;
+            });
+        }
+
         /// <summary>
-        /// Reads the builder's controls on the UI thread, then writes the campaign (status 0,
-        /// waiting) and its delivery-service, template and header links. TimePause is in seconds;
-        /// -1 means a random pause between RandomPauseStart and RandomPauseEnd seconds. Rotation is
-        /// on when several services are checked. e.Result carries the reason when nothing was
-        /// created.
+        /// Writes the campaign (status 0, waiting) and its delivery-service, template and header
+        /// links from the builder's controls. TimePause is in seconds; -1 means a random pause
+        /// between RandomPauseStart and RandomPauseEnd seconds. Rotation is on when several
+        /// services are checked. e.Result carries the reason when nothing was created.
         /// </summary>
         private void CB_backgroundWorker_CreateCampaign_DoWork(object sender, DoWorkEventArgs e)
         {
-            void Step() => _helpers.InvokeIfRequired(CB_progressBar_CreateCampaign, () => CB_progressBar_CreateCampaign.Value1 += 1);
-
             try
             {
-                string name = null;
-                int listId = -1, timePause = 0, randomStart = 0, randomEnd = 0;
-                bool simulation = false, randomPause = false;
-                var serviceIds = new List<int>();
-                var templateIds = new List<int>();
-                var headers = new List<string[]>();
-
-                // Controls belong to the UI thread, so the worker only uses these copies.
-                Invoke((MethodInvoker)delegate
-                {
-                    name = CB_TxtBx_CampaignName.Text.Trim();
-                    if (CB_DropList_EmailLists.SelectedItem != null)
-                        listId = Convert.ToInt32(CB_DropList_EmailLists.SelectedItem.Tag);
-                    serviceIds.AddRange(CB_List_SmtpServices.CheckedItems.Cast<ListViewDataItem>().Select(i => Convert.ToInt32(i.Tag)));
-                    templateIds.AddRange(CB_listview_Templates.CheckedItems.Cast<ListViewDataItem>().Select(i => Convert.ToInt32(i.Tag)));
-                    headers.AddRange(CB_ListBox_Headers.Items.Cast<ListViewItem>().Select(i => new[] { i.Text, i.SubItems[1].Text }));
-                    simulation = CB_CheckBox_SimulationMode.Checked;
-                    randomPause = CB_CheckBox_RandomTime.Checked;
-                    timePause = (int)CB_Numeric_TimePause.Value;
-                    randomStart = (int)Math.Min(CB_RangeSelector_RandomPause.StartRange, CB_RangeSelector_RandomPause.EndRange);
-                    randomEnd = (int)Math.Max(CB_RangeSelector_RandomPause.StartRange, CB_RangeSelector_RandomPause.EndRange);
-                });
-                Step();
-
-                string reason = string.IsNullOrWhiteSpace(name) || _campaignsDb.GetCampaignByName(name).Any()
-                    ? "Please Enter a Valid Unique Campaign Name" : null;
-                Step();
-
-                // A campaign needs a list, at least one delivery service and one template.
-                reason ??= listId == -1 ? "Please Select an Email List"
-                    : serviceIds.Count == 0 ? "Please Select at Least One Delivery Service"
-                    : templateIds.Count == 0 ? "Please Select at Least One Email Template" : null;
-                if (reason != null)
+                string campaignName = CB_TxtBx_CampaignName.Text.Trim();
+                if (string.IsNullOrWhiteSpace(campaignName) || _campaignsDb.GetCampaignByName(campaignName).Any())
                 {
                     CB_CampaignCreated_Success = false;
-                    e.Result = reason;
+                    e.Result = "Please Enter a Valid Unique Campaign Name";
                     return;
                 }
-                Step();
+                CB_IncrementCreateCampaignProgressBar(1);
 
-                int recipients = _listsDb.GetReadyContactsByEmailList(listId).Count();
-                Step();
+                if (CB_DropList_EmailLists.SelectedItem == null)
+                {
+                    CB_CampaignCreated_Success = false;
+                    e.Result = "Please Select an Email List";
+                    return;
+                }
+                CB_IncrementCreateCampaignProgressBar(1);
 
-                int campaignId = _campaignsDb.AddCampaign(name, listId, DateTime.Now, 0, serviceIds.Count > 1,
-                    randomPause ? -1 : timePause, simulation, true, recipients,
-                    randomPause ? randomStart : 0, randomPause ? randomEnd : 0);
-                Step();
+                if (CB_List_SmtpServices.CheckedItems.Count == 0)
+                {
+                    CB_CampaignCreated_Success = false;
+                    e.Result = "Please Select at Least One Delivery Service";
+                    return;
+                }
+                CB_IncrementCreateCampaignProgressBar(1);
 
-                foreach (var serviceId in serviceIds)
-                    _campaignsDb.AddCampaignDeliveryServicesRecord(campaignId, serviceId);
-                Step();
+                if (CB_listview_Templates.CheckedItems.Count == 0)
+                {
+                    CB_CampaignCreated_Success = false;
+                    e.Result = "Please Select at Least One Email Template";
+                    return;
+                }
+                CB_IncrementCreateCampaignProgressBar(1);
 
-                foreach (var templateId in templateIds)
-                    _campaignsDb.AddCampaignTemplate(campaignId, templateId);
-                Step();
+                int selectedEmailListId = Convert.ToInt32(CB_DropList_EmailLists.SelectedItem.Tag);
+                int readyContactsCount = _listsDb.GetReadyContactsByEmailList(selectedEmailListId).Count();
+                CB_IncrementCreateCampaignProgressBar(1);
 
-                foreach (var header in headers)
-                    _campaignsDb.AddCampaignHeader(campaignId, header[0], header[1]);
-                Step();
+                int timePause = (int)CB_Numeric_TimePause.Value;
+                int randomPauseStart = 0;
+                int randomPauseEnd = 0;
+                if (CB_CheckBox_RandomTime.Checked)
+                {
+                    timePause = -1;
+                    randomPauseStart = (int)Math.Min(CB_RangeSelector_RandomPause.StartRange, CB_RangeSelector_RandomPause.EndRange);
+                    randomPauseEnd = (int)Math.Max(CB_RangeSelector_RandomPause.StartRange, CB_RangeSelector_RandomPause.EndRange);
+                }
+                int campaignId = _campaignsDb.AddCampaign(campaignName, selectedEmailListId, DateTime.Now, 0,
+                    CB_List_SmtpServices.CheckedItems.Count > 1, timePause, CB_CheckBox_SimulationMode.Checked, true,
+                    readyContactsCount, randomPauseStart, randomPauseEnd);
+                CB_IncrementCreateCampaignProgressBar(1);
+
+                foreach (var service in CB_List_SmtpServices.CheckedItems)
+                {
+                    _campaignsDb.AddCampaignDeliveryServicesRecord(campaignId, Convert.ToInt32(service.Tag));
+                }
+                CB_IncrementCreateCampaignProgressBar(1);
+
+                foreach (var template in CB_listview_Templates.CheckedItems)
+                {
+                    _campaignsDb.AddCampaignTemplate(campaignId, Convert.ToInt32(template.Tag));
+                }
+                CB_IncrementCreateCampaignProgressBar(1);
+
+                // Column 0 is the header name and sub-item 1 its value.
+                foreach (ListViewItem header in CB_ListBox_Headers.Items)
+                {
+                    _campaignsDb.AddCampaignHeader(campaignId, header.Text, header.SubItems[1].Text);
+                }
+                CB_IncrementCreateCampaignProgressBar(1);
 
                 // Read back so a campaign that was not stored is reported as a failure.
                 if (_campaignsDb.GetCampaign(campaignId) == null)
@@ -92,9 +107,7 @@ namespace SuperEmailSender
                     e.Result = "The campaign could not be saved";
                     return;
                 }
-                Step();
-
-                Step(); // done
+                CB_IncrementCreateCampaignProgressBar(1);
             }
             catch (Exception ex)
             {

@@ -90,7 +90,7 @@ public partial class AddSendGridForm : RadForm
         }
         catch (Exception ex)
         {
-            _errorLogDb.RecordErrorLogRecord("SG001", ex.Message);
+            _errorLogDb.RecordErrorLogRecord("DS006", ex.Message);
             MessageBox.Show("Error Saving Service, " + ex.Message, "SendGrid Service", MessageBoxButtons.OK,
                 MessageBoxIcon.Error);
             radButtonAccept.Enabled = true;
@@ -111,21 +111,12 @@ public partial class AddSendGridForm : RadForm
 
         Text = @"Edit SendGrid Service";
         label1.Text = @"Edit SendGrid";
-        try
-        {
-            var sendGridService = _smtpDb.GetSendGridServiceById(SendGridId);
-            var deliveryService = _smtpDb.GetDeliveryServiceById(DeliveryServiceId);
-            textBoxApiKey.Text = sendGridService.ApiKey;
-            TxtBxFriendlyName.Text = deliveryService.FriendlyName;
-            textBoxFromName.Text = deliveryService.FromName;
-            textBoxFromEmail.Text = deliveryService.FromAddress;
-            textBoxReplyTo.Text = deliveryService.ReplyTo;
-        }
-        catch (Exception ex)
-        {
-            _errorLogDb.RecordErrorLogRecord("SG002", ex.Message);
-            MessageBox.Show("Error Loading Service (SG002), " + ex.Message, "SendGrid Service",
-                MessageBoxButtons.OK, MessageBoxIcon.Error);
-        }
+        var sendGridService = _smtpDb.GetSendGridServiceById(SendGridId);
+        var deliveryService = _smtpDb.GetDeliveryServiceById(DeliveryServiceId);
+        textBoxApiKey.Text = sendGridService.ApiKey;
+        TxtBxFriendlyName.Text = deliveryService.FriendlyName;
+        textBoxFromName.Text = deliveryService.FromName;
+        textBoxFromEmail.Text = deliveryService.FromAddress;
+        textBoxReplyTo.Text = deliveryService.ReplyTo;
     }
 }
