@@ -33,7 +33,13 @@ namespace Tests
             // MainFrm's static constructor makes these once a process; a fresh start needs them again.
             Directory.CreateDirectory(Path.Combine(DataDir, "segments"));
             Directory.CreateDirectory(Path.Combine(DataDir, "campaigns"));
-            if (freshData) SuperEmailSender.Properties.Settings.Default.Reset();
+            if (freshData)
+            {
+                // A fresh install has no settings file; Mono's Reset keeps the values of one left there.
+                var local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                foreach (var dir in Directory.GetDirectories(local).SelectMany(d => Directory.GetDirectories(d, "Tests_*"))) File.Delete(Path.Combine(dir, "user.config"));
+                SuperEmailSender.Properties.Settings.Default.Reset();
+            }
             _current = this;
             var ready = new ManualResetEventSlim();
             UiThread.Invoke(() =>

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using MailKit.Security;
 using MimeKit;
@@ -10,16 +12,19 @@ using SuperEmailSender.classes;
 using SuperEmailSender.DB;
 using Telerik.WinControls.Enumerations;
 using Telerik.WinControls.UI;
+using Telerik.WinControls.UI.Gauges;
 using Xunit;
 using static SuperEmailSender.DB.DbWrapperCampaigns;
 
 namespace Tests
 {
     /// <summary>
-    /// The campaign builder (test email, create) and the campaigns page (run, stop, restart),
-    /// through the window's own buttons, against the stand-ins .ci/run starts: stubs/smtp_server.py
-    /// (127.0.0.1:2525, or SES_SMTP_PORT, user tester / secret, messages in SMTP_STANDIN_DIR) and
-    /// stubs/postal_server.py (127.0.0.1:5080, key postal-key).
+    /// The campaign builder (test email, create), the campaigns page (run, stop, restart) and
+    /// tracking, through the window's own buttons, against the stand-ins .ci/run starts:
+    /// stubs/smtp_server.py (127.0.0.1:2525, or SES_SMTP_PORT, user tester / secret, messages in
+    /// SMTP_STANDIN_DIR; a second one as smtp.gmail.com:587), stubs/postal_server.py
+    /// (127.0.0.1:5080, key postal-key) and stubs/web_server.py (tracking, unsubscribe service and
+    /// SendGrid, key SG.test-key, on the names stubs/setup_hosts.sh maps).
     /// </summary>
     [Collection("ui")]
     public class CampaignTests
@@ -156,18 +161,20 @@ namespace Tests
         }
 
         [Fact]
-        public void TestEmailLogsTheSendGridAndGmailErrorAndNeedsExactlyOneService()
+        public void TestEmailArrivesThroughSendGridAndGmailAndNeedsExactlyOneService()
         {
             using var app = Start(out _);
-            var sendGrid = AddService(app, DeliveryServiceType.SendGrid);
-            var gmail = AddService(app, DeliveryServiceType.Gmail);
+            var sendGrid = AddService(app, DeliveryServiceType.SendGrid, "grid");
+            var gmail = AddService(app, DeliveryServiceType.Gmail, "gmail");
+            AddHeader(app, "X-Campaign-Tag", "spring-42");
             foreach (var service in new[] { sendGrid, gmail })
             {
-                var line = SendTest(app, service).Last();
-                Assert.Equal("Error Sending Test Email", app.LastDialog);
-                Assert.StartsWith("Error : ", line);
-                Assert.True(line.Length > "Error : ".Length + 5, line);
+                Assert.Equal("Email : to@example.com | Sent", SendTest(app, service).Last());
+                Assert.Equal("Test Message Sent", app.LastDialog);
             }
+            AppHost.WaitFor(() => Mail().Count == 2);
+            Assert.All(Mail(), m => Assert.Equal(("to@example.com", "spring-42"), (m.To.Mailboxes.Single().Address, m.Headers["X-Campaign-Tag"])));
+            Assert.Equal(new[] { "gmail@example.com", "grid@example.com" }, Mail().Select(m => m.From.Mailboxes.Single().Address).OrderBy(a => a));
             SendTest(app);
             Assert.Equal("Please Select a Delivery Service to Test", app.LastDialog);
             SendTest(app, sendGrid, gmail);
@@ -265,6 +272,42 @@ namespace Tests
                 Assert.Contains("/segment/UnsubscribeContact?Id=", m.HtmlBody);
                 Assert.DoesNotContain("[", m.HtmlBody + m.TextBody);
                 Assert.Equal("spring-42", m.Headers["X-Campaign-Tag"]);
+            }
+        }
+
+        /// <summary>
+        /// Opens and unsubscribes made from the delivered messages show on the tracking page; after
+        /// a restart (settings read again) the sync marks the unsubscriber, whom the rerun leaves out.
+        /// </summary>
+        [Fact]
+        public void TrackedOpensAndUnsubscribesShowAndSyncedUnsubscribersAreLeftOutOfTheRerun()
+        {
+            int id;
+            using (var app = Start(out _, 3))
+            {
+                app.Ui(() => app.Get<RadCheckBox>("ST_CheckBox_EnableOpenTracking").Checked = true);
+                id = Create(app, "Tracked", false, 0, AddService(app, DeliveryServiceType.Smtp));
+                Assert.Equal(3, Run(app, id).SentEmails);
+                AppHost.WaitFor(() => Mail().Count == 3);
+                string Link(string to, string path) => Regex.Match(Mail().Single(m => m.To.Mailboxes.Single().Address == to).HtmlBody, "http[^\"\\s<]*" + path + "[^\"\\s<]*").Value;
+                using var client = new WebClient();
+                client.DownloadData(Link("c0@example.com", "/api/Track/EmailOpen"));
+                client.DownloadData(Link("c1@example.com", "/segment/UnsubscribeContact"));
+                app.Click("TR_Btn_LoadCampaigns");
+                app.Click("TR_BtnRefresh");
+                Assert.Equal((33f, 33f), app.Ui(() => (app.Get<RadRadialGauge>("TR_GaugeOpenRate").Value, app.Get<RadRadialGauge>("TR_GaugeUnSubs").Value)));
+            }
+            SuperEmailSender.Properties.Settings.Default.Reload();
+            using (var app = new AppHost(freshData: false).Licensed())
+            {
+                app.Click("ST_BtnHandleUnsubs");
+                Assert.Empty(LogsTests.ErrorCodes());
+                app.Click("CP_Btn_Refresh");
+                Select(app, id);
+                app.Click("CP_Btn_RestartCampaign");
+                Assert.Equal(2, Run(app, id).SentEmails);
+                AppHost.WaitFor(() => Mail().Count == 5);
+                Assert.Equal(new[] { "c0@example.com", "c2@example.com" }, Mail().Skip(3).Select(m => m.To.Mailboxes.Single().Address).OrderBy(a => a));
             }
         }
 

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Logs page, tracking page and start-up cleaning, on simulation campaigns made and run as the
+    /// Logs page and start-up cleaning, on simulation campaigns made and run as the
     /// program does (they need the SMTP stand-in as .ci/run starts it: 127.0.0.1, port SES_SMTP_PORT
     /// or 2525, user tester / secret).
     /// </summary>
@@ -99,19 +99,6 @@ namespace Tests
                 Assert.Empty(app.Get<DbWrapperEmails>("_listsDb").GetDeletedRecords());
                 Assert.Empty(app.Get<DbWrapperCampaignLogs>("_campaignsLogDb").GetDeletedRecords());
             }
-        }
-
-        [Fact]
-        public void TrackingRefreshEndsInItsLoggedErrorWithTheControlsEnabled()
-        {
-            using var app = new AppHost().Licensed();
-            var id = RunCampaigns(app, "Tracked").Single();
-            app.Click("TR_Btn_LoadCampaigns");
-            Assert.Equal(id, app.Ui(() => (int)app.Get<RadGridView>("TR_radGridView_CampaingsList").SelectedRows[0].Cells[0].Value));
-            app.Click("TR_BtnRefresh");
-            Assert.Contains("TR001", ErrorCodes());
-            Assert.True(app.Ui(() => app.Get<Control>("TR_BtnRefresh").Enabled && app.Get<Control>("TR_radGridView_CampaingsList").Enabled));
-            Assert.False(app.Ui(() => app.Get<Control>("TR_ProgressBar").Visible || app.Get<Control>("TR_pic_Loading").Visible));
         }
 
         /// <summary>The codes written to the error log file, in order.</summary>

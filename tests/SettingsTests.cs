@@ -3,13 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using SuperEmailSender.Properties;
-using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>The settings page: options saved at once, unsubscriber sync, help links.</summary>
+    /// <summary>The settings page: options saved at once, help links.</summary>
     [Collection("ui")]
     public class SettingsTests
     {
@@ -50,20 +49,6 @@ namespace Tests
                 Assert.All(Boxes, box => Assert.True(app.Ui(() => app.Get<RadCheckBox>(box).Checked)));
                 Assert.Equal("tracking-service.example", app.Ui(() => app.Get<Control>("ST_txt_trackingDomain").Text));
             }
-        }
-
-        [Fact]
-        public void SyncingUnsubscribersEndsInItsErrorPathWithTheControlsReset()
-        {
-            using var app = new AppHost().Licensed();
-            var lastSync = Settings.Default.unSubscribes_LastSync;
-            app.Click("ST_BtnHandleUnsubs");
-            Assert.Equal(new[] { "US002" }, LogsTests.ErrorCodes());
-            Assert.Equal(lastSync, Settings.Default.unSubscribes_LastSync);
-            Assert.Empty(app.Dialogs);
-            Assert.True(app.Ui(() => app.Get<Control>("ST_BtnHandleUnsubs").Enabled));
-            Assert.False(app.Ui(() => app.Get<Control>("ST_progressUnSubs").Visible || app.Get<Control>("ST_Pic_UnSubHandle").Visible));
-            Assert.Equal(ElementVisibility.Collapsed, app.Ui(() => app.Get<RadLabelElement>("StatusLabelElementHandleUnSubs").Visibility));
         }
 
         /// <summary>

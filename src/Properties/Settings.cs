@@ -11,6 +11,10 @@ namespace SuperEmailSender.Properties
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+        // Mono's Save() writes a DateTime setting that was only read as empty (read back as
+        // DateTime.MinValue); assigned, it is written as read.
+        public override void Save() { unSubscribes_LastSync = unSubscribes_LastSync; base.Save(); }
+
         [UserScopedSetting, DefaultSettingValue("")]
         public string UserEmail { get => (string)this[nameof(UserEmail)]; set => this[nameof(UserEmail)] = value; }
 
