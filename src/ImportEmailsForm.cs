@@ -81,7 +81,7 @@ public partial class ImportEmailsForm : RadForm
         {
             // -1 means no limit; otherwise the list stops at l_contactslimit contacts.
             var contactsLimit = Properties.Settings.Default.l_contactslimit;
-            var listCount = _listsDb.GetContactsByEmailList(ListId).Count();
+            var listCount = contactsLimit == -1 ? 0 : _listsDb.GetContactsByEmailList(ListId).Count();
             var lines = File.ReadAllLines((string)e.Argument, Encoding.UTF8);
             var delimiter = PickDelimiter(lines);
             var first = true;

@@ -37,7 +37,8 @@ namespace Tests
             {
                 // A fresh install has no settings file; Mono's Reset keeps the values of one left there.
                 var local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                foreach (var dir in Directory.GetDirectories(local).SelectMany(d => Directory.GetDirectories(d, "Tests_*"))) File.Delete(Path.Combine(dir, "user.config"));
+                if (Directory.Exists(local))
+                    foreach (var dir in Directory.GetDirectories(local).SelectMany(d => Directory.GetDirectories(d, "Tests_*"))) File.Delete(Path.Combine(dir, "user.config"));
                 SuperEmailSender.Properties.Settings.Default.Reset();
             }
             _current = this;
