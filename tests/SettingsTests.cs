@@ -83,6 +83,33 @@ namespace Tests
         }
 
         /// <summary>
+        /// Verify asks the DNS stand-in (stubs/dns_server.sh, started by .ci/run with a CNAME of
+        /// track.shop.test to tracking-service.example) and calls the test endpoint over HTTP.
+        /// </summary>
+        [Fact]
+        public void VerifySavesADomainWhoseCnameIsTheServiceAndNothingWithoutOne()
+        {
+            using var app = new AppHost().Licensed();
+            app.Click("ST_btn_useDefaultTrackingDomain");
+            string Verify(string domain)
+            {
+                app.Ui(() =>
+                {
+                    app.Get<Control>("ST_txt_trackingDomain").Text = domain;
+                    app.Get<RadCheckBox>("ST_CheckBox_TrackingDomainHTTPS").Checked = false;
+                });
+                app.Click("ST_Btn_verifyTrackingDomain");
+                AppHost.WaitFor(() => app.Ui(() => app.Get<Control>("ST_txt_trackingDomain").Enabled));
+                Settings.Default.Reload();
+                return app.Ui(() => app.Get<Control>("ST_lbl_trackingDomainVerified").Visible) + "," + Settings.Default.TrackingDomain + "," + Settings.Default.TrackingDomainHTTPS;
+            }
+
+            Assert.Equal("False,tracking-service.example,True", Verify("mail.shop.test"));
+            Assert.StartsWith("Cannot find a valid CNAME record for mail.shop.test!", app.LastDialog);
+            Assert.Equal("True,track.shop.test,False", Verify("track.shop.test"));
+        }
+
+        /// <summary>
         /// Mono starts a URL as a program looked up on PATH, so a script put at each address
         /// records that Process.Start was called with it.
         /// </summary>
