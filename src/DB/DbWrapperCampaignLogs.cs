@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.Windows.Forms;
 using LiteDB;
 
@@ -15,17 +16,11 @@ namespace SuperEmailSender.DB
     internal class DbWrapperCampaignLogs
     {
         /// <summary>
-        /// Deleted campaigns share one database that stays open for this object's lifetime.
+        /// Deleted campaigns share one database, opened and disposed by each call.
         /// </summary>
-        private readonly LiteDatabase _campaignsDeletedData;
+        private readonly string _campaignsDeletedDataPath = Application.StartupPath + @"\data\campaigns_deleted_data.db";
 
         private readonly string _campaignLogDbPath = $@"{Application.StartupPath}\data\campaigns\";
-
-        public DbWrapperCampaignLogs()
-        {
-            var campaignsDeletedDataPath = Application.StartupPath + @"\data\campaigns_deleted_data.db";
-            _campaignsDeletedData = new LiteDatabase("Filename=" + campaignsDeletedDataPath + ";Connection=shared");
-        }
 
         public void AddCampaignLogRecord(int campaignId, string log, bool isError)
         {
@@ -49,12 +44,13 @@ namespace SuperEmailSender.DB
 
         public IEnumerable<CampaignLog> GetLogRecords(int campaignId)
         {
-            // FindAll is enumerated lazily, so this database is left open for the caller to read
-            // from.
-            var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + ";Connection=shared");
-            var col = db.GetCollection<CampaignLog>("CampaignLog");
-            var campaignLogs = col.FindAll();
-            return campaignLogs;
+            // The records are read before the database is disposed.
+            using (var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + ";Connection=shared"))
+            {
+                var col = db.GetCollection<CampaignLog>("CampaignLog");
+                var campaignLogs = col.FindAll();
+                return campaignLogs.ToList();
+            }
         }
 
         public void AddCampaignSendingLogRecord(int campaignId, string log, bool isError, int threadId)
@@ -78,10 +74,12 @@ namespace SuperEmailSender.DB
 
         public IEnumerable<CampaignSendingThreadLog> GetSendingLogRecords(int campaignId, int threadId)
         {
-            var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + "_" + threadId + "_LOG" + ";Connection=shared");
-            var col = db.GetCollection<CampaignSendingThreadLog>("CampaignSendingLog");
-            var campaignLogs = col.FindAll();
-            return campaignLogs;
+            using (var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + "_" + threadId + "_LOG" + ";Connection=shared"))
+            {
+                var col = db.GetCollection<CampaignSendingThreadLog>("CampaignSendingLog");
+                var campaignLogs = col.FindAll();
+                return campaignLogs.ToList();
+            }
         }
 
         /// <summary>
@@ -108,10 +106,12 @@ namespace SuperEmailSender.DB
 
         public IEnumerable<CampaignSendingLog> GetCampaignSentRecords(int campaignId, int threadId)
         {
-            var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + "_" + threadId + "_SENT" + ";Connection=shared");
-            var col = db.GetCollection<CampaignSendingLog>("CampaignSentLog");
-            var campaignLogs = col.FindAll();
-            return campaignLogs;
+            using (var db = new LiteDatabase("Filename=" + _campaignLogDbPath + campaignId + "_" + threadId + "_SENT" + ";Connection=shared"))
+            {
+                var col = db.GetCollection<CampaignSendingLog>("CampaignSentLog");
+                var campaignLogs = col.FindAll();
+                return campaignLogs.ToList();
+            }
         }
 
         /// <summary>
@@ -120,15 +120,18 @@ namespace SuperEmailSender.DB
         /// </summary>
         public void AddCampaignDeletedRecord(int campaignId, int NumberOfThreads)
         {
-            var col = _campaignsDeletedData.GetCollection<DeletedCampaignLog>("DeletedCampaignLog");
-
-            var item = new DeletedCampaignLog
+            using (var db = new LiteDatabase("Filename=" + _campaignsDeletedDataPath + ";Connection=shared"))
             {
-                CampaignId = campaignId,
-                ThreadsCount = NumberOfThreads
-            };
+                var col = db.GetCollection<DeletedCampaignLog>("DeletedCampaignLog");
 
-            col.Insert(item);
+                var item = new DeletedCampaignLog
+                {
+                    CampaignId = campaignId,
+                    ThreadsCount = NumberOfThreads
+                };
+
+                col.Insert(item);
+            }
         }
 
         /// <summary>
@@ -136,25 +139,31 @@ namespace SuperEmailSender.DB
         /// </summary>
         public void RemoveDeletedCampaignRecord(int deletedRecordId)
         {
-            var col = _campaignsDeletedData.GetCollection<DeletedCampaignLog>("DeletedCampaignLog");
-            col.Delete(deletedRecordId);
-            // Shrink only reclaims file space. The delete has already happened, so a failure here
-            // is ignored.
-            try
+            using (var db = new LiteDatabase("Filename=" + _campaignsDeletedDataPath + ";Connection=shared"))
             {
-                _campaignsDeletedData.Rebuild();
-            }
-            catch
-            {
-                //ignore
+                var col = db.GetCollection<DeletedCampaignLog>("DeletedCampaignLog");
+                col.Delete(deletedRecordId);
+                // Shrink only reclaims file space. The delete has already happened, so a failure here
+                // is ignored.
+                try
+                {
+                    db.Rebuild();
+                }
+                catch
+                {
+                    //ignore
+                }
             }
         }
 
         public IEnumerable<DeletedCampaignLog> GetDeletedRecords()
         {
-            var col = _campaignsDeletedData.GetCollection<DeletedCampaignLog>("DeletedCampaignLog");
-            var deletedLogRecords = col.FindAll();
-            return deletedLogRecords;
+            using (var db = new LiteDatabase("Filename=" + _campaignsDeletedDataPath + ";Connection=shared"))
+            {
+                var col = db.GetCollection<DeletedCampaignLog>("DeletedCampaignLog");
+                var deletedLogRecords = col.FindAll();
+                return deletedLogRecords.ToList();
+            }
         }
 
         [SuppressMessage("ReSharper", "UnusedAutoPropertyAccessor.Global")]

@@ -11,13 +11,7 @@ namespace SuperEmailSender.DB
 {
     internal class DbWrapperUnSubscribers
     {
-        private readonly LiteDatabase _unSubsData;
         private readonly string _UnSubsDataPath = $@"{Application.StartupPath}\data\unSubs_data.db";
-
-        public DbWrapperUnSubscribers()
-        {
-            _unSubsData = new LiteDatabase("Filename=" + _UnSubsDataPath + ";Connection=shared");
-        }
 
         /// <summary>
         /// Returns the Id LiteDB assigns on insert. There is no duplicate check, so one address can
@@ -25,20 +19,23 @@ namespace SuperEmailSender.DB
         /// </summary>
         public int AddUnsubscribedRecord(string email, int emailId, int segmentId, int campaignId, DateTime unSubDate)
         {
-            var col = _unSubsData.GetCollection<UnSubscribeRecord>("UnSubContacts");
-
-            var unSubRecord = new UnSubscribeRecord
+            using (var db = new LiteDatabase("Filename=" + _UnSubsDataPath + ";Connection=shared"))
             {
-                Email = email,
-                EmailId = emailId,
-                SegmentId = segmentId,
-                CampaignId = campaignId,
-                UnSubDate = unSubDate
-            };
+                var col = db.GetCollection<UnSubscribeRecord>("UnSubContacts");
 
-            col.Insert(unSubRecord);
+                var unSubRecord = new UnSubscribeRecord
+                {
+                    Email = email,
+                    EmailId = emailId,
+                    SegmentId = segmentId,
+                    CampaignId = campaignId,
+                    UnSubDate = unSubDate
+                };
 
-            return unSubRecord.Id;
+                col.Insert(unSubRecord);
+
+                return unSubRecord.Id;
+            }
         }
 
 
