@@ -130,6 +130,11 @@ namespace SuperEmailSender
 
         public  void InvokeIfRequired(dynamic control, MethodInvoker action, Control parentControl=null)
         {
+            // The fallback below is for a control that cannot be asked or invoked; once the action
+            // has started, its own exception goes to the caller and it is not run a second time.
+            var started = false;
+            var given = action;
+            action = () => { started = true; given(); };
             try
             {
 
@@ -168,6 +173,7 @@ namespace SuperEmailSender
             }
             catch
             {
+                if (started) throw;
                 try
                 {
                     if (parentControl != null && parentControl.InvokeRequired)
@@ -306,7 +312,7 @@ namespace SuperEmailSender
                                        RegexOptions.IgnoreCase);
 
                 output = Regex.Replace(output,
-                                       @" ",
+                                       @"&nbsp;",
                                        " ",
                                        RegexOptions.IgnoreCase);
 

@@ -51,7 +51,7 @@ namespace SuperEmailSender.DeliveryServices
                     }
                 }
 
-                var client = new HttpClient();
+                using var client = new HttpClient();
                 client.DefaultRequestHeaders.Add("X-Server-API-Key", postalService.ApiKey);
 
                 using (var content = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json"))
@@ -92,7 +92,7 @@ namespace SuperEmailSender.DeliveryServices
             {
                 var url = postalService.Address + "/api/v1/send/message";
 
-                var client = new HttpClient();
+                using var client = new HttpClient();
                 client.DefaultRequestHeaders.Add("X-Server-API-Key", postalService.ApiKey);
 
                 using (var content = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json"))

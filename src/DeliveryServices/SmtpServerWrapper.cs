@@ -85,7 +85,8 @@ namespace SuperEmailSender.DeliveryServices
             {
                 if (smtpClient.IsConnected && smtpClient.IsAuthenticated) return smtpClient;
 
-                smtpClient.Connect(server.ServerAddress, server.PortNumber, server.SecureConnection);
+                // A client left connected by a failed login is only authenticated again.
+                if (!smtpClient.IsConnected) smtpClient.Connect(server.ServerAddress, server.PortNumber, server.SecureConnection);
                 smtpClient.AuthenticationMechanisms.Remove("XOAUTH2");
                 smtpClient.Authenticate(server.UserName, server.Password);
 

@@ -220,6 +220,11 @@ namespace SuperEmailSender.classes
                                 personalizedHtmlBody = personalizedHtmlBody.Replace("[unsubscribe_tag]", _helpers.GetUnsubscribeLink(er.Id, er.EmailAddress, campaign.ListId, campaign.Id));
                                 personalizedTextBody = personalizedTextBody.Replace("[unsubscribe_tag]", _helpers.GetUnsubscribeLink(er.Id, er.EmailAddress, campaign.ListId, campaign.Id));
                             }
+                            //build and attach the open tracking image code, as for a single template
+                            if (Settings.Default.l_opentracking == true && Settings.Default.enableOpenTracking)
+                            {
+                                personalizedHtmlBody += _helpers.GenerateOpenTrackingImageCode("Gmail", deliveryService.Id, (int)deliveryService.ServiceType, er.Id, er.EmailAddress, campaign.ListId, campaign.Id, subject, emailTemplate.Id);
+                            }
                             //build email message
                             var b = new BodyBuilder
                             {
@@ -603,6 +608,12 @@ namespace SuperEmailSender.classes
                                 personalizedHtmlBody = personalizedHtmlBody.Replace("[unsubscribe_tag]", _helpers.GetUnsubscribeLink(er.Id, er.EmailAddress, campaign.ListId, campaign.Id));
                                 personalizedTextBody = personalizedTextBody.Replace("[unsubscribe_tag]", _helpers.GetUnsubscribeLink(er.Id, er.EmailAddress, campaign.ListId, campaign.Id));
                             }
+                            //build and attach the open tracking image code, as for a single template
+                            if (Settings.Default.l_opentracking == true)
+                            {
+                                var smtp = _smtpDb.GetSmtpServerByParentId(deliveryService.Id).ServerAddress;
+                                personalizedHtmlBody += _helpers.GenerateOpenTrackingImageCode(smtp, deliveryService.Id, (int)deliveryService.ServiceType, er.Id, er.EmailAddress, campaign.ListId, campaign.Id, subject, emailTemplate.Id);
+                            }
                             //build email message
                             var b = new BodyBuilder
                             {
@@ -686,14 +697,13 @@ namespace SuperEmailSender.classes
                                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Try Sending Email Again (Simulation)...", false, emailListThreadCounter);
                                 var connectionStopWatch = new Stopwatch();
                                 connectionStopWatch.Start();
-                                while (smtpClient != null && (!smtpClient.IsAuthenticated && !smtpClient.IsConnected))
+                                while (smtpClient != null && (!smtpClient.IsAuthenticated || !smtpClient.IsConnected))
                                 {
                                     var smtp = _smtpDb.GetSmtpServerByParentId(deliveryService.Id);
-                                    // ConnectClient's result replaces the smtpClient parameter, so
-                                    // every later recipient on this thread uses the returned
-                                    // client.
-                                    smtpClient = smtpWrapper.ConnectClient(smtp, deliveryService, smtpClient);
-                                    if (smtpClient != null)
+                                    // ConnectClient connects and logs in this same client, or
+                                    // gives null when the attempt failed; the client is kept for
+                                    // the next attempt and for the later recipients.
+                                    if (smtpWrapper.ConnectClient(smtp, deliveryService, smtpClient) != null)
                                     {
                                         break;
                                     }
@@ -755,13 +765,12 @@ namespace SuperEmailSender.classes
                                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "SMTP Connection Lost, Trying to connect again...", false, emailListThreadCounter);
                                 var connectionStopWatch = new Stopwatch();
                                 connectionStopWatch.Start();
-                                while (smtpClient != null && (!smtpClient.IsAuthenticated && !smtpClient.IsConnected))
+                                while (smtpClient != null && (!smtpClient.IsAuthenticated || !smtpClient.IsConnected))
                                 {
                                     var smtp = _smtpDb.GetSmtpServerByParentId(deliveryService.Id);
-                                    // The returned client replaces the parameter for the rest of
-                                    // this thread's recipients.
-                                    smtpClient = smtpWrapper.ConnectClient(smtp, deliveryService, smtpClient);
-                                    if (smtpClient != null)
+                                    // A failed attempt gives null and keeps the client for the
+                                    // next one.
+                                    if (smtpWrapper.ConnectClient(smtp, deliveryService, smtpClient) != null)
                                     {
                                         break;
                                     }
@@ -1307,14 +1316,15 @@ namespace SuperEmailSender.classes
                     var splitEmailsList = SplitIntoChunks(campaignEmailsList, emailsPerSmtp);
                     _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Done! Total Recipients: " + campaignEmailsList.Count(), false);
                     _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Threads To Create: " + splitEmailsList.Count(), false);
-                    // Rounding down can leave one more chunk than services. 10 contacts over 3
+                    // Rounding down can leave more chunks than services. 10 contacts over 3
                     // services gives 3, 3, 3 and 1, and the surplus chunk goes to the last
-                    // service.
+                    // service; 7 contacts over 4 give seven chunks of 1, taking the services
+                    // in turn.
                     if (splitEmailsList.Count > smtpCount)
                     {
                         for (var i = 0; i < splitEmailsList.Count - 1; i++)
                         {
-                            CreateRotationThread(splitEmailsList[i], deliveryServices[i], campaign, i);
+                            CreateRotationThread(splitEmailsList[i], deliveryServices[i % smtpCount], campaign, i);
                         }
                         // The last chunk shares the last delivery service with the chunk before
                         // it, on its own thread and connection.
