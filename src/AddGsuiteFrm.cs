@@ -175,9 +175,9 @@ namespace SuperEmailSender
                      textBoxFromEmail.Text,
                     CancellationToken.None,
                     new FileDataStore("Auth.Api.Store", false));
-                if(!googleCredentials.Token.IsExpired(Google.Apis.Util.SystemClock.Default))
+                // A stored grant whose access token has expired is refreshed first.
+                if (!googleCredentials.Token.IsExpired(Google.Apis.Util.SystemClock.Default) || await googleCredentials.RefreshTokenAsync(CancellationToken.None))
                 {
-                    await googleCredentials.RefreshTokenAsync(CancellationToken.None);
                     // Only the access token is copied into the read-only box. Accept refuses to
                     // save while this box is empty.
                     textBoxToken.Text = googleCredentials.Token.AccessToken;
@@ -189,9 +189,11 @@ namespace SuperEmailSender
                 }
                 panel1.Enabled = true;
             }
-            catch
+            catch (Exception ex)
             {
                 panel1.Enabled = true;
+                MessageBox.Show("Error Authenticating, " + ex.Message, "Gsuite/Gmail Service", MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
             }
         }
 

@@ -156,8 +156,9 @@ public partial class AddServerFrm : RadForm
         // taller 665 size.
         Size = showAds ? new Size(Width, 665) : new Size(Width, 547);
 
-        // New servers default to None. In edit mode this is replaced by the stored setting.
-        CB_DropList_SSL.SelectedIndex = 1;
+        // New servers default to Auto, which encrypts whenever the server offers it. In edit mode
+        // this is replaced by the stored setting.
+        CB_DropList_SSL.SelectedIndex = 0;
 
         if (IsEditing)
         {

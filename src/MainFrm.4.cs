@@ -289,7 +289,8 @@ namespace SuperEmailSender
         }
         private void CP_Btn_Stop_Click(object sender, EventArgs e)
         {
-            if (CP_List_Campaings.SelectedItems.Count > 0)
+            // A second click while the stop worker still waits for the campaign to end does nothing.
+            if (CP_List_Campaings.SelectedItems.Count > 0 && !CP_backgroundWorker_StopCampaign.IsBusy)
             {
                 // The list stays disabled until the stop worker completes, which keeps the
                 // selection fixed while DoWork keeps reading it.

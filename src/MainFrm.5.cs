@@ -55,7 +55,7 @@ namespace SuperEmailSender
                             () => TP_ListViewMain_TemplatesList.EnsureVisible(selectedIndex));
                     }
 
-                if (TP_ListViewMain_TemplatesList.Items.Count > selectedIndex)
+                if (!keepSelectedIndex && TP_ListViewMain_TemplatesList.Items.Count > selectedIndex)
                     _helpers.InvokeIfRequired(TP_ListViewMain_TemplatesList,
                         () => TP_ListViewMain_TemplatesList.Items[0].Selected = true);
 

@@ -66,6 +66,12 @@ namespace SuperEmailSender
             LM_PicBx_Loading.Visible = false;
 
             // Notify User
+            if (e.Error != null)
+            {
+                _errorLogDb.RecordErrorLogRecord("LM003", e.Error.Message);
+                MessageBox.Show("Error Exporting Contacts (" + e.Error.Message + ") Error Code: LM003", "Save Results", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             MessageBox.Show("Operation Done!", "Save Results", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
@@ -229,8 +235,8 @@ namespace SuperEmailSender
         {
             try
             {
-                // The flag starts true and only a failed delete clears it, so the completion
-                // message reports success unless a delete throws.
+                // The flag starts true and any failure clears it, so the completion message reports
+                // success only when every step worked.
                 LM_duplicatesFlag = true;
                 int ListId = int.Parse(LM_Combo_Lists.SelectedItem.Tag.ToString());
 
@@ -239,7 +245,7 @@ namespace SuperEmailSender
 
                 // For Each Duplicated Email
                 EmailRecord[] emailRecords = Duplicates as EmailRecord[] ?? Duplicates.ToArray();
-                LM_ProgressBar.Maximum = emailRecords.Length;
+                _helpers.InvokeIfRequired(LM_ProgressBar, () => LM_ProgressBar.Maximum = emailRecords.Length);
 
                 // Progress bar changes go through InvokeIfRequired, because this method runs on
                 // the worker thread.
@@ -266,6 +272,7 @@ namespace SuperEmailSender
             }catch(Exception ex)
             {
                 _errorLogDb.RecordErrorLogRecord("LM001", ex.Message);
+                LM_duplicatesFlag = false;
             }
         }
 
@@ -288,7 +295,7 @@ namespace SuperEmailSender
                 runLoadContacts(true);
             }else
             {
-                runLoadContacts(true);
+                runLoadContacts(false);
             }
         }
 
@@ -540,6 +547,7 @@ namespace SuperEmailSender
             }catch (Exception ex)
             {
                 this._errorLogDb.RecordErrorLogRecord("LM002", ex.Message);
+                LM_CS_doneFlag = false;
             }
         }
 

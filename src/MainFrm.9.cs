@@ -72,12 +72,12 @@ namespace SuperEmailSender
 
                 int campaignsSentEmails = _campaignsDb.GetCampaign(campaignId).SentEmails;
                 int campaignsRecipients = _campaignsDb.GetCampaign(campaignId).Recipients;
-                // Only the recipient count is checked here. Sent emails is the denominator of both
-                // the open and unsubscribe rates.
+                // Sent emails is the denominator of both the open and unsubscribe rates, which
+                // are 0 while nothing has been sent.
                 if (campaignsRecipients > 0)
                 {
                     // Worked example: 30 opens out of 200 sent gives 15.
-                    dynamic ratePercentage = 100 * campainOpenRate / campaignsSentEmails;
+                    dynamic ratePercentage = campaignsSentEmails > 0 ? 100 * campainOpenRate / campaignsSentEmails : 0;
                     // Integer division truncates. 199 sent of 250 recipients gives 19900 / 250 =
                     // 79, not 79.6.
                     int emailsSentPercentage = 100 * campaignsSentEmails / campaignsRecipients;
@@ -86,7 +86,7 @@ namespace SuperEmailSender
                     _helpers.InvokeIfRequired(TR_GaugeSentRate, () => TR_GaugeSentRate.Value = emailsSentPercentage);
 
                     // Worked example: 4 unsubscribes out of 200 sent gives 2.
-                    dynamic unSubPercentage = 100 * campainUnSubTrackRate / campaignsSentEmails;
+                    dynamic unSubPercentage = campaignsSentEmails > 0 ? 100 * campainUnSubTrackRate / campaignsSentEmails : 0;
 
                     _helpers.InvokeIfRequired(TR_GaugeUnSubs, () => TR_GaugeUnSubs.Value = unSubPercentage);
 

@@ -27,12 +27,12 @@ namespace SuperEmailSender
 
         /// <summary>
         /// Returns the raw response body, or the literal "ERROR" on any failure, so callers must
-        /// check for "ERROR" before parsing. lastSync is appended using DateTime's default string
-        /// format for the current culture.
+        /// check for "ERROR" before parsing. lastSync is appended in the invariant culture's format
+        /// (month first), URL-encoded, whatever the machine's regional settings.
         /// </summary>
         private string getUnSubscribers(DateTime lastSync)
         {
-            var url = "https://service.example/api/Subscribe/GetUnSubscribedUsers?appUserID=" + Properties.Settings.Default.UserID + "&lastSync=" + lastSync;
+            var url = "https://service.example/api/Subscribe/GetUnSubscribedUsers?appUserID=" + Properties.Settings.Default.UserID + "&lastSync=" + Uri.EscapeDataString(lastSync.ToString(System.Globalization.CultureInfo.InvariantCulture));
             try
             {
                 var request = (HttpWebRequest)WebRequest.Create(url);

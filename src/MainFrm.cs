@@ -167,7 +167,14 @@ namespace SuperEmailSender
             this.StatusLabelElementLoading.Visibility = ElementVisibility.Collapsed;
             this.Main_labelStatusLoadingGif.Visibility = ElementVisibility.Collapsed;
 
-            // The page is enabled in every outcome, including when there is no licence.
+            // A failure of the start-up work is logged and shown; the work pages stay as it left them.
+            if (e.Error != null)
+            {
+                _errorLogDb.RecordErrorLogRecord("MAIN003", e.Error.Message);
+                MessageBox.Show("Error Starting The Application (" + e.Error.Message + ") Error Code: MAIN003", "Super Email Sender", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+
+            // The settings page is enabled in every outcome, including when there is no licence.
             _helpers.InvokeIfRequired(this, () => this.radPageViewPageST.Enabled = true);
         }
     }

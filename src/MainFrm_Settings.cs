@@ -39,12 +39,20 @@ namespace SuperEmailSender
             }
 
             var lookup = new LookupClient();
-            var result = await lookup.QueryAsync(ST_txt_trackingDomain.Text.Trim(), QueryType.CNAME);
+            IDnsQueryResponse result = null;
+            try
+            {
+                result = await lookup.QueryAsync(ST_txt_trackingDomain.Text.Trim(), QueryType.CNAME);
+            }
+            catch (Exception)
+            {
+                // Offline, a DNS timeout or a name the resolver refuses finds no CNAME record.
+            }
             ST_Btn_verifyTrackingDomain.Enabled = true;
 
             // A CNAME counts if its target contains the service name in any letter case, so a
             // deeper name under the service domain also passes.
-            bool valid = result.Answers.CnameRecords()
+            bool valid = result != null && result.Answers.CnameRecords()
                 .Any(aRecord => aRecord.CanonicalName.Value.ToLower().Contains("tracking-service.example"));
             if (valid)
             {

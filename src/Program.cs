@@ -15,7 +15,8 @@ namespace SuperEmailSender
         {
             //Модуль Config
             Configuration objConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
-            ConfigurationSectionGroup objConfigGroup1 = objConfig.SectionGroups[0];
+            // The application's own settings group; the first group may be one the framework declares.
+            ConfigurationSectionGroup objConfigGroup1 = objConfig.SectionGroups["userSettings"];
             if (objConfigGroup1 != null)
             {
                 foreach (ConfigurationSection z in objConfigGroup1.Sections)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -278,8 +279,10 @@ namespace Tests
         }
 
         /// <summary>
-        /// Opens and unsubscribes made from the delivered messages show on the tracking page; after
-        /// a restart (settings read again) the sync marks the unsubscriber, whom the rerun leaves out.
+        /// Opens and unsubscribes made from the delivered messages (two templates, picked at
+        /// random) show on the tracking page, where a campaign with nothing sent yet shows 0; after
+        /// a restart (settings read again) the sync, in a day-first culture, marks the
+        /// unsubscriber, whom the rerun leaves out.
         /// </summary>
         [Fact]
         public void TrackedOpensAndUnsubscribesShowAndSyncedUnsubscribersAreLeftOutOfTheRerun()
@@ -287,8 +290,19 @@ namespace Tests
             int id;
             using (var app = Start(out _, 3))
             {
+                var templates = app.Get<DbWrapperTemplates>("_templateDb");
+                var welcome = templates.GetAllTemplates().Single();
+                templates.AddTemplate("Again", welcome.Subject, welcome.HtmlBody, "", welcome.ParentId);
+                app.Call("CB_LoadEmailTemplates");
                 app.Ui(() => app.Get<RadCheckBox>("ST_CheckBox_EnableOpenTracking").Checked = true);
                 id = Create(app, "Tracked", false, 0, AddService(app, DeliveryServiceType.Smtp));
+                // As a run stopped before its first message leaves it: recipients counted, none sent.
+                Campaigns(app).UpdateCampaignRecipientsCount(3, id);
+                Campaigns(app).UpdateCampaignStatus(4, id);
+                app.Click("TR_Btn_LoadCampaigns");
+                app.Click("TR_BtnRefresh");
+                Assert.Empty(LogsTests.ErrorCodes());
+                Campaigns(app).UpdateCampaignStatus(0, id);
                 Assert.Equal(3, Run(app, id).SentEmails);
                 AppHost.WaitFor(() => Mail().Count == 3);
                 string Link(string to, string path) => Regex.Match(Mail().Single(m => m.To.Mailboxes.Single().Address == to).HtmlBody, "http[^\"\\s<]*" + path + "[^\"\\s<]*").Value;
@@ -302,7 +316,9 @@ namespace Tests
             SuperEmailSender.Properties.Settings.Default.Reload();
             using (var app = new AppHost(freshData: false).Licensed())
             {
-                app.Click("ST_BtnHandleUnsubs");
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                try { app.Click("ST_BtnHandleUnsubs"); }
+                finally { CultureInfo.DefaultThreadCurrentCulture = null; }
                 Assert.Empty(LogsTests.ErrorCodes());
                 app.Click("CP_Btn_Refresh");
                 Select(app, id);
@@ -324,13 +340,21 @@ namespace Tests
             Assert.Equal("", Sizes(0, 2));
 
             using var app = Start(out _, 5);
-            var id = Create(app, "Rotation", false, 0, AddService(app, DeliveryServiceType.Smtp, "a"), AddService(app, DeliveryServiceType.Smtp, "b"));
+            int a = AddService(app, DeliveryServiceType.Smtp, "a"), b = AddService(app, DeliveryServiceType.Smtp, "b");
+            var id = Create(app, "Rotation", false, 0, a, b);
             var c = Run(app, id);
             Assert.Equal((3, true, 3), (c.Status, c.SmtpRotation, c.ThreadCount));
             // 5 contacts over 2 services: chunks of 2, 2 and 1; service b sends the last two.
             Assert.Equal("2,2,1", string.Join(",", Enumerable.Range(0, 3).Select(t => Sent(app, id, t))));
             AppHost.WaitFor(() => Mail().Count == 5);
             Assert.Equal("a@example.com:2,b@example.com:3", string.Join(",", Mail().GroupBy(m => m.From.Mailboxes.Single().Address).OrderBy(g => g.Key).Select(g => g.Key + ":" + g.Count())));
+
+            // 5 contacts over 3 services: five chunks of 1, the services taken in turn, the last chunk on c.
+            id = Create(app, "Rotation3", false, 0, a, b, AddService(app, DeliveryServiceType.Smtp, "c"));
+            c = Run(app, id);
+            Assert.Equal((3, 5, 5), (c.Status, c.ThreadCount, c.SentEmails));
+            AppHost.WaitFor(() => Mail().Count == 10);
+            Assert.Equal("a@example.com:2,b@example.com:1,c@example.com:2", string.Join(",", Mail().Skip(5).GroupBy(m => m.From.Mailboxes.Single().Address).OrderBy(g => g.Key).Select(g => g.Key + ":" + g.Count())));
         }
 
         [Fact]
@@ -378,7 +402,9 @@ namespace Tests
             Select(app, id);
             app.Click("CS_Btn_RunCampaign");
             Assert.Equal("running", Status(app, id));
-            app.Click("CP_Btn_Stop"); // its worker waits until the send thread has stopped
+            // Its worker waits until the send thread has stopped; a second click meanwhile does nothing.
+            app.Ui(() => { app.Get<Button>("CP_Btn_Stop").PerformClick(); app.Get<Button>("CP_Btn_Stop").PerformClick(); });
+            app.WaitWorkers();
             var c = Campaigns(app).GetCampaign(id);
             Assert.Equal((4, 1, false), (c.Status, c.SentEmails, c.StoppingFlag));
             Assert.Equal(1, Sent(app, id, 0));

@@ -1,4 +1,6 @@
+using System.ComponentModel;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
 using SuperEmailSender;
@@ -57,6 +59,15 @@ namespace Tests
             Until(app, () => app.LastDialog == "Operation Done!");
             Assert.Equal(new[] { "First Name,Last Name,Email,Website,Blocked,Subscribed", "F,L,a@example.com,site,False,True", "F,L,\"b,c@example.com\",site,False,True" },
                 File.ReadAllLines(file));
+
+            // A file that cannot be written is reported, not announced as done.
+            app.Ui(() =>
+            {
+                typeof(MainFrm).GetField("LM_exportFileName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(app.Form, Path.Combine(AppHost.DataDir, "missing", "export.csv"));
+                app.Get<BackgroundWorker>("LM_backgroundWorker_ExportList").RunWorkerAsync();
+            });
+            Until(app, () => app.LastDialog != "Operation Done!");
+            Assert.StartsWith("Error Exporting Contacts (", app.LastDialog);
         }
 
         [Fact]
@@ -87,9 +98,19 @@ namespace Tests
             var id = Seed(app, "a@example.com", "b@example.com", "a@example.com", "a@example.com");
             app.Click("LM_Btn_LoadContacts");
             app.Click("LM_Btn_removeDuplicates");
-            Until(app, () => Counts(app) == "2 0 0");
-            Assert.Contains("Remove Duplicates Operation Finished", app.Dialogs);
+            Until(app, () => app.Dialogs.Contains("Remove Duplicates Operation Finished"));
+            app.Click("LM_Btn_LoadContacts"); // the option to reload after a change is off
+            Assert.Equal("2 0 0", Counts(app));
             Assert.Equal(new[] { 1, 2 }, new DbWrapperEmails().GetContactsByEmailList(id).Select(c => c.Id));
+
+            // A list file that cannot be read is reported as an error, not as finished.
+            new DbWrapperEmails().AddContact("b@example.com", "F", "L", "site", id);
+            app.Click("LM_Btn_LoadContacts");
+            File.WriteAllText(Path.Combine(AppHost.DataDir, "segments", id + "_SEGMENT"), new string('x', 8192)); // one page of no database
+            app.Dialogs.Clear();
+            app.Click("LM_Btn_removeDuplicates");
+            Until(app, () => app.Dialogs.Count > 1);
+            Assert.Equal("Remove Duplicates Operation Error, Please contact support", app.Dialogs[1]);
         }
 
         [Fact]

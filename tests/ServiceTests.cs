@@ -32,7 +32,7 @@ namespace Tests
             Assert.False(gmailOffered);
             using var db = new DbWrapperSmtp();
             Assert.Equal(2, db.GetAllDeliveryServices().Count());
-            Assert.Equal(2525, db.GetSmtpServerByParentId(1).PortNumber);
+            Assert.Equal((2525, MailKit.Security.SecureSocketOptions.Auto), (db.GetSmtpServerByParentId(1).PortNumber, db.GetSmtpServerByParentId(1).SecureConnection));
             Assert.Equal("client-1", db.GetGsuiteServiceByParentId(2).ClientId);
             Assert.False(string.IsNullOrEmpty(db.GetGsuiteServiceByParentId(2).Token));
         }

@@ -106,6 +106,8 @@ namespace Tests
 
             Assert.Equal("False,tracking-service.example,True", Verify("mail.shop.test"));
             Assert.StartsWith("Cannot find a valid CNAME record for mail.shop.test!", app.LastDialog);
+            Assert.Equal("False,tracking-service.example,True", Verify("track..shop.test")); // a name the lookup refuses
+            Assert.StartsWith("Cannot find a valid CNAME record for track..shop.test!", app.LastDialog);
             Assert.Equal("True,track.shop.test,False", Verify("track.shop.test"));
         }
 

@@ -46,6 +46,13 @@ namespace Tests
             Assert.Equal(new[] { "Offer" }, BuilderTemplates(app));
             using var db = new DbWrapperTemplates();
             Assert.Equal("Offer", db.GetAllTemplates().Single().TemplateName);
+
+            // Renaming the second template keeps it selected.
+            Add(app, "TP_Btn_AddTemplate", "Promo");
+            Select(app, 1);
+            Add(app, "TP_Btn_RenameTemplate", "Sale");
+            Assert.Equal(new[] { "Offer", "Sale" }, Templates(app));
+            Assert.Equal("Sale", app.Ui(() => app.Get<ListView>("TP_ListViewMain_TemplatesList").SelectedItems.Cast<ListViewItem>().Single().Text));
         }
 
         [Fact]
