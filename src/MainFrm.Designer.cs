@@ -204,7 +204,7 @@ public partial class MainFrm
 
     private IContainer components = null;
 
-    // Dispose(bool) is in MainFrm.9.cs.
+    // Dispose(bool) is in MainFrm.TrackingAndLinks.cs.
 
     /// <summary>
     ///     Required method for Designer support - do not modify
