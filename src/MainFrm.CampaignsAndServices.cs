@@ -334,7 +334,7 @@ namespace SuperEmailSender
         /// Archives the selected campaign rather than deleting it. The confirmation text says it
         /// can still be reached from the Logs section.
         /// </summary>
-        private void CP_Btn_DeleteCampaign_Click(object sender, EventArgs e)
+        private void CP_Btn_ArchiveCampaign_Click(object sender, EventArgs e)
         {
             try
             {

@@ -116,7 +116,7 @@ public partial class MainFrm
     private RadButton LOG_Btn_DeleteCampaign;
     private RadButton LOG_Btn_ClearLogs;
     private RadButton LOG_Btn_CreateListFromUnDelivered;
-    private PictureBox pictureBox6;
+    private PictureBox SL_picAd;
     private RadGridView LOG_radGridView_CampaingsList;
     private Label LOG_Lbl_Campaign;
     private RadLabel LOG_lbl_SelectedCampaign;
@@ -342,7 +342,7 @@ public partial class MainFrm
         LOG_Btn_DeleteCampaign = new RadButton();
         LOG_Btn_ClearLogs = new RadButton();
         LOG_Btn_CreateListFromUnDelivered = new RadButton();
-        pictureBox6 = new PictureBox();
+        SL_picAd = new PictureBox();
         LOG_radGridView_CampaingsList = new RadGridView();
         LOG_Lbl_Campaign = new Label();
         LOG_lbl_SelectedCampaign = new RadLabel();
@@ -435,7 +435,7 @@ public partial class MainFrm
         ((ISupportInitialize)LM_picAd).BeginInit();
         ((ISupportInitialize)DS_picAd).BeginInit();
         ((ISupportInitialize)TP_picAd).BeginInit();
-        ((ISupportInitialize)pictureBox6).BeginInit();
+        ((ISupportInitialize)SL_picAd).BeginInit();
         ((ISupportInitialize)ST_pic_Loading).BeginInit();
         ((ISupportInitialize)ST_Pic_UnSubHandle).BeginInit();
         ((ISupportInitialize)ST_picLoadingVerifyDomain).BeginInit();
@@ -602,7 +602,7 @@ public partial class MainFrm
         radPageViewPageSL.Controls.Add(LOG_Btn_DeleteCampaign);
         radPageViewPageSL.Controls.Add(LOG_Btn_ClearLogs);
         radPageViewPageSL.Controls.Add(LOG_Btn_CreateListFromUnDelivered);
-        radPageViewPageSL.Controls.Add(pictureBox6);
+        radPageViewPageSL.Controls.Add(SL_picAd);
         radPageViewPageSL.Controls.Add(LOG_radGridView_CampaingsList);
         radPageViewPageSL.Controls.Add(LOG_Lbl_Campaign);
         radPageViewPageSL.Controls.Add(LOG_lbl_SelectedCampaign);
@@ -721,7 +721,7 @@ public partial class MainFrm
         CB_picAd.Size = new Size(350, 98);
         CB_picAd.SizeMode = PictureBoxSizeMode.Zoom;
         CB_picAd.TabStop = false;
-        CB_picAd.Click += pictureBox1_Click;
+        CB_picAd.Click += CB_picAd_Click;
         // 
         // CB_CheckBox_SimulationMode
         // 
@@ -983,7 +983,7 @@ public partial class MainFrm
         CP_Btn_ArchiveCampaign.Size = new Size(100, 26);
         CP_Btn_ArchiveCampaign.TabIndex = 3;
         CP_Btn_ArchiveCampaign.Text = "Archive";
-        CP_Btn_ArchiveCampaign.Click += CP_Btn_DeleteCampaign_Click;
+        CP_Btn_ArchiveCampaign.Click += CP_Btn_ArchiveCampaign_Click;
         // 
         // CP_Btn_Delete
         // 
@@ -1094,7 +1094,7 @@ public partial class MainFrm
         CP_PicAd.Size = new Size(175, 450);
         CP_PicAd.SizeMode = PictureBoxSizeMode.Zoom;
         CP_PicAd.TabStop = false;
-        CP_PicAd.Click += pictureBoxAd3_Click;
+        CP_PicAd.Click += CP_PicAd_Click;
         // 
         // LM_Lbl_List
         // 
@@ -1208,7 +1208,7 @@ public partial class MainFrm
         LM_Btn_ImportContacts.Size = new Size(100, 26);
         LM_Btn_ImportContacts.TabIndex = 2;
         LM_Btn_ImportContacts.Text = "Import CSV";
-        LM_Btn_ImportContacts.Click += RadButton6_Click;
+        LM_Btn_ImportContacts.Click += LM_Btn_ImportContacts_Click;
         // 
         // LM_Btn_DeleteContacts
         // 
@@ -1337,7 +1337,7 @@ public partial class MainFrm
         LM_picAd.Size = new Size(162, 578);
         LM_picAd.SizeMode = PictureBoxSizeMode.Zoom;
         LM_picAd.TabStop = false;
-        LM_picAd.Click += pictureBox2_Click;
+        LM_picAd.Click += LM_picAd_Click;
         // 
         // radButtonAddSMTP
         // 
@@ -1399,7 +1399,7 @@ public partial class MainFrm
         DS_picAd.Size = new Size(165, 575);
         DS_picAd.SizeMode = PictureBoxSizeMode.Zoom;
         DS_picAd.TabStop = false;
-        DS_picAd.Click += pictureBox4_Click;
+        DS_picAd.Click += DS_picAd_Click;
         // 
         // TP_Lbl_Category
         // 
@@ -1434,7 +1434,7 @@ public partial class MainFrm
         TP_Btn_RenameCategory.Size = new Size(85, 26);
         TP_Btn_RenameCategory.TabIndex = 2;
         TP_Btn_RenameCategory.Text = "Rename";
-        TP_Btn_RenameCategory.Click += radButton5_Click;
+        TP_Btn_RenameCategory.Click += TP_Btn_RenameCategory_Click;
         // 
         // TP_Btn_DeleteCategory
         // 
@@ -1458,7 +1458,7 @@ public partial class MainFrm
         TP_ListViewMain_TemplatesList.Size = new Size(265, 500);
         TP_ListViewMain_TemplatesList.TabIndex = 4;
         TP_ListViewMain_TemplatesList.View = View.Details;
-        TP_ListViewMain_TemplatesList.SelectedIndexChanged += EM_Tp_ListViewMain_SelectedIndexChanged;
+        TP_ListViewMain_TemplatesList.SelectedIndexChanged += TP_ListViewMain_TemplatesList_SelectedIndexChanged;
         // 
         // TP_Btn_AddTemplate
         // 
@@ -1501,7 +1501,7 @@ public partial class MainFrm
         TP_TxtBx_SubjectLine.Name = "TP_TxtBx_SubjectLine";
         TP_TxtBx_SubjectLine.Size = new Size(585, 20);
         TP_TxtBx_SubjectLine.TabIndex = 8;
-        TP_TxtBx_SubjectLine.TextChanged += Em_tp_SubjectTxt_TextChanged;
+        TP_TxtBx_SubjectLine.TextChanged += TP_TxtBx_SubjectLine_TextChanged;
         // 
         // TP_WinEditor_TemplateEditor
         // 
@@ -1509,7 +1509,7 @@ public partial class MainFrm
         TP_WinEditor_TemplateEditor.Name = "TP_WinEditor_TemplateEditor";
         TP_WinEditor_TemplateEditor.Size = new Size(660, 570);
         TP_WinEditor_TemplateEditor.TabIndex = 9;
-        TP_WinEditor_TemplateEditor.HtmlChanged += WinFormHtmlEditorTemplates_HtmlChanged;
+        TP_WinEditor_TemplateEditor.HtmlChanged += TP_WinEditor_TemplateEditor_HtmlChanged;
         // 
         // TP_picAd
         // 
@@ -1520,7 +1520,7 @@ public partial class MainFrm
         TP_picAd.Size = new Size(180, 600);
         TP_picAd.SizeMode = PictureBoxSizeMode.Zoom;
         TP_picAd.TabStop = false;
-        TP_picAd.Click += pictureBox3_Click;
+        TP_picAd.Click += TP_picAd_Click;
         // 
         // LOG_Btn_LoadCampaings
         // 
@@ -1556,18 +1556,18 @@ public partial class MainFrm
         LOG_Btn_CreateListFromUnDelivered.Size = new Size(160, 26);
         LOG_Btn_CreateListFromUnDelivered.TabIndex = 3;
         LOG_Btn_CreateListFromUnDelivered.Text = "List From Undelivered";
-        LOG_Btn_CreateListFromUnDelivered.Click += LOG_Btn_CreateListFromUnDelivered_Click_1;
+        LOG_Btn_CreateListFromUnDelivered.Click += LOG_Btn_CreateListFromUnDelivered_Click;
         // 
-        // pictureBox6
+        // SL_picAd
         // 
-        pictureBox6.BorderStyle = BorderStyle.FixedSingle;
-        pictureBox6.Cursor = Cursors.Hand;
-        pictureBox6.Location = new Point(560, 5);
-        pictureBox6.Name = "pictureBox6";
-        pictureBox6.Size = new Size(580, 34);
-        pictureBox6.SizeMode = PictureBoxSizeMode.Zoom;
-        pictureBox6.TabStop = false;
-        pictureBox6.Click += pictureBox6_Click;
+        SL_picAd.BorderStyle = BorderStyle.FixedSingle;
+        SL_picAd.Cursor = Cursors.Hand;
+        SL_picAd.Location = new Point(560, 5);
+        SL_picAd.Name = "SL_picAd";
+        SL_picAd.Size = new Size(580, 34);
+        SL_picAd.SizeMode = PictureBoxSizeMode.Zoom;
+        SL_picAd.TabStop = false;
+        SL_picAd.Click += SL_picAd_Click;
         // 
         // LOG_radGridView_CampaingsList
         // 
@@ -2020,7 +2020,7 @@ public partial class MainFrm
         TR_Btn_LoadCampaigns.Size = new Size(130, 26);
         TR_Btn_LoadCampaigns.TabIndex = 0;
         TR_Btn_LoadCampaigns.Text = "Load Campaigns";
-        TR_Btn_LoadCampaigns.Click += radButton2_Click;
+        TR_Btn_LoadCampaigns.Click += TR_Btn_LoadCampaigns_Click;
         // 
         // TR_BtnRefresh
         // 
@@ -2110,7 +2110,7 @@ public partial class MainFrm
         TR_PicAd.Size = new Size(150, 575);
         TR_PicAd.SizeMode = PictureBoxSizeMode.Zoom;
         TR_PicAd.TabStop = false;
-        TR_PicAd.Click += pictureBox5_Click;
+        TR_PicAd.Click += TR_PicAd_Click;
         // 
         // radStatusStrip1
         // 
@@ -2204,8 +2204,8 @@ public partial class MainFrm
         // 
         // LM_backgroundWorker_DeleteEmailLIst
         // 
-        LM_backgroundWorker_DeleteEmailLIst.DoWork += EM_backgroundWorker_DeleteEmailLIst_DoWork;
-        LM_backgroundWorker_DeleteEmailLIst.RunWorkerCompleted += EM_backgroundWorker_DeleteEmailLIst_RunWorkerCompleted;
+        LM_backgroundWorker_DeleteEmailLIst.DoWork += LM_backgroundWorker_DeleteEmailLIst_DoWork;
+        LM_backgroundWorker_DeleteEmailLIst.RunWorkerCompleted += LM_backgroundWorker_DeleteEmailLIst_RunWorkerCompleted;
         // 
         // LM_backgroundWorker_ExportList
         // 
@@ -2262,7 +2262,7 @@ public partial class MainFrm
         ((ISupportInitialize)LM_picAd).EndInit();
         ((ISupportInitialize)DS_picAd).EndInit();
         ((ISupportInitialize)TP_picAd).EndInit();
-        ((ISupportInitialize)pictureBox6).EndInit();
+        ((ISupportInitialize)SL_picAd).EndInit();
         ((ISupportInitialize)ST_pic_Loading).EndInit();
         ((ISupportInitialize)ST_Pic_UnSubHandle).EndInit();
         ((ISupportInitialize)ST_picLoadingVerifyDomain).EndInit();

@@ -302,7 +302,7 @@ namespace SuperEmailSender
         #endregion
         #region Import Contacts From CSV File
 
-        private void RadButton6_Click(object sender, EventArgs e)
+        private void LM_Btn_ImportContacts_Click(object sender, EventArgs e)
         {
             // Import has the same per-list limit as adding a single contact.
             if (int.Parse(this.lblemailsCount.Text) > Properties.Settings.Default.l_contactslimit - 1)

@@ -376,7 +376,7 @@ namespace SuperEmailSender
         /// Opens a modal form that builds a list from the selected campaign's undelivered
         /// addresses.
         /// </summary>
-        private void LOG_Btn_CreateListFromUnDelivered_Click_1(object sender, EventArgs e)
+        private void LOG_Btn_CreateListFromUnDelivered_Click(object sender, EventArgs e)
         {
             if (LOG_radGridView_CampaingsList.SelectedRows.Count <= 0) return;
 

@@ -162,7 +162,7 @@ namespace SuperEmailSender
             }
         }
 
-        private void EM_Tp_ListViewMain_SelectedIndexChanged(object sender, EventArgs e)
+        private void TP_ListViewMain_TemplatesList_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (TP_ListViewMain_TemplatesList.SelectedItems.Count > 0)
             {
@@ -179,7 +179,7 @@ namespace SuperEmailSender
             }
         }
 
-        private void Em_tp_SubjectTxt_TextChanged(object sender, EventArgs e)
+        private void TP_TxtBx_SubjectLine_TextChanged(object sender, EventArgs e)
         {
         }
 
@@ -187,7 +187,7 @@ namespace SuperEmailSender
         /// Every body change is written straight to the database for the selected template,
         /// together with the current subject text and both the body and full document HTML.
         /// </summary>
-        private void WinFormHtmlEditorTemplates_HtmlChanged(object sender, EventArgs e)
+        private void TP_WinEditor_TemplateEditor_HtmlChanged(object sender, EventArgs e)
         {
             if (TP_ListViewMain_TemplatesList.SelectedItems.Count > 0)
                 _templateDb.UpdateTemplateContent(TP_TxtBx_SubjectLine.Text,
@@ -196,7 +196,7 @@ namespace SuperEmailSender
                     int.Parse(TP_ListViewMain_TemplatesList.SelectedItems[0].Tag.ToString()));
         }
 
-        private void radButton5_Click(object sender, EventArgs e)
+        private void TP_Btn_RenameCategory_Click(object sender, EventArgs e)
         {
             if (TP_Combo_templateCategories.Items.Count == 0) return;
             var name = Interaction.InputBox("Edit Category Name", "Category Name",
@@ -484,14 +484,14 @@ namespace SuperEmailSender
             }
         }
 
-        private void EM_backgroundWorker_DeleteEmailLIst_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        private void LM_backgroundWorker_DeleteEmailLIst_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             // The result is kept in a field and read in RunWorkerCompleted to choose the success
             // or error message.
             LM_DeleteFlag = _listsDb.DeleteEmailList(int.Parse(LM_Combo_Lists.SelectedItem.Tag.ToString()));
         }
 
-        private void EM_backgroundWorker_DeleteEmailLIst_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        private void LM_backgroundWorker_DeleteEmailLIst_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             // The flag is false only while both list controls are refilled. It is true again
             // before the final selection change at the end.

@@ -111,7 +111,7 @@ namespace SuperEmailSender
             EnableTrackingControls(false);
         }
 
-        private void radButton2_Click(object sender, EventArgs e)
+        private void TR_Btn_LoadCampaigns_Click(object sender, EventArgs e)
         {
             //Refresh Campaings List
             LoadAllCampaignsFromArchive();
@@ -270,39 +270,39 @@ namespace SuperEmailSender
 
         }
 
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void CB_picAd_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://short-links.example/super-email-sender-ad2");
         }
 
-        private void pictureBoxAd3_Click(object sender, EventArgs e)
+        private void CP_PicAd_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://short-links.example/super-email-sender-ad3");
         }
 
-        private void pictureBox2_Click(object sender, EventArgs e)
+        private void LM_picAd_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://short-links.example/super-email-sender-ad4");
         }
 
-        private void pictureBox3_Click(object sender, EventArgs e)
+        private void TP_picAd_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://short-links.example/super-email-sender-ad5");
         }
 
-        private void pictureBox4_Click(object sender, EventArgs e)
+        private void DS_picAd_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("http://short-links.example/super-email-sender-ad6");
         }
 
-        private void pictureBox5_Click(object sender, EventArgs e)
+        private void TR_PicAd_Click(object sender, EventArgs e)
         {
-            // Opens the same link as pictureBoxAd3.
+            // Opens the same link as TP_picAd_Click.
             System.Diagnostics.Process.Start("http://short-links.example/super-email-sender-ad5");
         }
-        private void pictureBox6_Click(object sender, EventArgs e)
+        private void SL_picAd_Click(object sender, EventArgs e)
         {
-            // Opens the same link as pictureBox1.
+            // Opens the same link as CB_picAd_Click.
             System.Diagnostics.Process.Start("http://short-links.example/super-email-sender-ad2");
         }
 

@@ -19,8 +19,8 @@ namespace SuperEmailSender
         private RadButton btnGsuite;
         private Office2013LightTheme office2013LightTheme1;
         private RadButton radButtonPostal;
-        private RadButton radButton4;
-        private RadButton radButton5;
+        private RadButton radButtonSendGrid;
+        private RadButton radButtonAmazonSes;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -40,14 +40,14 @@ namespace SuperEmailSender
         /// <summary>
         /// Unlike the other choices, this and SendGrid pass no showAds value.
         /// </summary>
-        private void radButton5_Click(object sender, EventArgs e)
+        private void radButtonAmazonSes_Click(object sender, EventArgs e)
         {
             var frm = new AddAmazonSesForm() { IsEditing = false, UserId = 0 };
             frm.ShowDialog();
             this.Close();
         }
 
-        private void radButton4_Click(object sender, EventArgs e)
+        private void radButtonSendGrid_Click(object sender, EventArgs e)
         {
             var frm = new SuperEmailSender.Forms.AddSendGridForm() { IsEditing = false, UserId = 0 };
             frm.ShowDialog();
@@ -57,7 +57,7 @@ namespace SuperEmailSender
         /// <summary>
         /// Handles the Postal API button.
         /// </summary>
-        private void radButton1_Click(object sender, EventArgs e)
+        private void radButtonPostal_Click(object sender, EventArgs e)
         {
             var frm = new AddPostalApiFrm() { IsEditing = false, UserId = 0, showAds = this.showAds };
             frm.ShowDialog();
@@ -110,48 +110,48 @@ namespace SuperEmailSender
         private void InitializeComponent()
         {
             this.office2013LightTheme1 = new Telerik.WinControls.Themes.Office2013LightTheme();
-            this.radButton5 = new Telerik.WinControls.UI.RadButton();
-            this.radButton4 = new Telerik.WinControls.UI.RadButton();
+            this.radButtonAmazonSes = new Telerik.WinControls.UI.RadButton();
+            this.radButtonSendGrid = new Telerik.WinControls.UI.RadButton();
             this.radButtonPostal = new Telerik.WinControls.UI.RadButton();
             this.btnGsuite = new Telerik.WinControls.UI.RadButton();
             this.BtnSMTP = new Telerik.WinControls.UI.RadButton();
-            ((System.ComponentModel.ISupportInitialize)(this.radButton5)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.radButton4)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.radButtonAmazonSes)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.radButtonSendGrid)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.radButtonPostal)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.btnGsuite)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.BtnSMTP)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
             this.SuspendLayout();
             // 
-            // radButton5
+            // radButtonAmazonSes
             // 
-            this.radButton5.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.radButton5.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Bold);
-            this.radButton5.Image = global::SuperEmailSender.Properties.Resources.Untitled_design__21_;
-            this.radButton5.ImageAlignment = System.Drawing.ContentAlignment.MiddleCenter;
-            this.radButton5.Location = new System.Drawing.Point(176, 230);
-            this.radButton5.Name = "radButton5";
-            this.radButton5.Size = new System.Drawing.Size(141, 94);
-            this.radButton5.TabIndex = 6;
-            this.radButton5.Text = "Amazon SES API";
-            this.radButton5.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.radButton5.ThemeName = "Office2013Light";
-            this.radButton5.Click += new System.EventHandler(this.radButton5_Click);
+            this.radButtonAmazonSes.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.radButtonAmazonSes.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Bold);
+            this.radButtonAmazonSes.Image = global::SuperEmailSender.Properties.Resources.Untitled_design__21_;
+            this.radButtonAmazonSes.ImageAlignment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.radButtonAmazonSes.Location = new System.Drawing.Point(176, 230);
+            this.radButtonAmazonSes.Name = "radButtonAmazonSes";
+            this.radButtonAmazonSes.Size = new System.Drawing.Size(141, 94);
+            this.radButtonAmazonSes.TabIndex = 6;
+            this.radButtonAmazonSes.Text = "Amazon SES API";
+            this.radButtonAmazonSes.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.radButtonAmazonSes.ThemeName = "Office2013Light";
+            this.radButtonAmazonSes.Click += new System.EventHandler(this.radButtonAmazonSes_Click);
             // 
-            // radButton4
+            // radButtonSendGrid
             // 
-            this.radButton4.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.radButton4.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Bold);
-            this.radButton4.Image = global::SuperEmailSender.Properties.Resources.Untitled_design__22_;
-            this.radButton4.ImageAlignment = System.Drawing.ContentAlignment.MiddleCenter;
-            this.radButton4.Location = new System.Drawing.Point(17, 230);
-            this.radButton4.Name = "radButton4";
-            this.radButton4.Size = new System.Drawing.Size(141, 94);
-            this.radButton4.TabIndex = 5;
-            this.radButton4.Text = "Sendgrid API";
-            this.radButton4.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.radButton4.ThemeName = "Office2013Light";
-            this.radButton4.Click += new System.EventHandler(this.radButton4_Click);
+            this.radButtonSendGrid.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.radButtonSendGrid.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Bold);
+            this.radButtonSendGrid.Image = global::SuperEmailSender.Properties.Resources.Untitled_design__22_;
+            this.radButtonSendGrid.ImageAlignment = System.Drawing.ContentAlignment.MiddleCenter;
+            this.radButtonSendGrid.Location = new System.Drawing.Point(17, 230);
+            this.radButtonSendGrid.Name = "radButtonSendGrid";
+            this.radButtonSendGrid.Size = new System.Drawing.Size(141, 94);
+            this.radButtonSendGrid.TabIndex = 5;
+            this.radButtonSendGrid.Text = "Sendgrid API";
+            this.radButtonSendGrid.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.radButtonSendGrid.ThemeName = "Office2013Light";
+            this.radButtonSendGrid.Click += new System.EventHandler(this.radButtonSendGrid_Click);
             // 
             // radButtonPostal
             // 
@@ -166,7 +166,7 @@ namespace SuperEmailSender
             this.radButtonPostal.Text = "Postal API";
             this.radButtonPostal.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             this.radButtonPostal.ThemeName = "Office2013Light";
-            this.radButtonPostal.Click += new System.EventHandler(this.radButton1_Click);
+            this.radButtonPostal.Click += new System.EventHandler(this.radButtonPostal_Click);
             // 
             // btnGsuite
             // 
@@ -203,8 +203,8 @@ namespace SuperEmailSender
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(457, 122);
-            this.Controls.Add(this.radButton5);
-            this.Controls.Add(this.radButton4);
+            this.Controls.Add(this.radButtonAmazonSes);
+            this.Controls.Add(this.radButtonSendGrid);
             this.Controls.Add(this.radButtonPostal);
             this.Controls.Add(this.btnGsuite);
             this.Controls.Add(this.BtnSMTP);
@@ -216,8 +216,8 @@ namespace SuperEmailSender
             this.Text = "Select Service to Add:";
             this.ThemeName = "Office2013Light";
             this.Load += new System.EventHandler(this.SmtpServiceSelectFrm_Load);
-            ((System.ComponentModel.ISupportInitialize)(this.radButton5)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.radButton4)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.radButtonAmazonSes)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.radButtonSendGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.radButtonPostal)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.btnGsuite)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.BtnSMTP)).EndInit();

@@ -22,12 +22,12 @@ namespace Tests
         public void ServicesAddedThroughTheChooserAndEditedShowInTheList()
         {
             using var app = new AppHost().Licensed();
-            AddService<AddAmazonSesForm>(app, "radButton5", f =>
+            AddService<AddAmazonSesForm>(app, "radButtonAmazonSes", f =>
             {
                 Fill(f, "Ses", "ses@example.com", "textBoxAccessKey", "AK", "textBoxSecret", "SK");
                 Field<RadDropDownList>(f, "CB_DropList_Region").SelectedIndex = 2;
             });
-            AddService<AddSendGridForm>(app, "radButton4", f => Fill(f, "Grid", "grid@example.com", "textBoxApiKey", "SG.1"));
+            AddService<AddSendGridForm>(app, "radButtonSendGrid", f => Fill(f, "Grid", "grid@example.com", "textBoxApiKey", "SG.1"));
             AddService<AddPostalApiFrm>(app, "radButtonPostal", f =>
                 Fill(f, "Post", "post@example.com", "textBoxServerAddress", "http://127.0.0.1:8025/", "textBoxApiKey", "PK"));
 
