@@ -384,42 +384,42 @@ namespace SuperEmailSender
                     // The Tag carries the delivery-service id, which edit and delete read back.
                     // Sub-item order matters because the handlers read the service type from index
                     // 1.
-                    ListViewDataItem newSmtp = new ListViewDataItem
+                    ListViewDataItem serviceItem = new ListViewDataItem
                     {
                         Tag = s.Id,
                         ImageIndex = 0
                     };
 
-                    newSmtp.SubItems.Add(s.FriendlyName);
-                    newSmtp.SubItems.Add(s.ServiceType);
-                    newSmtp.SubItems.Add(s.FromAddress);
-                    newSmtp.SubItems.Add(s.FromName);
-                    newSmtp.SubItems.Add(s.ReplyTo);
+                    serviceItem.SubItems.Add(s.FriendlyName);
+                    serviceItem.SubItems.Add(s.ServiceType);
+                    serviceItem.SubItems.Add(s.FromAddress);
+                    serviceItem.SubItems.Add(s.FromName);
+                    serviceItem.SubItems.Add(s.ReplyTo);
                     // The sent total is formatted with the invariant culture so the list shows the
                     // same digits whatever the user's locale is.
-                    newSmtp.SubItems.Add(s.TotalSent.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    serviceItem.SubItems.Add(s.TotalSent.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                     _helpers.InvokeIfRequired(radListViewSMTPs, () =>
                     {
-                        radListViewSMTPs.Items.Add(newSmtp);
+                        radListViewSMTPs.Items.Add(serviceItem);
                     });
 
                     //campaign wizard Delivery Services Selection List
-                    ListViewDataItem newSmtp2 = new ListViewDataItem
+                    ListViewDataItem builderServiceItem = new ListViewDataItem
                     {
                         Tag = s.Id,
                         ImageIndex = 0
                     };
-                    newSmtp2.SubItems.Add(s.FriendlyName);
-                    newSmtp2.SubItems.Add(s.ServiceType);
-                    newSmtp2.SubItems.Add(s.FromAddress);
-                    newSmtp2.SubItems.Add(s.FromName);
-                    newSmtp2.SubItems.Add(s.ReplyTo);
-                    newSmtp2.SubItems.Add(s.TotalSent.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    builderServiceItem.SubItems.Add(s.FriendlyName);
+                    builderServiceItem.SubItems.Add(s.ServiceType);
+                    builderServiceItem.SubItems.Add(s.FromAddress);
+                    builderServiceItem.SubItems.Add(s.FromName);
+                    builderServiceItem.SubItems.Add(s.ReplyTo);
+                    builderServiceItem.SubItems.Add(s.TotalSent.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                     _helpers.InvokeIfRequired(CB_List_SmtpServices, () =>
                     {
-                        CB_List_SmtpServices.Items.Add(newSmtp2);
+                        CB_List_SmtpServices.Items.Add(builderServiceItem);
                     });
                 }
             }
@@ -471,33 +471,33 @@ namespace SuperEmailSender
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.Smtp)
                 {
                     int selectedServerId = _smtpDb.GetSmtpServerByParentId((int)radListViewSMTPs.SelectedItem.Tag).Id;
-                    AddServerFrm newSmtp = new AddServerFrm { IsEditing = true, ServerId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
-                    newSmtp.ShowDialog();
+                    AddServerFrm editForm = new AddServerFrm { IsEditing = true, ServerId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
+                    editForm.ShowDialog();
                 }
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.AmazonSes)
                 {
                     int selectedServerId = _smtpDb.GetSesServiceByParentId((int)radListViewSMTPs.SelectedItem.Tag).Id; 
-                    AddAmazonSesForm newSmtp = new AddAmazonSesForm { IsEditing = true, SesId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
-                    newSmtp.ShowDialog();
+                    AddAmazonSesForm editForm = new AddAmazonSesForm { IsEditing = true, SesId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
+                    editForm.ShowDialog();
                 }
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.SendGrid)
                 {
                     int selectedServerId = _smtpDb.GetSendGridServiceByParentId((int)radListViewSMTPs.SelectedItem.Tag).Id;
-                    AddSendGridForm newSmtp = new AddSendGridForm {IsEditing = true, SendGridId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
-                    newSmtp.ShowDialog();
+                    AddSendGridForm editForm = new AddSendGridForm {IsEditing = true, SendGridId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
+                    editForm.ShowDialog();
                 }
 
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.Postal)
                 {
                     int selectedServerId = _smtpDb.GetPostalServiceByParentId((int)radListViewSMTPs.SelectedItem.Tag).Id;
-                    AddPostalApiFrm newSmtp = new AddPostalApiFrm { IsEditing = true, PostalId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
-                    newSmtp.ShowDialog();
+                    AddPostalApiFrm editForm = new AddPostalApiFrm { IsEditing = true, PostalId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
+                    editForm.ShowDialog();
                 }
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.Gmail)
                 {
                     int selectedServerId = _smtpDb.GetGsuiteServiceByParentId((int)radListViewSMTPs.SelectedItem.Tag).Id;
-                    AddGsuiteFrm newSmtp = new AddGsuiteFrm { IsEditing = true, GsuiteId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
-                    newSmtp.ShowDialog();
+                    AddGsuiteFrm editForm = new AddGsuiteFrm { IsEditing = true, GsuiteId = selectedServerId, DeliveryServiceId = (int)radListViewSMTPs.SelectedItem.Tag };
+                    editForm.ShowDialog();
                 }
             }
                 
@@ -623,17 +623,17 @@ namespace SuperEmailSender
                 {
                     // Each drop-down gets its own item instance. Both carry the category id in
                     // Tag.
-                    RadListDataItem newTemp = new RadListDataItem { Text = t.CategoryName, Tag = t.Id };
-                    RadListDataItem newTemp2 = new RadListDataItem { Text = t.CategoryName, Tag = t.Id };
+                    RadListDataItem categoryItem = new RadListDataItem { Text = t.CategoryName, Tag = t.Id };
+                    RadListDataItem builderCategoryItem = new RadListDataItem { Text = t.CategoryName, Tag = t.Id };
 
                     _helpers.InvokeIfRequired(TP_Combo_templateCategories, () =>
                     {
-                        TP_Combo_templateCategories.Items.Add(newTemp);
+                        TP_Combo_templateCategories.Items.Add(categoryItem);
                     });
 
                     _helpers.InvokeIfRequired(CB_DropList_TemplateCategories, () =>
                     {
-                        CB_DropList_TemplateCategories.Items.Add(newTemp2);
+                        CB_DropList_TemplateCategories.Items.Add(builderCategoryItem);
                     });
                 }
                 

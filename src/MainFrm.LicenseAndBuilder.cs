@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Newtonsoft.Json;
 using static SuperEmailSender.DB.DbWrapperCampaignLogs;
-using GelListViewItem = Telerik.WinControls.UI.ListViewDataItem;
 
 namespace SuperEmailSender
 {
@@ -183,18 +182,18 @@ namespace SuperEmailSender
                 // With ThreadsCount 0 this loop does nothing and only the main file is handled.
                 for (var i = 0; i < deletedCampaignLog.ThreadsCount; i++)
                 {
-                    var filePath2 = Application.StartupPath + "\\data\\campaigns\\" + deletedCampaignLog.CampaignId + "_" + i + "_LOG";
-                    if (System.IO.File.Exists(filePath2))
+                    var logFilePath = Application.StartupPath + "\\data\\campaigns\\" + deletedCampaignLog.CampaignId + "_" + i + "_LOG";
+                    if (System.IO.File.Exists(logFilePath))
                     {
-                        System.IO.File.Delete(filePath2);
-                        System.IO.File.Delete(filePath2 + "-log");
+                        System.IO.File.Delete(logFilePath);
+                        System.IO.File.Delete(logFilePath + "-log");
                     }
 
-                    var filePath3 = Application.StartupPath + "\\data\\campaigns\\" + deletedCampaignLog.CampaignId + "_" + i + "_SENT";
-                    if (System.IO.File.Exists(filePath3))
+                    var sentFilePath = Application.StartupPath + "\\data\\campaigns\\" + deletedCampaignLog.CampaignId + "_" + i + "_SENT";
+                    if (System.IO.File.Exists(sentFilePath))
                     {
-                        System.IO.File.Delete(filePath3);
-                        System.IO.File.Delete(filePath3 + "-log");
+                        System.IO.File.Delete(sentFilePath);
+                        System.IO.File.Delete(sentFilePath + "-log");
                     }
                 }
 
@@ -417,7 +416,7 @@ namespace SuperEmailSender
                         _smtpDb.GetPostalServiceByParentId(service.Id);
 
                     AddToLogBox("Sending Test Email using : " + service.FriendlyName, false, CB_ListBox_TestEmailLog);
-                    var mailGun = new DeliveryServices.PostalWrapper();
+                    var postal = new DeliveryServices.PostalWrapper();
 
                     var tempHeaders = new List<string>();
                     if (CB_ListBox_Headers.Items.Count > 0)
@@ -426,7 +425,7 @@ namespace SuperEmailSender
                             .Select(item => item.Text + "|" + item.SubItems[1].Text));
                     }
 
-                    var result = mailGun.SendTestEmail(service, postalService,
+                    var result = postal.SendTestEmail(service, postalService,
                             CB_TxtBx_TestEmail.Text, template, tempHeaders)
                         .Result;
 

@@ -142,12 +142,11 @@ namespace SuperEmailSender
                     MessageBox.Show("Please Select Only One Contact to Edit", "Edit Contact", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }else
                 {
-                    int listId, contactId;
                     // This cast needs the Tag to be a boxed int, unlike the other handlers, which
                     // parse the Tag's string form.
-                    listId = (int)LM_Combo_Lists.SelectedItem.Tag;
+                    int listId = (int)LM_Combo_Lists.SelectedItem.Tag;
                     // Cell 0 of each grid row holds the contact's record id.
-                    contactId = (int)LM_GridView_Emails.SelectedRows[0].Cells[0].Value;
+                    int contactId = (int)LM_GridView_Emails.SelectedRows[0].Cells[0].Value;
 
                     EditContactFrm frm = new EditContactFrm
                     {
@@ -634,7 +633,6 @@ namespace SuperEmailSender
             // Every control is set through InvokeIfRequired, so this method can be called from a
             // non-UI thread.
             this._helpers.InvokeIfRequired(this.ST_TrackBar_PerBatch, () => this.ST_TrackBar_PerBatch.Value = Properties.Settings.Default.EmailsPerBatch);
-            this._helpers.InvokeIfRequired(this.ST_TrackBar_PerBatch, () => this.ST_TrackBar_PerBatch.Value = Properties.Settings.Default.EmailsPerBatch);
             this._helpers.InvokeIfRequired(this.ST_Lbl_PerBatch, () => this.ST_Lbl_PerBatch.Text = Properties.Settings.Default.EmailsPerBatch.ToString());
             this._helpers.InvokeIfRequired(this.ST_CheckBox_LoadContactsAutomaticallyAfterContactModify, () => this.ST_CheckBox_LoadContactsAutomaticallyAfterContactModify.Checked = Properties.Settings.Default.LoadContactsAutomaticallyAfterModify);
             this._helpers.InvokeIfRequired(this.ST_CheckBox_LoadContactsAutomaticallyAfterContactModify, () => this.ST_CheckBox_LoadContactsAutomatically.Checked = Properties.Settings.Default.LoadContactsAutomatically);
@@ -646,8 +644,8 @@ namespace SuperEmailSender
 
             // A blank or whitespace-only tracking domain shows a built-in default in the text box;
             // the stored setting is not changed here.
-            string TrackingDomain = Properties.Settings.Default.TrackingDomain.Trim().Length == 0 ? "tracking.example" : Properties.Settings.Default.TrackingDomain;
-            this._helpers.InvokeIfRequired(this.ST_txt_trackingDomain, () => this.ST_txt_trackingDomain.Text = TrackingDomain);
+            string trackingDomain = Properties.Settings.Default.TrackingDomain.Trim().Length == 0 ? "tracking.example" : Properties.Settings.Default.TrackingDomain;
+            this._helpers.InvokeIfRequired(this.ST_txt_trackingDomain, () => this.ST_txt_trackingDomain.Text = trackingDomain);
             this._helpers.InvokeIfRequired(this.ST_lbl_trackingDomainVerified, () => this.ST_lbl_trackingDomainVerified.Visible = true);
         }
 

@@ -53,8 +53,7 @@ namespace SuperEmailSender
                         if (stream == null) throw new InvalidOperationException();
                         using (var readStream = new StreamReader(stream))
                         {
-                            var result = readStream.ReadToEnd();
-                            return result;
+                            return readStream.ReadToEnd();
                         }
                     }
                 }
@@ -248,9 +247,9 @@ namespace SuperEmailSender
                     return;
                 }
 
-                var path = Application.StartupPath + "\\data\\campaigns\\" + campID + "_" + LOG_dropDown_Threads.SelectedItem.Tag + "_LOG";
+                var logPath = Application.StartupPath + "\\data\\campaigns\\" + campID + "_" + LOG_dropDown_Threads.SelectedItem.Tag + "_LOG";
 
-                if (File.Exists(path))
+                if (File.Exists(logPath))
                 {
                     // Tag is the boxed int set when the thread list was built, so this cast
                     // matches it.
@@ -272,9 +271,9 @@ namespace SuperEmailSender
                     _helpers.InvokeIfRequired(LOG_radListView_SendingLog, delegate { LOG_radListView_SendingLog.DataSource = null; });
                 }
 
-                var path2 = Application.StartupPath + "\\data\\campaigns\\" + campID + "_" + LOG_dropDown_Threads.SelectedItem.Tag + "_SENT";
+                var sentPath = Application.StartupPath + "\\data\\campaigns\\" + campID + "_" + LOG_dropDown_Threads.SelectedItem.Tag + "_SENT";
 
-                if (File.Exists(path2))
+                if (File.Exists(sentPath))
                 {
                     var rec = _campaignsLogDb.GetCampaignSentRecords(campID, (int)LOG_dropDown_Threads.SelectedItem.Tag);
 

@@ -37,10 +37,10 @@ namespace SuperEmailSender
                 var makeTemplateList = templateList as EmailTemplate[] ?? templateList.ToArray();
                 foreach (var template in makeTemplateList)
                 {
-                    var newTemp1 = new ListViewItem {Text = template.TemplateName, Tag = template.Id, ImageIndex = 1};
+                    var templateItem = new ListViewItem {Text = template.TemplateName, Tag = template.Id, ImageIndex = 1};
 
                     _helpers.InvokeIfRequired(TP_ListViewMain_TemplatesList,
-                        () => TP_ListViewMain_TemplatesList.Items.Add(newTemp1));
+                        () => TP_ListViewMain_TemplatesList.Items.Add(templateItem));
                 }
 
 
@@ -375,8 +375,8 @@ namespace SuperEmailSender
                 var emailLists = emailListsResult as EmailList[] ?? emailListsResult.ToArray();
                 foreach (var list in emailLists)
                 {
-                    var ListItem2 = new RadListDataItem {Text = list.ListName, Tag = list.Id};
-                    _helpers.InvokeIfRequired(CB_DropList_EmailLists, () => CB_DropList_EmailLists.Items.Add(ListItem2));
+                    var listItem = new RadListDataItem {Text = list.ListName, Tag = list.Id};
+                    _helpers.InvokeIfRequired(CB_DropList_EmailLists, () => CB_DropList_EmailLists.Items.Add(listItem));
                 }
                 // The first list is selected only when one exists, so SelectedIndex = 0 is never
                 // set on an empty list.
@@ -401,8 +401,8 @@ namespace SuperEmailSender
                 var emailLists = emailListsResult as EmailList[] ?? emailListsResult.ToArray();
                 foreach (var list in emailLists)
                 {
-                    var ListItem1 = new RadListDataItem {Text = list.ListName, Tag = list.Id};
-                    _helpers.InvokeIfRequired(LM_Combo_Lists, () => LM_Combo_Lists.Items.Add(ListItem1));
+                    var listItem = new RadListDataItem {Text = list.ListName, Tag = list.Id};
+                    _helpers.InvokeIfRequired(LM_Combo_Lists, () => LM_Combo_Lists.Items.Add(listItem));
                 }
                 if (emailLists.Any()) _helpers.InvokeIfRequired(LM_Combo_Lists, () => LM_Combo_Lists.SelectedIndex = 0);
             }
@@ -525,7 +525,7 @@ namespace SuperEmailSender
                     LM_Combo_Lists.SelectedItems[0].Text, -1, -1);
                 // The index is captured before the reload so the same position is reselected. This
                 // relies on a rename not changing the list order.
-                var selectedListeIndex = LM_Combo_Lists.SelectedIndex;
+                var selectedListIndex = LM_Combo_Lists.SelectedIndex;
                 if (listName.Length > 0)
                     _listsDb.RenameEmailList(listName, int.Parse(LM_Combo_Lists.SelectedItem.Tag.ToString()));
                 // The lists are reloaded even when the dialog was cancelled.
@@ -533,7 +533,7 @@ namespace SuperEmailSender
                 LoadListsInListManager();
                 LoadListsInCampaignBuilder();
                 LM_AddListFlag = true;
-                LM_Combo_Lists.SelectedIndex = selectedListeIndex;
+                LM_Combo_Lists.SelectedIndex = selectedListIndex;
             }
             catch (Exception ex)
             {

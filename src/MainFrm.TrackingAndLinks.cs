@@ -213,8 +213,7 @@ namespace SuperEmailSender
                     using (var stream = response.GetResponseStream())
                     using (var reader = new StreamReader(stream ?? throw new InvalidOperationException()))
                     {
-                        var resonse = reader.ReadToEnd();
-                        return resonse;
+                        return reader.ReadToEnd();
                     }
                 }
             }
@@ -244,8 +243,7 @@ namespace SuperEmailSender
                     using (var stream = response.GetResponseStream())
                     using (var reader = new StreamReader(stream ?? throw new InvalidOperationException()))
                     {
-                        var resonse = reader.ReadToEnd();
-                        return resonse;
+                        return reader.ReadToEnd();
                     }
                 }
             }

@@ -40,7 +40,7 @@ namespace SuperEmailSender
                     // Copy i for the lambda, because a captured loop variable could already have
                     // advanced when the UI thread runs it.
                     var i1 = i;
-                    _listsDb.UnSubscribeEmailRecord((int) rootObject[i].EmailId, (int) rootObject[i].SegmentId);
+                    _listsDb.UnSubscribeEmailRecord(emailId, segmentId);
                     _helpers.InvokeIfRequired(ST_progressUnSubs, () => ST_progressUnSubs.Value1 = i1 + 1);
 
                 }

@@ -14,7 +14,7 @@ namespace SuperEmailSender
 {
     public partial class MainFrm : RadForm
     {
-        #region Tarcking Domain
+        #region Tracking Domain
 
         private async void ST_Btn_verifyTrackingDomain_Click(object sender, EventArgs e)
         {
@@ -58,12 +58,12 @@ namespace SuperEmailSender
             {
                 // This call is synchronous and can take up to the request timeout before
                 // returning.
-                string testAPI = TrackingTestAPI();
+                string testResponse = TrackingTestAPI();
                 // "ERROR" is the sentinel TrackingTestAPI returns for any failed request.
-                if (testAPI != "ERROR")
+                if (testResponse != "ERROR")
                 {
 
-                    dynamic dynObj = JsonConvert.DeserializeObject(testAPI);
+                    dynamic dynObj = JsonConvert.DeserializeObject(testResponse);
 
                     // The domain and scheme are saved only when the CNAME check and the test
                     // response both succeed, so the stored scheme is the one that was tested.
@@ -122,8 +122,7 @@ namespace SuperEmailSender
                 using (Stream stream = resp.GetResponseStream())
                 using (var reader = new StreamReader(stream ?? throw new InvalidOperationException()))
                 {
-                    string result = reader.ReadToEnd();
-                    return result;
+                    return reader.ReadToEnd();
                 }
             }
             catch (Exception e)

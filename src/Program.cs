@@ -14,23 +14,23 @@ namespace SuperEmailSender
         static void Main()
         {
             //Модуль Config
-            Configuration objConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
+            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
             // The application's own settings group; the first group may be one the framework declares.
-            ConfigurationSectionGroup objConfigGroup1 = objConfig.SectionGroups["userSettings"];
-            if (objConfigGroup1 != null)
+            ConfigurationSectionGroup userSettingsGroup = config.SectionGroups["userSettings"];
+            if (userSettingsGroup != null)
             {
-                foreach (ConfigurationSection z in objConfigGroup1.Sections)
+                foreach (ConfigurationSection section in userSettingsGroup.Sections)
                 {
-                    if (!(z.SectionInformation.IsProtected))
+                    if (!(section.SectionInformation.IsProtected))
                     {
                         // DPAPI encryption ties the section to this Windows user. Sections that
                         // are already protected are skipped so they are not encrypted twice.
-                        z.SectionInformation.ProtectSection("DataProtectionConfigurationProvider");
+                        section.SectionInformation.ProtectSection("DataProtectionConfigurationProvider");
                     }
                 }
 
             }
-            objConfig.Save();
+            config.Save();
 
 
             // These are registered before the main form is built, so errors in its constructor are
@@ -46,15 +46,15 @@ namespace SuperEmailSender
 
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
-            DB.DbWrapperErrorLog ZZZerrorLog = new DB.DbWrapperErrorLog();
-            ZZZerrorLog.RecordErrorLogRecord("MAIN001", e.Exception.Message);
+            DB.DbWrapperErrorLog errorLog = new DB.DbWrapperErrorLog();
+            errorLog.RecordErrorLogRecord("MAIN001", e.Exception.Message);
         }
 
         static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            DB.DbWrapperErrorLog ZZZerrorLog = new DB.DbWrapperErrorLog();
+            DB.DbWrapperErrorLog errorLog = new DB.DbWrapperErrorLog();
             // ExceptionObject need not be an Exception, in which case a null message is recorded.
-            ZZZerrorLog.RecordErrorLogRecord("MAIN002", (e.ExceptionObject as Exception)?.Message);
+            errorLog.RecordErrorLogRecord("MAIN002", (e.ExceptionObject as Exception)?.Message);
         }
     }
 }
