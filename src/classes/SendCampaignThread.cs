@@ -112,8 +112,8 @@ namespace SuperEmailSender.classes
                 var message = new MimeMessage();
                 // The list is turned into an array once, so it is enumerated a single time for the
                 // whole loop.
-                var gList = emailList as EmailRecord[] ?? emailList.ToArray();
-                foreach (var er in gList)
+                var recipients = emailList as EmailRecord[] ?? emailList.ToArray();
+                foreach (var er in recipients)
                 {
                     // All work for one recipient runs in this try. Any exception goes to the catch
                     // below, which stops the whole campaign; the recipient is not just skipped.
@@ -182,8 +182,8 @@ namespace SuperEmailSender.classes
                             var rnd = new Random();
                             // Next(0, n) returns 0 to n - 1. With three templates the index is 0,
                             // 1 or 2, so every entry can be picked.
-                            var templateId = rnd.Next(0, allTemplates.Count());
-                            var emailTemplate = _templateDb.GetTemplateById(allTemplates[templateId].TemplateId);
+                            var templateIndex = rnd.Next(0, allTemplates.Count());
+                            var emailTemplate = _templateDb.GetTemplateById(allTemplates[templateIndex].TemplateId);
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Template Selected: " + emailTemplate.TemplateName, false, emailListThreadCounter);
 
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Personalizing...", false, emailListThreadCounter);
@@ -313,7 +313,7 @@ namespace SuperEmailSender.classes
                                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Connecting...", false, emailListThreadCounter);
                                 // One connection attempt is made before the retry loop. Result
                                 // blocks this worker thread until the attempt completes.
-                                var connectError = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailSmtpClient).Result;
+                                var connected = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailSmtpClient).Result;
                                 var connectionStopWatch = new Stopwatch();
                                 connectionStopWatch.Start();
                                 // Retries about once a second. The stopwatch starts after the
@@ -321,7 +321,7 @@ namespace SuperEmailSender.classes
                                 // have passed since then, plus the time of the last attempt.
                                 while (gmailWrapper.isConnectedAndAuthenticated(gmailSmtpClient) == false)
                                 {
-                                    connectError = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailSmtpClient).Result;
+                                    connected = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailSmtpClient).Result;
                                     if (connectionStopWatch.Elapsed.TotalSeconds > 60)
                                     {
                                         connectionStopWatch.Stop();
@@ -383,13 +383,13 @@ namespace SuperEmailSender.classes
                                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Refreshing Google Access Token...", false, emailListThreadCounter);
                                 // Same reconnect sequence as in simulation, but the message is
                                 // sent again once the client is back.
-                                var connectError = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailSmtpClient).Result;
+                                var connected = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailSmtpClient).Result;
                                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Connecting...", false, emailListThreadCounter);
                                 var connectionStopWatch = new Stopwatch();
                                 connectionStopWatch.Start();
                                 while (gmailWrapper.isConnectedAndAuthenticated(gmailSmtpClient) == false)
                                 {
-                                    connectError = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailSmtpClient).Result;
+                                    connected = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailSmtpClient).Result;
                                     if (connectionStopWatch.Elapsed.TotalSeconds > 60)
                                     {
                                         connectionStopWatch.Stop();
@@ -510,10 +510,10 @@ namespace SuperEmailSender.classes
                 AddNewActiveThread(emailListThreadCounter);
                 _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Delivery Service: " + deliveryService.FriendlyName, false, emailListThreadCounter);
                 var message = new MimeMessage();
-                var enumerable = emailList as EmailRecord[] ?? emailList.ToArray();
+                var recipients = emailList as EmailRecord[] ?? emailList.ToArray();
                 // The list is turned into an array once, so it is enumerated a single time for the
                 // loop.
-                foreach (var er in enumerable)
+                foreach (var er in recipients)
                 {
                     try
                     {
@@ -573,8 +573,8 @@ namespace SuperEmailSender.classes
                             var rnd = new Random();
                             // The index runs from 0 to count - 1, because Next excludes its upper
                             // bound.
-                            var templateId = rnd.Next(0, allTemplates.Count());
-                            var emailTemplate = _templateDb.GetTemplateById(allTemplates[templateId].TemplateId);
+                            var templateIndex = rnd.Next(0, allTemplates.Count());
+                            var emailTemplate = _templateDb.GetTemplateById(allTemplates[templateIndex].TemplateId);
                             var subject = emailTemplate.Subject ?? "Hi";
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Template Selected: " + emailTemplate.TemplateName, false, emailListThreadCounter);
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Personalizing...", false, emailListThreadCounter);
@@ -892,8 +892,8 @@ namespace SuperEmailSender.classes
                 // One request object is reused for all recipients. From, sender, reply-to, to,
                 // headers, subject and both bodies are all set again each time.
                 var email = new PostalWrapper.PostalJsonObject();
-                var enumerable = emailList as EmailRecord[] ?? emailList.ToArray();
-                foreach (var er in enumerable)
+                var recipients = emailList as EmailRecord[] ?? emailList.ToArray();
+                foreach (var er in recipients)
                 {
                     try
                     {
@@ -950,8 +950,8 @@ namespace SuperEmailSender.classes
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Pick Random Template", false, emailListThreadCounter);
                             var rnd = new Random();
                             // The index runs from 0 to count - 1.
-                            var templateId = rnd.Next(0, allTemplates.Count());
-                            var emailTemplate = _templateDb.GetTemplateById(allTemplates[templateId].TemplateId);
+                            var templateIndex = rnd.Next(0, allTemplates.Count());
+                            var emailTemplate = _templateDb.GetTemplateById(allTemplates[templateIndex].TemplateId);
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Template Selected: " + emailTemplate.TemplateName, false, emailListThreadCounter);
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Personalizing...", false, emailListThreadCounter);
                             //personalising subject
@@ -1175,14 +1175,14 @@ namespace SuperEmailSender.classes
                 _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Start Sending Campaign...", false);
                 // Each rotation thread gets its own client, so no two threads send over the same
                 // connection.
-                var gmailClientThread = new MailKit.Net.Smtp.SmtpClient();
+                var gmailClient = new MailKit.Net.Smtp.SmtpClient();
                 // Result blocks until the connect attempt completes. Only an authenticated client
                 // lets the thread start.
-                var connectError = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailClientThread).Result;
-                if (gmailWrapper.isConnectedAndAuthenticated(gmailClientThread) == true)
+                var connected = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryService, gmailClient).Result;
+                if (gmailWrapper.isConnectedAndAuthenticated(gmailClient) == true)
                 {
                     // The thread registers itself as active only once it runs.
-                    var t = new Thread(() => Single_StartSending_Gmail(campaign, emailList, deliveryService, gmailClientThread, emailListThreadCounter));
+                    var t = new Thread(() => Single_StartSending_Gmail(campaign, emailList, deliveryService, gmailClient, emailListThreadCounter));
                     t.Start();
                     _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Thread " + deliveryService.FriendlyName + " : " + emailRecords.Count().ToString() + " contacts", false);
                     // Counts only threads that actually started, and writes the new total to the
@@ -1215,10 +1215,10 @@ namespace SuperEmailSender.classes
                 _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Start Sending Campaign...", false);
                 var smtpClient = new MailKit.Net.Smtp.SmtpClient();
                 // A null result is treated as a failed connection.
-                var smtpClientThread = smtpWrapper.ConnectClient(smtpServer, deliveryService, smtpClient);
-                if (smtpClientThread != null)
+                var connectedSmtpClient = smtpWrapper.ConnectClient(smtpServer, deliveryService, smtpClient);
+                if (connectedSmtpClient != null)
                 {
-                    var t = new Thread(() => Single_StartSending_SMTP(campaign, emailRecords, deliveryService, smtpClientThread, emailListThreadCounter));
+                    var t = new Thread(() => Single_StartSending_SMTP(campaign, emailRecords, deliveryService, connectedSmtpClient, emailListThreadCounter));
                     t.Start();
                     _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Thread " + deliveryService.FriendlyName + " : " + emailRecords.Count().ToString() + " contacts", false);
                     _totalRotationCampaignThreads += 1;
@@ -1284,8 +1284,7 @@ namespace SuperEmailSender.classes
                 }
 
                 _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Rotation Enabled: " + smtpRotation, false);
-                var simMode = campaign.SimulationMode;
-                _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Simulation Mode: " + simMode, false);
+                _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Simulation Mode: " + campaign.SimulationMode, false);
                 if (campaign.TimePause == -1)
                 {
                     _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Time pause: Random ( " + campaign.RandomPauseStart + " - " + campaign.RandomPauseEnd + " ) sec", false);
@@ -1300,10 +1299,10 @@ namespace SuperEmailSender.classes
                 // Zero services leads to the single-service branch, where deliveryServices[0]
                 // throws. The catch below then sets status 4.
                 var deliveryServices = _campaignsDb.GetCampaignDeliveryServices(campaign.Id);
-                var smtpCount = deliveryServices.Count;
-                _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Done! " + smtpCount + " Delivery Services Selected", false);
+                var deliveryServiceCount = deliveryServices.Count;
+                _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Done! " + deliveryServiceCount + " Delivery Services Selected", false);
                 //create smtp threads and start sending emails...
-                if (smtpCount > 1)
+                if (deliveryServiceCount > 1)
                 {
                     // Reset for this run, because CreateRotationThread adds to it for each started
                     // thread.
@@ -1312,7 +1311,7 @@ namespace SuperEmailSender.classes
                     var campaignEmails = _listsDb.GetReadyContactsByEmailList(campaign.ListId);
                     var campaignEmailsList = campaignEmails.ToList();
                     // Integer division. 10 contacts over 3 services gives chunks of 3.
-                    var emailsPerSmtp = campaignEmailsList.Count / smtpCount;
+                    var emailsPerSmtp = campaignEmailsList.Count / deliveryServiceCount;
                     var splitEmailsList = SplitIntoChunks(campaignEmailsList, emailsPerSmtp);
                     _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Done! Total Recipients: " + campaignEmailsList.Count(), false);
                     _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Threads To Create: " + splitEmailsList.Count(), false);
@@ -1320,11 +1319,11 @@ namespace SuperEmailSender.classes
                     // services gives 3, 3, 3 and 1, and the surplus chunk goes to the last
                     // service; 7 contacts over 4 give seven chunks of 1, taking the services
                     // in turn.
-                    if (splitEmailsList.Count > smtpCount)
+                    if (splitEmailsList.Count > deliveryServiceCount)
                     {
                         for (var i = 0; i < splitEmailsList.Count - 1; i++)
                         {
-                            CreateRotationThread(splitEmailsList[i], deliveryServices[i % smtpCount], campaign, i);
+                            CreateRotationThread(splitEmailsList[i], deliveryServices[i % deliveryServiceCount], campaign, i);
                         }
                         // The last chunk shares the last delivery service with the chunk before
                         // it, on its own thread and connection.
@@ -1380,12 +1379,12 @@ namespace SuperEmailSender.classes
                             // than the counter's later value.
                             var counter = threadCounter;
                             //create new client
-                            var gmailClientThread = new MailKit.Net.Smtp.SmtpClient();
+                            var gmailClient = new MailKit.Net.Smtp.SmtpClient();
                             // A new client per chunk, so every thread owns its connection.
-                            var connectError = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryServices[0], gmailClientThread).Result;
-                            if (gmailWrapper.isConnectedAndAuthenticated(gmailClientThread) == true)
+                            var connected = gmailWrapper.ConnectAndAuthenticateClient(gsuite, deliveryServices[0], gmailClient).Result;
+                            if (gmailWrapper.isConnectedAndAuthenticated(gmailClient) == true)
                             {
-                                var t = new Thread(() => Single_StartSending_Gmail(campaign, emailList, deliveryServices[0], gmailClientThread, counter));
+                                var t = new Thread(() => Single_StartSending_Gmail(campaign, emailList, deliveryServices[0], gmailClient, counter));
                                 t.Start();
                                 _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Thread " + threadCounter + ": " + emailList.Count + " contacts", false);
                             }
@@ -1425,10 +1424,10 @@ namespace SuperEmailSender.classes
                             //create new client
                             var smtpClient = new MailKit.Net.Smtp.SmtpClient();
                             // A null return means the connection failed, and setup stops.
-                            var smtpClientThread = smtpWrapper.ConnectClient(smtpServer, deliveryServices[0], smtpClient);
-                            if (smtpClientThread != null)
+                            var connectedSmtpClient = smtpWrapper.ConnectClient(smtpServer, deliveryServices[0], smtpClient);
+                            if (connectedSmtpClient != null)
                             {
-                                var t = new Thread(() => Single_StartSending_SMTP(campaign, emailList, deliveryServices[0], smtpClientThread, counter));
+                                var t = new Thread(() => Single_StartSending_SMTP(campaign, emailList, deliveryServices[0], connectedSmtpClient, counter));
                                 t.Start();
                                 _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Thread " + threadCounter + ": " + emailList.Count + " contacts", false);
                             }
@@ -1492,8 +1491,8 @@ namespace SuperEmailSender.classes
                 //Final update
                 _campaignsDb.UpdateCampaignSentEmails(TotalEmailSentCount, campaign.Id);
                 // The final figure is written after the loop, so the last sends are included.
-                var campaignProgress2 = (TotalEmailSentCount * 100) / campaign.Recipients;
-                _campaignsDb.UpdateCampaignProgress(campaignProgress2, campaign.Id);
+                var finalProgress = (TotalEmailSentCount * 100) / campaign.Recipients;
+                _campaignsDb.UpdateCampaignProgress(finalProgress, campaign.Id);
 
                 _campaignsLogDb.AddCampaignLogRecord(campaign.Id, "Updating Campaign Finish Time...Done", false);
                 _campaignsDb.UpdateCampaignFinishTime(campaign.Id);
