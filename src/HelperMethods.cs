@@ -21,9 +21,7 @@ namespace SuperEmailSender
             if (!Properties.Settings.Default.TrackingDomainHTTPS)
                 urlType = "http://";
 
-            var unsubscribeLink = $"{urlType}{trackingDomain}/segment/UnsubscribeContact?Id={encodedContactID}";
-
-            return unsubscribeLink;
+            return $"{urlType}{trackingDomain}/segment/UnsubscribeContact?Id={encodedContactID}";
         }
 
         public  string GenerateOpenTrackingImageCode(string deliveryServiceAddress, int deliveryServiceId, int deliveryServiceType, int contactId, string contactEmail, int segmentId, int campaignId, string subjectLine, int templateId)
@@ -33,24 +31,21 @@ namespace SuperEmailSender
             var trackingDomain = Properties.Settings.Default.TrackingDomain.Trim().Length == 0 ? "tracking.example" : Properties.Settings.Default.TrackingDomain;
 
 
-            var hashedData = Encode($"{deliveryServiceAddress};{deliveryServiceId};{deliveryServiceType};{contactId};{contactEmail};{segmentId};{campaignId};{subjectLine};{templateId};{Properties.Settings.Default.UserID}");
+            var encodedData = Encode($"{deliveryServiceAddress};{deliveryServiceId};{deliveryServiceType};{contactId};{contactEmail};{segmentId};{campaignId};{subjectLine};{templateId};{Properties.Settings.Default.UserID}");
 
             string urlType = "https://";
             if (!Properties.Settings.Default.TrackingDomainHTTPS)
                 urlType = "http://";
 
-            var emailOpenUrl = $"{urlType}{trackingDomain}/api/Track/EmailOpen?Id={hashedData}";
+            var emailOpenUrl = $"{urlType}{trackingDomain}/api/Track/EmailOpen?Id={encodedData}";
 
-            var OpenTrackingImageCode = $"<img width=\"0\" height=\"0\" alt=\"\" style=\"display: flex\" src=\"{emailOpenUrl}\">";
-            return OpenTrackingImageCode;
+            return $"<img width=\"0\" height=\"0\" alt=\"\" style=\"display: flex\" src=\"{emailOpenUrl}\">";
         }
 
         public string Decode(string encodedData)
         {
             byte[] encodedDataAsBytes = System.Convert.FromBase64String(encodedData);
-            string returnValue =
-                 System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
-            return returnValue;
+            return System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
         }
 
         public string Encode(string s)
@@ -65,17 +60,17 @@ namespace SuperEmailSender
             var regex = new Regex(@"[a-zA-Z0-9._-]+@([a-zA-Z0-9_-]+\.)+[a-zA-Z0-9_-]+", RegexOptions.IgnoreCase);
 
             Match m;
-            List<string> collectionofemail = new List<string>();
+            List<string> emails = new List<string>();
             m = regex.Match(textToScrape);
             while (m.Success)
             {
                 // Add only if not already collected
-                if (!collectionofemail.Contains(m.Value))
-                    collectionofemail.Add(m.Value);
+                if (!emails.Contains(m.Value))
+                    emails.Add(m.Value);
                 m = m.NextMatch();
             }
 
-            return  collectionofemail.Count>0? collectionofemail[0]:string.Empty;
+            return  emails.Count>0? emails[0]:string.Empty;
         }
 
 
@@ -139,7 +134,7 @@ namespace SuperEmailSender
             {
 
                
-                if (HasMethod(control) == true)
+                if (HasInvokeRequired(control) == true)
                 {
                     // Mono answers InvokeRequired false for a control that has no handle yet, and
                     // the action would then make the handle on the worker; .NET answers for the
@@ -190,7 +185,7 @@ namespace SuperEmailSender
         }
 
 
-        private bool HasMethod(dynamic objectToCheck)
+        private bool HasInvokeRequired(dynamic objectToCheck)
         {
             try
             {

@@ -118,7 +118,7 @@ namespace SuperEmailSender.DB
         /// The thread count is kept with the campaign id, since per-thread files are named from
         /// both.
         /// </summary>
-        public void AddCampaignDeletedRecord(int campaignId, int NumberOfThreads)
+        public void AddCampaignDeletedRecord(int campaignId, int threadsCount)
         {
             using (var db = new LiteDatabase("Filename=" + _campaignsDeletedDataPath + ";Connection=shared"))
             {
@@ -127,7 +127,7 @@ namespace SuperEmailSender.DB
                 var item = new DeletedCampaignLog
                 {
                     CampaignId = campaignId,
-                    ThreadsCount = NumberOfThreads
+                    ThreadsCount = threadsCount
                 };
 
                 col.Insert(item);

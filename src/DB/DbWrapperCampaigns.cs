@@ -57,8 +57,7 @@ namespace SuperEmailSender.DB
         public IEnumerable<CampaignDeliveryServices> GetCampaignDeliveryServicesRecords(int campaignId)
         {
             var col = _campaignsData.GetCollection<CampaignDeliveryServices>("Campaign_DeliveryServices");
-            var resut = col.Find(x => x.CampaignId.Equals(campaignId));
-            return resut;
+            return col.Find(x => x.CampaignId.Equals(campaignId));
         }
         public List<DeliveryService> GetCampaignDeliveryServices(int campaignId)
         {
@@ -67,9 +66,7 @@ namespace SuperEmailSender.DB
 
             // ToList runs the query now and yields one service per link row, in row order, so a
             // service linked twice appears twice.
-            var list = campaignDeliveryServicesCollection.Select(service => _smtpDb.GetDeliveryServiceById(service.DeliveryServiceId)).ToList();
-            
-            return list;
+            return campaignDeliveryServicesCollection.Select(link => _smtpDb.GetDeliveryServiceById(link.DeliveryServiceId)).ToList();
         }
         public void DeleteCampaignDeliveryServices(int campaignId)
         {
@@ -87,8 +84,7 @@ namespace SuperEmailSender.DB
         public IEnumerable<CampaignTemplate> GetCampaignTemplates(int campaignId)
         {
             var col = _campaignsData.GetCollection<CampaignTemplate>("Campaign_Templates");
-            var resut = col.Find(x => x.CampaignId.Equals(campaignId));
-            return resut;
+            return col.Find(x => x.CampaignId.Equals(campaignId));
         }
         public void AddCampaignTemplate(int campaignId, int templateId)
         {
@@ -127,8 +123,7 @@ namespace SuperEmailSender.DB
         public IEnumerable<CampaignHeaders> GetCampaignHeaders(int campaignId)
         {
             var col = _campaignsData.GetCollection<CampaignHeaders>("Campaign_Headers");
-            var resut = col.Find(x => x.CampaignId.Equals(campaignId));
-            return resut;
+            return col.Find(x => x.CampaignId.Equals(campaignId));
         }
         public void AddCampaignHeader(int campaignId, string name, string value)
         {
@@ -291,29 +286,25 @@ namespace SuperEmailSender.DB
         public IEnumerable<Campaign> GetAllCampaignsList()
         {
             var col = _campaignsData.GetCollection<Campaign>("campaigns");
-            var resut = col.FindAll();
-            return resut;
+            return col.FindAll();
         }
         public IEnumerable<Campaign> GetAllCampaignsListForArchive()
         {
             var col = _campaignsData.GetCollection<Campaign>("campaigns");
             // Every campaign whose Status is not 0, whether archived or not.
-            var resut = col.Find(x => x.Status != 0);
-            return resut;
+            return col.Find(x => x.Status != 0);
         }
         public IEnumerable<Campaign> GetUnArchivedCampaignsList()
         {
             var col = _campaignsData.GetCollection<Campaign>("campaigns");
             // Includes campaigns of any status as long as they have not been archived.
-            var resut = col.Find(x => x.Archived == false);
-            return resut;
+            return col.Find(x => x.Archived == false);
         }
         public IEnumerable<Campaign> GetWaitingActiveCampaignsList()
         {
             var col = _campaignsData.GetCollection<Campaign>("campaigns");
             // Status 0 and 1 both count as waiting or active.
-            var resut = col.Find(x => x.Status.Equals(0) || x.Status.Equals(1));
-            return resut;
+            return col.Find(x => x.Status.Equals(0) || x.Status.Equals(1));
         }
         public void ArchiveCampaign(int campaignId)
         {
@@ -335,8 +326,7 @@ namespace SuperEmailSender.DB
         {
             var col = _campaignsData.GetCollection<Campaign>("campaigns");
             // Returns null when no campaign has this id.
-            var rec = col.FindById(campaignId);
-            return rec;
+            return col.FindById(campaignId);
         }
 
         public void Dispose()

@@ -175,9 +175,7 @@ namespace SuperEmailSender.DB
 
                     // FindById gives null for an unknown id, so null means either a missing list
                     // or an error.
-                    var record = emailListCollection.FindById(listId);
-
-                    return record;
+                    return emailListCollection.FindById(listId);
                 }
             }
             catch (Exception ex)
@@ -219,8 +217,8 @@ namespace SuperEmailSender.DB
                 // The deleted id is recorded first, and the list is removed only if that write
                 // succeeded. If the later delete fails, the id stays recorded as deleted while the
                 // list remains. The list's _SEGMENT contacts file is not touched here.
-                var record = AddEmailListDeletedRecord(listId);
-                if (record)
+                var recorded = AddEmailListDeletedRecord(listId);
+                if (recorded)
                 {
                     using (var db = new LiteDatabase("Filename=" + _listsDataPath + ";Connection=shared"))
                     {
@@ -378,9 +376,7 @@ namespace SuperEmailSender.DB
                 {
                     var contactsCollection = db.GetCollection<EmailRecord>("contactsData");
 
-                    var record = contactsCollection.FindById(emailRecordId);
-
-                    return record;
+                    return contactsCollection.FindById(emailRecordId);
                 }
             }
             catch (Exception ex)
@@ -504,9 +500,7 @@ namespace SuperEmailSender.DB
                                         .GroupBy(s => s.EmailAddress)
                                         .SelectMany(grp => grp.Skip(1));
 
-                    int count = duplicatesList.Count();
-
-                    return count;
+                    return duplicatesList.Count();
                 }
             }
             catch (Exception ex)
@@ -571,9 +565,7 @@ namespace SuperEmailSender.DB
                     var emailContacts = contactsCollection.Find(x => x.EmailListId.Equals(listId) && x.Blocked == true,
                         0, int.MaxValue); // Skip and limit
 
-                    var count = emailContacts.Count();
-
-                    return count;
+                    return emailContacts.Count();
                 }
             }
             catch (Exception ex)

@@ -15,27 +15,25 @@ namespace SuperEmailSender.DB
         private IntPtr _nativeResource = Marshal.AllocHGlobal(100);
         private readonly LiteDatabase _logsData;
         private bool _isDisposed;
-        private readonly string _LogsDataPath = Application.StartupPath + "\\data\\logs_data.db";
+        private readonly string _logsDataPath = Application.StartupPath + "\\data\\logs_data.db";
 
         public DbWrapperLogs()
         {
-            _logsData = new LiteDatabase("Filename=" + _LogsDataPath + ";Connection=shared");
+            _logsData = new LiteDatabase("Filename=" + _logsDataPath + ";Connection=shared");
         }
         public IEnumerable<CampaignLog> GetAllLogs()
         {
             var col = _logsData.GetCollection<CampaignLog>("CampLogs");
-            var resut = col.FindAll();
-            return resut;
+            return col.FindAll();
         }
         public IEnumerable<CampaignLog> GetLogByName(string campName)
         {
             var col = _logsData.GetCollection<CampaignLog>("CampLogs");
             // Exact match on the campaign name. A campaign run several times has several logs.
-            var resut = col.Find(x => x.CampName.Equals(campName));
-            return resut;
+            return col.Find(x => x.CampName.Equals(campName));
         }
 
-        public int AddCampLog(string campName, string template, string list, string smtpServers, string rotation, int recCOunt)
+        public int AddCampLog(string campName, string template, string list, string smtpServers, string rotation, int recipientsCount)
         {
             var col = _logsData.GetCollection<CampaignLog>("CampLogs");
             var rec = new CampaignLog
@@ -45,7 +43,7 @@ namespace SuperEmailSender.DB
                 List = list,
                 SmtpServers = smtpServers,
                 Rotation = rotation,
-                RecipientsCount = recCOunt,
+                RecipientsCount = recipientsCount,
                 TotalSent = 0,
                 TotalFailed = 0
             };

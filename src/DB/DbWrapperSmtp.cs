@@ -61,8 +61,7 @@ namespace SuperEmailSender.DB
             var smtpServers = _smtpServersData.GetCollection<SmtpServer>("SMTPServers");
             // First throws InvalidOperationException when no SMTP record has this ParentId. If
             // several match, only the first one found is returned.
-            var smtp = smtpServers.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
-            return smtp;
+            return smtpServers.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
         }
 
         /// <summary>
@@ -78,9 +77,7 @@ namespace SuperEmailSender.DB
         public SmtpServer GetServerById(int smtpId)
         {
             var smtpServers = _smtpServersData.GetCollection<SmtpServer>("SMTPServers");
-            var smtpServer = smtpServers.FindById(smtpId);
-
-            return smtpServer;
+            return smtpServers.FindById(smtpId);
         }
 
         public void DeleteServer(int smtpId)
@@ -133,17 +130,14 @@ namespace SuperEmailSender.DB
         {
             var sesServices = _smtpServersData.GetCollection<AmazonSesService>("AmazonSESServices");
             // Throws InvalidOperationException when no SES record has this ParentId.
-            var ses = sesServices.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
-            return ses;
+            return sesServices.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
         }
 
 
         public AmazonSesService GetSesServiceById(int sesId)
         {
             var sesServices = _smtpServersData.GetCollection<AmazonSesService>("AmazonSESServices");
-            var smtpServer = sesServices.FindById(sesId);
-
-            return smtpServer;
+            return sesServices.FindById(sesId);
         }
 
         public void DeleteSesService(int sesId)
@@ -188,16 +182,13 @@ namespace SuperEmailSender.DB
         {
             var googleServices = _smtpServersData.GetCollection<GsuiteService>("GsuiteServices");
             // Throws InvalidOperationException when no Gsuite record has this ParentId.
-            var gsuite = googleServices.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
-            return gsuite;
+            return googleServices.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
         }
 
         public GsuiteService GetGsuiteServiceById(int googleId)
         {
             var googleServices = _smtpServersData.GetCollection<GsuiteService>("GsuiteServices");
-            var gsuiteoService = googleServices.FindById(googleId);
-
-            return gsuiteoService;
+            return googleServices.FindById(googleId);
         }
 
         public void DeleteGsuiteService(int googleId)
@@ -241,15 +232,12 @@ namespace SuperEmailSender.DB
         {
             var postalServices = _smtpServersData.GetCollection<PostalService>("PostalServices");
             // Throws InvalidOperationException when no Postal record has this ParentId.
-            var postal = postalServices.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
-            return postal;
+            return postalServices.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
         }
         public PostalService GetPostalServiceById(int postalId)
         {
             var postalServices = _smtpServersData.GetCollection<PostalService>("PostalServices");
-            var postalService = postalServices.FindById(postalId);
-
-            return postalService;
+            return postalServices.FindById(postalId);
         }
 
         public void DeletePostalService(int postalId)
@@ -290,16 +278,13 @@ namespace SuperEmailSender.DB
         {
             var sendgridServices = _smtpServersData.GetCollection<SendGridService>("SendGridServices");
             // Throws InvalidOperationException when no SendGrid record has this ParentId.
-            var sendgrid = sendgridServices.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
-            return sendgrid;
+            return sendgridServices.Find(x => x.ParentId.Equals(deliveryServiceId)).First();
         }
 
         public SendGridService GetSendGridServiceById(int sendGridId)
         {
             var sendGridServices = _smtpServersData.GetCollection<SendGridService>("SendGridServices");
-            var sendGridService = sendGridServices.FindById(sendGridId);
-
-            return sendGridService;
+            return sendGridServices.FindById(sendGridId);
         }
 
         public void DeleteSendGridService(int sendGridId)
@@ -362,9 +347,7 @@ namespace SuperEmailSender.DB
         public DeliveryService GetDeliveryServiceById(int serviceId)
         {
             var deliveryServices = _smtpServersData.GetCollection<DeliveryService>("DeliveryServices");
-            var deliveryServer = deliveryServices.FindById(serviceId);
-
-            return deliveryServer;
+            return deliveryServices.FindById(serviceId);
         }
 
         public void IncrementTotalEmailsSent(int numberOfEmails,int deliveryServiceId)

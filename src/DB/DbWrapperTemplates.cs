@@ -57,9 +57,7 @@ namespace SuperEmailSender.DB
         public TemplateCategory GetCategoryById(int catId)
         {
             var templateCategory = _myTemplatesData.GetCollection<TemplateCategory>("Categories");
-            var temp = templateCategory.FindById(catId);
-
-            return temp;
+            return templateCategory.FindById(catId);
         }
 
         public void UpdateCategoryName(string name, int id)
@@ -80,14 +78,14 @@ namespace SuperEmailSender.DB
 
         //------------------Templates----------------------------
 
-        public void AddTemplate(string name,string subject,string htMlCode,string htmlFull,int parentId)
+        public void AddTemplate(string name,string subject,string htmlBody,string htmlFull,int parentId)
         {
             var emailTemplates = _myTemplatesData.GetCollection<EmailTemplate>("Templates");
             var emailTemplate = new EmailTemplate
             {
                 TemplateName=name,
                 Subject=subject,
-                HtmlBody=htMlCode,
+                HtmlBody=htmlBody,
                 HtmlFull=htmlFull,
                 ParentId=parentId
             };
@@ -103,13 +101,13 @@ namespace SuperEmailSender.DB
             emailTemplates.Update(emailTemplate);
         }
 
-        public void UpdateTemplateContent(string subject, string htMlCode, string htmlFull, int id)
+        public void UpdateTemplateContent(string subject, string htmlBody, string htmlFull, int id)
         {
             var emailTemplates = _myTemplatesData.GetCollection<EmailTemplate>("Templates");
             // An unknown Id gives null here. TemplateName and ParentId are kept as read.
             var emailTemplate = emailTemplates.FindById(id);
             emailTemplate.Subject = subject;
-            emailTemplate.HtmlBody = htMlCode;
+            emailTemplate.HtmlBody = htmlBody;
             emailTemplate.HtmlFull = htmlFull;
             emailTemplates.Update(emailTemplate);
         }

@@ -11,7 +11,7 @@ namespace SuperEmailSender.DB
 {
     internal class DbWrapperUnSubscribers
     {
-        private readonly string _UnSubsDataPath = $@"{Application.StartupPath}\data\unSubs_data.db";
+        private readonly string _unSubsDataPath = $@"{Application.StartupPath}\data\unSubs_data.db";
 
         /// <summary>
         /// Returns the Id LiteDB assigns on insert. There is no duplicate check, so one address can
@@ -19,7 +19,7 @@ namespace SuperEmailSender.DB
         /// </summary>
         public int AddUnsubscribedRecord(string email, int emailId, int segmentId, int campaignId, DateTime unSubDate)
         {
-            using (var db = new LiteDatabase("Filename=" + _UnSubsDataPath + ";Connection=shared"))
+            using (var db = new LiteDatabase("Filename=" + _unSubsDataPath + ";Connection=shared"))
             {
                 var col = db.GetCollection<UnSubscribeRecord>("UnSubContacts");
 
@@ -47,7 +47,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase("Filename=" + _UnSubsDataPath + ";Connection=shared"))
+                using (var db = new LiteDatabase("Filename=" + _unSubsDataPath + ";Connection=shared"))
                 {
                     var col = db.GetCollection<UnSubscribeRecord>("UnSubContacts");
 
@@ -68,7 +68,7 @@ namespace SuperEmailSender.DB
         {
             try
             {
-                using (var db = new LiteDatabase("Filename=" + _UnSubsDataPath + ";Connection=shared"))
+                using (var db = new LiteDatabase("Filename=" + _unSubsDataPath + ";Connection=shared"))
                 {
                     var col = db.GetCollection<UnSubscribeRecord>("UnSubContacts");
 

@@ -18,14 +18,14 @@ namespace SuperEmailSender.DeliveryServices
         {
             try
             {
-                AWSCredentials newcred = new BasicAWSCredentials(sesService.ApiKey, sesService.ApiSecret);
+                AWSCredentials credentials = new BasicAWSCredentials(sesService.ApiKey, sesService.ApiSecret);
                 // Any Region value other than 0, 1 or 2 falls back to USWest2, as does 0 itself.
-                RegionEndpoint selectAwsRegion = RegionEndpoint.USWest2;
-                if (sesService.Region == 0) selectAwsRegion = RegionEndpoint.USWest2;
-                if (sesService.Region == 1) selectAwsRegion = RegionEndpoint.USEast1;
-                if (sesService.Region == 2) selectAwsRegion = RegionEndpoint.USWest1;
+                RegionEndpoint region = RegionEndpoint.USWest2;
+                if (sesService.Region == 0) region = RegionEndpoint.USWest2;
+                if (sesService.Region == 1) region = RegionEndpoint.USEast1;
+                if (sesService.Region == 2) region = RegionEndpoint.USWest1;
 
-                using (AmazonSimpleEmailServiceClient client = new AmazonSimpleEmailServiceClient(newcred, selectAwsRegion))
+                using (AmazonSimpleEmailServiceClient client = new AmazonSimpleEmailServiceClient(credentials, region))
                 {
              // The plain-text part is stripped from the same HTML, so both parts carry the same
              // content.

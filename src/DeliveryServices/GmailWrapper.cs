@@ -63,10 +63,10 @@ namespace SuperEmailSender.DeliveryServices
                 {
                     // This is read back after RefreshAccessToken has saved the new access token,
                     // so the stored value is current.
-                    var RefreshToken = _smtpDb.GetGsuiteServiceByParentId(deliveryService.Id).Token;
+                    var accessToken = _smtpDb.GetGsuiteServiceByParentId(deliveryService.Id).Token;
                     client.Connect("smtp.gmail.com", 587, SecureSocketOptions.StartTls);
 
-                    var oauth2 = new SaslMechanismOAuth2(deliveryService.FromAddress, RefreshToken);
+                    var oauth2 = new SaslMechanismOAuth2(deliveryService.FromAddress, accessToken);
 
                     client.Authenticate(oauth2);
 
@@ -127,10 +127,10 @@ namespace SuperEmailSender.DeliveryServices
 
                 if (result)
                 {
-                    var RefreshToken = _smtpDb.GetGsuiteServiceByParentId(deliveryService.Id).Token;
+                    var accessToken = _smtpDb.GetGsuiteServiceByParentId(deliveryService.Id).Token;
                     gmailSmtpClient.Connect("smtp.gmail.com", 587, SecureSocketOptions.StartTls);
 
-                    var oauth2 = new SaslMechanismOAuth2(deliveryService.FromAddress, RefreshToken);
+                    var oauth2 = new SaslMechanismOAuth2(deliveryService.FromAddress, accessToken);
                     gmailSmtpClient.Authenticate(oauth2);
                     return true;
                 }
