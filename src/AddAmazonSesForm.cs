@@ -22,7 +22,7 @@ public partial class AddAmazonSesForm : RadForm
     /// Returns true when a required field is blank, so true means "stop". Only the first blank
     /// field is reported.
     /// </summary>
-    private bool CheckBoxesIfValid()
+    private bool CheckBoxesIfEmpty()
     {
         if (TxtBxFriendlyName.Text.Trim().Length == 0)
         {
@@ -67,7 +67,7 @@ public partial class AddAmazonSesForm : RadForm
     {
         try
         {
-            if (CheckBoxesIfValid()) return;
+            if (CheckBoxesIfEmpty()) return;
 
             radButtonAccept.Enabled = false;
             radButtonAccept.Text = "...";
@@ -89,9 +89,9 @@ public partial class AddAmazonSesForm : RadForm
             {
                 // The delivery service is inserted first because its returned id links the SES row
                 // to it.
-                var returnId = _smtpDb.AddDeliveryServer(TxtBxFriendlyName.Text, DeliveryServiceType.AmazonSes,
+                var deliveryServiceId = _smtpDb.AddDeliveryServer(TxtBxFriendlyName.Text, DeliveryServiceType.AmazonSes,
                     textBoxFromName.Text, textBoxFromEmail.Text, textBoxReplyTo.Text, 0);
-                _smtpDb.AddSesService(textBoxAccessKey.Text.Trim(), textBoxSecret.Text.Trim(), region, returnId);
+                _smtpDb.AddSesService(textBoxAccessKey.Text.Trim(), textBoxSecret.Text.Trim(), region, deliveryServiceId);
             }
 
             radButtonAccept.Enabled = true;

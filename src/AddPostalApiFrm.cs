@@ -24,7 +24,7 @@ public partial class AddPostalApiFrm : RadForm
     /// Returns true when a required field is blank, so true means "stop". Only the first blank
     /// field is reported.
     /// </summary>
-    private bool CheckBoxesIfValid()
+    private bool CheckBoxesIfEmpty()
     {
         if (TxtBxFriendlyName.Text.Trim().Length == 0)
         {
@@ -69,7 +69,7 @@ public partial class AddPostalApiFrm : RadForm
     {
         try
         {
-            if (CheckBoxesIfValid()) return;
+            if (CheckBoxesIfEmpty()) return;
 
             radButtonAccept.Enabled = false;
             radButtonAccept.Text = "...";
@@ -90,9 +90,9 @@ public partial class AddPostalApiFrm : RadForm
             {
                 // The delivery service is inserted first because its returned id links the Postal
                 // row to it.
-                var returnId = _smtpDb.AddDeliveryServer(TxtBxFriendlyName.Text, DeliveryServiceType.Postal,
+                var deliveryServiceId = _smtpDb.AddDeliveryServer(TxtBxFriendlyName.Text, DeliveryServiceType.Postal,
                     textBoxFromName.Text, textBoxFromEmail.Text, textBoxReplyTo.Text, 0);
-                _smtpDb.AddPostalService(textBoxApiKey.Text.Trim(), address, returnId);
+                _smtpDb.AddPostalService(textBoxApiKey.Text.Trim(), address, deliveryServiceId);
             }
 
             radButtonAccept.Enabled = true;

@@ -35,7 +35,7 @@ public partial class AddServerFrm : RadForm
     /// field is reported. Port is only checked for non-blank text, so a value like "abc" fails
     /// later in int.Parse and is caught as a save error.
     /// </summary>
-    private bool CheckBoxesIfValid()
+    private bool CheckBoxesIfEmpty()
     {
         if (TxtBxFriendlyName.Text.Trim().Length == 0)
         {
@@ -80,7 +80,7 @@ public partial class AddServerFrm : RadForm
     {
         try
         {
-            if (CheckBoxesIfValid()) return;
+            if (CheckBoxesIfEmpty()) return;
 
             // Disabling the button blocks a second save while this one runs. Both the success and
             // error paths enable it again.
@@ -126,11 +126,11 @@ public partial class AddServerFrm : RadForm
             {
                 // The delivery service is inserted first because its returned id is what links the
                 // new server row to it.
-                var returnId = _smtpDb.AddDeliveryServer(TxtBxFriendlyName.Text, DeliveryServiceType.Smtp,
+                var deliveryServiceId = _smtpDb.AddDeliveryServer(TxtBxFriendlyName.Text, DeliveryServiceType.Smtp,
                     textBoxFromName.Text, textBoxFromEmail.Text, textBoxReplyTo.Text, 0);
                 _smtpDb.AddServer(textBoxServerName.Text, int.Parse(textBoxPort.Text), textBoxUser.Text,
                     textBoxPass.Text, selectedSecureValue, checkBoxAuth.Checked, (int)Main_NumericTimeOut.Value,
-                    returnId);
+                    deliveryServiceId);
             }
 
             radButtonAccept.Enabled = true;

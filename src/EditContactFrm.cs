@@ -28,7 +28,7 @@ public partial class EditContactFrm : RadForm
     /// Returns true when the address is blank, so true means "stop". Names and website are
     /// optional. The address is not checked while editing, where it cannot be changed.
     /// </summary>
-    private bool CheckBoxesIfValid()
+    private bool CheckBoxesIfEmpty()
     {
         if (IsEditing) return false;
 
@@ -43,7 +43,7 @@ public partial class EditContactFrm : RadForm
 
     private void radButtonAccept_Click(object sender, EventArgs e)
     {
-        if (CheckBoxesIfValid()) return;
+        if (CheckBoxesIfEmpty()) return;
 
         radButtonAccept.Enabled = false;
         radButtonAccept.Text = "...";

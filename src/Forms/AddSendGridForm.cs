@@ -22,7 +22,7 @@ public partial class AddSendGridForm : RadForm
     /// Returns true when a required field is blank, so true means "stop". Only the first blank
     /// field is reported.
     /// </summary>
-    private bool CheckBoxesIfValid()
+    private bool CheckBoxesIfEmpty()
     {
         if (TxtBxFriendlyName.Text.Trim().Length == 0)
         {
@@ -61,7 +61,7 @@ public partial class AddSendGridForm : RadForm
     {
         try
         {
-            if (CheckBoxesIfValid()) return;
+            if (CheckBoxesIfEmpty()) return;
 
             radButtonAccept.Enabled = false;
             radButtonAccept.Text = "...";
@@ -79,9 +79,9 @@ public partial class AddSendGridForm : RadForm
             {
                 // The delivery service is inserted first because its returned id links the
                 // SendGrid row to it.
-                var returnId = _smtpDb.AddDeliveryServer(TxtBxFriendlyName.Text, DeliveryServiceType.SendGrid,
+                var deliveryServiceId = _smtpDb.AddDeliveryServer(TxtBxFriendlyName.Text, DeliveryServiceType.SendGrid,
                     textBoxFromName.Text, textBoxFromEmail.Text, textBoxReplyTo.Text, 0);
-                _smtpDb.AddSendGridService(textBoxApiKey.Text.Trim(), returnId);
+                _smtpDb.AddSendGridService(textBoxApiKey.Text.Trim(), deliveryServiceId);
             }
 
             radButtonAccept.Enabled = true;
