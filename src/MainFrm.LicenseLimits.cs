@@ -1,7 +1,6 @@
 using DnsClient;
 using Google;
 using Google.Apis.Auth.OAuth2;
-using Google.Apis.Json;
 using Google.Apis.Util.Store;
 using LiteDB;
 using MailKit;

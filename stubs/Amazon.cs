@@ -20,22 +20,12 @@ namespace Amazon
     /// <summary>An AWS region. The stand-in accepts it and does not use it.</summary>
     public class RegionEndpoint
     {
-        public static readonly RegionEndpoint USEast1 = new RegionEndpoint("us-east-1", "US East (N. Virginia)");
-        public static readonly RegionEndpoint USWest1 = new RegionEndpoint("us-west-1", "US West (N. California)");
-        public static readonly RegionEndpoint USWest2 = new RegionEndpoint("us-west-2", "US West (Oregon)");
+        public static readonly RegionEndpoint USEast1 = new RegionEndpoint();
+        public static readonly RegionEndpoint USWest1 = new RegionEndpoint();
+        public static readonly RegionEndpoint USWest2 = new RegionEndpoint();
 
-        private RegionEndpoint(string systemName, string displayName)
+        private RegionEndpoint()
         {
-            SystemName = systemName;
-            DisplayName = displayName;
-        }
-
-        public string SystemName { get; }
-        public string DisplayName { get; }
-
-        public override string ToString()
-        {
-            return DisplayName + " (" + SystemName + ")";
         }
     }
 }
@@ -108,10 +98,7 @@ namespace Amazon.SimpleEmail
         public AmazonSimpleEmailServiceClient(AWSCredentials credentials, RegionEndpoint region)
         {
             _credentials = credentials;
-            Region = region;
         }
-
-        public RegionEndpoint Region { get; }
 
         public async Task<SendEmailResponse> SendEmailAsync(SendEmailRequest request, CancellationToken cancellationToken = default(CancellationToken))
         {
@@ -133,7 +120,7 @@ namespace Amazon.SimpleEmail
                     await smtp.DisconnectAsync(true, cancellationToken).ConfigureAwait(false);
                 }
 
-                return new SendEmailResponse { HttpStatusCode = HttpStatusCode.OK, MessageId = message.MessageId };
+                return new SendEmailResponse { HttpStatusCode = HttpStatusCode.OK };
             }
             catch (OperationCanceledException)
             {
@@ -221,6 +208,5 @@ namespace Amazon.SimpleEmail.Model
 
     public class SendEmailResponse : AmazonWebServiceResponse
     {
-        public string MessageId { get; set; }
     }
 }

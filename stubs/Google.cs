@@ -6,7 +6,6 @@
 // expiring in an hour). Sending over Gmail's SMTP server is the project's own code, not this file.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -40,19 +39,7 @@ namespace Google.Apis.Util.Store
     {
         public FileDataStore(string folder, bool fullPath = false)
         {
-            FolderPath = fullPath
-                ? folder
-                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), folder);
         }
-
-        public string FolderPath { get; }
-    }
-}
-
-namespace Google.Apis.Json
-{
-    public interface IJsonSerializer
-    {
     }
 }
 
@@ -70,7 +57,6 @@ namespace Google.Apis.Auth.OAuth2.Responses
     public class TokenResponse
     {
         public string AccessToken { get; set; }
-        public string TokenType { get; set; }
         public long? ExpiresInSeconds { get; set; }
         public string RefreshToken { get; set; }
         public string Scope { get; set; }
@@ -100,11 +86,9 @@ namespace Google.Apis.Auth.OAuth2
     {
         internal UserCredential(string userId, string scope)
         {
-            UserId = userId;
             Token = NewToken(scope);
         }
 
-        public string UserId { get; }
         public TokenResponse Token { get; private set; }
 
         /// <summary>Replaces the access token with a new locally made one.</summary>
@@ -123,7 +107,6 @@ namespace Google.Apis.Auth.OAuth2
             {
                 AccessToken = Guid.NewGuid().ToString("N"),
                 RefreshToken = Guid.NewGuid().ToString("N"),
-                TokenType = "Bearer",
                 ExpiresInSeconds = 3600,
                 Scope = scope,
                 IssuedUtc = DateTime.UtcNow

@@ -385,10 +385,6 @@ namespace Telerik.WinControls.UI
             _owner = owner;
         }
 
-        public int Count => _owner.TabPages.Count;
-
-        public RadPageViewPage this[int index] => (RadPageViewPage)_owner.TabPages[index];
-
         public RadPageViewPage this[string name]
         {
             get
@@ -398,11 +394,6 @@ namespace Telerik.WinControls.UI
                         return (RadPageViewPage)page;
                 return null;
             }
-        }
-
-        public void Add(RadPageViewPage page)
-        {
-            _owner.TabPages.Add(page);
         }
     }
 

@@ -336,10 +336,7 @@ namespace Telerik.WinControls.UI.Export
                     headers.Add(_grid.Columns[i].HeaderText);
                 }
             });
-            if (_grid.IsHandleCreated && _grid.InvokeRequired)
-                _grid.Invoke(readColumns);
-            else
-                readColumns();
+            UiThread.Run(_grid, readColumns);
 
             var text = new StringBuilder();
             text.Append(string.Join(",", headers.Select(Quote))).Append("\r\n");
