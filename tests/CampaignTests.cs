@@ -47,8 +47,6 @@ namespace Tests
             Directory.CreateDirectory(MailDir);
             foreach (var f in Directory.GetFiles(MailDir, "*.eml")) File.Delete(f);
             var app = new AppHost().Licensed(limit);
-            // MainFrm's static constructor makes these folders once per process; AppHost deletes data\ per test.
-            foreach (var dir in new[] { "segments", "campaigns" }) Directory.CreateDirectory(Path.Combine(AppHost.DataDir, dir));
             var templates = app.Get<DbWrapperTemplates>("_templateDb");
             templates.AddCategory("News");
             templates.AddTemplate("Welcome", "Hi [first_name]", "<p>Dear [first_name] [last_name] ([email], [website]) [unsubscribe_tag]</p>",

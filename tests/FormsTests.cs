@@ -25,7 +25,7 @@ namespace Tests
             AddService<AddAmazonSesForm>(app, "radButtonAmazonSes", f =>
             {
                 Fill(f, "Ses", "ses@example.com", "textBoxAccessKey", "AK", "textBoxSecret", "SK");
-                Field<RadDropDownList>(f, "CB_DropList_Region").SelectedIndex = 2;
+                Win.Get<RadDropDownList>(f, "CB_DropList_Region").SelectedIndex = 2;
             });
             AddService<AddSendGridForm>(app, "radButtonSendGrid", f => Fill(f, "Grid", "grid@example.com", "textBoxApiKey", "SG.1"));
             AddService<AddPostalApiFrm>(app, "radButtonPostal", f =>
@@ -51,11 +51,11 @@ namespace Tests
             app.Ui(() => app.Get<RadListView>("radListViewSMTPs").SelectedIndex = 0);
             Task click = null;
             var edit = Open<AddAmazonSesForm>(app, () => click = Click(app, "radButtonEditSMTP"));
-            Assert.Equal(("Ses", 2), app.Ui(() => (Field<TextBox>(edit, "TxtBxFriendlyName").Text, Field<RadDropDownList>(edit, "CB_DropList_Region").SelectedIndex)));
+            Assert.Equal(("Ses", 2), app.Ui(() => (Win.Get<TextBox>(edit, "TxtBxFriendlyName").Text, Win.Get<RadDropDownList>(edit, "CB_DropList_Region").SelectedIndex)));
             app.Ui(() =>
             {
                 Fill(edit, "Ses 2", "new@example.com", "textBoxSecret", "SK2");
-                Field<RadDropDownList>(edit, "CB_DropList_Region").SelectedIndex = 1;
+                Win.Get<RadDropDownList>(edit, "CB_DropList_Region").SelectedIndex = 1;
                 Accept(edit);
             });
             Assert.True(click.Wait(60000));
@@ -87,11 +87,11 @@ namespace Tests
 
             app.Ui(() => app.Get<RadGridView>("LM_GridView_Emails").Rows[0].IsSelected = true);
             var edit = Open<EditContactFrm>(app, () => click = Click(app, "LM_Btn_EditContact"));
-            Assert.Equal(("ann@example.com", "Lee"), app.Ui(() => (Field<TextBox>(edit, "textBoxEmail").Text, Field<TextBox>(edit, "textBoxLastName").Text)));
+            Assert.Equal(("ann@example.com", "Lee"), app.Ui(() => (Win.Get<TextBox>(edit, "textBoxEmail").Text, Win.Get<TextBox>(edit, "textBoxLastName").Text)));
             app.Ui(() =>
             {
                 Set(edit, "textBoxFirstName", "Anna");
-                Field<CheckBox>(edit, "checkBoxBlocked").Checked = true;
+                Win.Get<CheckBox>(edit, "checkBoxBlocked").Checked = true;
                 Accept(edit);
             });
             Assert.True(click.Wait(60000));
@@ -173,7 +173,7 @@ namespace Tests
             app.Ui(() =>
             {
                 Set(import, "textBoxFilePath", csv);
-                Field<Button>(import, "radButtonImport").PerformClick();
+                Win.Get<Button>(import, "radButtonImport").PerformClick();
             });
             AppHost.WaitFor(() => app.LastDialog?.StartsWith("Imported: ") == true);
             var summary = app.LastDialog;
@@ -197,7 +197,7 @@ namespace Tests
             app.Ui(() =>
             {
                 Set(form, "textBoxListName", name);
-                Field<Button>(form, "radButtonCreate").PerformClick();
+                Win.Get<Button>(form, "radButtonCreate").PerformClick();
             });
             return click;
         }
@@ -207,7 +207,7 @@ namespace Tests
         {
             Task click = null;
             var chooser = Open<SmtpServiceSelectFrm>(app, () => click = Click(app, "radButtonAddSMTP"));
-            var form = Open<T>(app, () => app.Ui(() => chooser.BeginInvoke(new Action(Field<Button>(chooser, chooserButton).PerformClick))));
+            var form = Open<T>(app, () => app.Ui(() => chooser.BeginInvoke(new Action(Win.Get<Button>(chooser, chooserButton).PerformClick))));
             app.Ui(() => { fill(form); Accept(form); });
             Assert.True(click.Wait(60000));
         }
@@ -223,11 +223,10 @@ namespace Tests
 
         private static Task Click(AppHost app, string button) => Task.Run(() => app.Click(button));
 
-        private static TField Field<TField>(object owner, string name) => (TField)owner.GetType().GetField(name, All).GetValue(owner);
 
         private static void Set(Form form, params string[] namesAndTexts)
         {
-            for (var i = 0; i < namesAndTexts.Length; i += 2) Field<TextBox>(form, namesAndTexts[i]).Text = namesAndTexts[i + 1];
+            for (var i = 0; i < namesAndTexts.Length; i += 2) Win.Get<TextBox>(form, namesAndTexts[i]).Text = namesAndTexts[i + 1];
         }
 
         // The fields every service form shares, then the form's own.
@@ -237,7 +236,7 @@ namespace Tests
             Set(form, own);
         }
 
-        private static void Accept(Form form) => Field<Button>(form, "radButtonAccept").PerformClick();
+        private static void Accept(Form form) => Win.Get<Button>(form, "radButtonAccept").PerformClick();
 
         // Name, type, from, from name, reply-to, total sent.
         private static string[] ServiceRows(AppHost app) => app.Ui(() => app.Get<RadListView>("radListViewSMTPs").Items
