@@ -323,14 +323,13 @@ namespace SuperEmailSender.DB
         }
         
         /// <summary>
-        /// Here smtpId is a DeliveryService Id. ServiceType and TotalSent are not parameters, so
-        /// they keep their stored values.
+        /// ServiceType and TotalSent are not parameters, so they keep their stored values.
         /// </summary>
         public void UpdateDeliveryServer(string friendlyName, string fromName, string fromAddress,
-            string replyTo, int smtpId)
+            string replyTo, int deliveryServiceId)
         {
             var deliveryServices = _smtpServersData.GetCollection<DeliveryService>("DeliveryServices");
-            var deliveryServer = deliveryServices.FindById(smtpId);
+            var deliveryServer = deliveryServices.FindById(deliveryServiceId);
            
             deliveryServer.FromAddress = fromAddress;
             deliveryServer.ReplyTo = replyTo;

@@ -241,7 +241,7 @@ namespace SuperEmailSender.classes
                             var emailTemplate = _templateDb.GetTemplateById(allTemplates[0].TemplateId);
                             // Indexing [0] throws when the campaign has no templates. The catch
                             // below then logs the error and stops the campaign.
-                            var subject = emailTemplate.Subject ?? "Hi"; ;
+                            var subject = emailTemplate.Subject ?? "Hi";
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Template Selected: " + emailTemplate.TemplateName, false, emailListThreadCounter);
                             //personalising subject
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Personalizing...", false, emailListThreadCounter);
@@ -611,8 +611,8 @@ namespace SuperEmailSender.classes
                             //build and attach the open tracking image code, as for a single template
                             if (Settings.Default.l_opentracking == true)
                             {
-                                var smtp = _smtpDb.GetSmtpServerByParentId(deliveryService.Id).ServerAddress;
-                                personalizedHtmlBody += _helpers.GenerateOpenTrackingImageCode(smtp, deliveryService.Id, (int)deliveryService.ServiceType, er.Id, er.EmailAddress, campaign.ListId, campaign.Id, subject, emailTemplate.Id);
+                                var serverAddress = _smtpDb.GetSmtpServerByParentId(deliveryService.Id).ServerAddress;
+                                personalizedHtmlBody += _helpers.GenerateOpenTrackingImageCode(serverAddress, deliveryService.Id, (int)deliveryService.ServiceType, er.Id, er.EmailAddress, campaign.ListId, campaign.Id, subject, emailTemplate.Id);
                             }
                             //build email message
                             var b = new BodyBuilder
@@ -628,7 +628,7 @@ namespace SuperEmailSender.classes
                             var emailTemplate = _templateDb.GetTemplateById(allTemplates[0].TemplateId);
                             // With no templates, [0] throws and the catch below stops the
                             // campaign.
-                            var subject = emailTemplate.Subject ?? "Hi"; ;
+                            var subject = emailTemplate.Subject ?? "Hi";
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Template Selected: " + emailTemplate.TemplateName, false, emailListThreadCounter);
                             //personalising subject
                             _campaignsLogDb.AddCampaignSendingLogRecord(campaign.Id, "Personalizing...", false, emailListThreadCounter);
@@ -659,10 +659,10 @@ namespace SuperEmailSender.classes
                             if (Settings.Default.l_opentracking == true)
                             {
                                 //build and attach the open tracking image code
-                                var smtp = _smtpDb.GetSmtpServerByParentId(deliveryService.Id).ServerAddress;
+                                var serverAddress = _smtpDb.GetSmtpServerByParentId(deliveryService.Id).ServerAddress;
                                 // Here only l_opentracking is checked. The SMTP server address is
                                 // passed where the Gmail path passes "Gmail".
-                                var imgSource = _helpers.GenerateOpenTrackingImageCode(smtp, deliveryService.Id, (int)deliveryService.ServiceType, er.Id, er.EmailAddress, campaign.ListId, campaign.Id, subject, emailTemplate.Id);
+                                var imgSource = _helpers.GenerateOpenTrackingImageCode(serverAddress, deliveryService.Id, (int)deliveryService.ServiceType, er.Id, er.EmailAddress, campaign.ListId, campaign.Id, subject, emailTemplate.Id);
                                 personalizedHtmlBody += imgSource;
                             }
                             var b = new BodyBuilder
@@ -699,11 +699,11 @@ namespace SuperEmailSender.classes
                                 connectionStopWatch.Start();
                                 while (smtpClient != null && (!smtpClient.IsAuthenticated || !smtpClient.IsConnected))
                                 {
-                                    var smtp = _smtpDb.GetSmtpServerByParentId(deliveryService.Id);
+                                    var smtpServer = _smtpDb.GetSmtpServerByParentId(deliveryService.Id);
                                     // ConnectClient connects and logs in this same client, or
                                     // gives null when the attempt failed; the client is kept for
                                     // the next attempt and for the later recipients.
-                                    if (smtpWrapper.ConnectClient(smtp, deliveryService, smtpClient) != null)
+                                    if (smtpWrapper.ConnectClient(smtpServer, deliveryService, smtpClient) != null)
                                     {
                                         break;
                                     }
@@ -767,10 +767,10 @@ namespace SuperEmailSender.classes
                                 connectionStopWatch.Start();
                                 while (smtpClient != null && (!smtpClient.IsAuthenticated || !smtpClient.IsConnected))
                                 {
-                                    var smtp = _smtpDb.GetSmtpServerByParentId(deliveryService.Id);
+                                    var smtpServer = _smtpDb.GetSmtpServerByParentId(deliveryService.Id);
                                     // A failed attempt gives null and keeps the client for the
                                     // next one.
-                                    if (smtpWrapper.ConnectClient(smtp, deliveryService, smtpClient) != null)
+                                    if (smtpWrapper.ConnectClient(smtpServer, deliveryService, smtpClient) != null)
                                     {
                                         break;
                                     }
