@@ -516,12 +516,12 @@ namespace SuperEmailSender
                 }
 
                 if (MessageBox.Show("Are you sure you want to delete the selected Delivery Service?", "Delete Delivery Service", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != System.Windows.Forms.DialogResult.Yes) return;
-                int SelectedServiceId = (int)radListViewSMTPs.SelectedItem.Tag;
+                int selectedServiceId = (int)radListViewSMTPs.SelectedItem.Tag;
                 IEnumerable<DbWrapperCampaigns.Campaign> campaigns = _campaignsDb.GetWaitingActiveCampaignsList();
                 // Collects the delivery services of every waiting or active campaign and checks
                 // whether any of them has the selected id. For example, with two waiting
                 // campaigns, both lists are fetched and then searched together.
-                bool inUse = campaigns.SelectMany(campaign => _campaignsDb.GetCampaignDeliveryServices(campaign.Id)).Any(service => service.Id == SelectedServiceId);
+                bool inUse = campaigns.SelectMany(campaign => _campaignsDb.GetCampaignDeliveryServices(campaign.Id)).Any(service => service.Id == selectedServiceId);
 
                 // A service attached to a waiting or active campaign is never deleted, and nothing
                 // is removed in that case.
@@ -532,19 +532,19 @@ namespace SuperEmailSender
                 }
 
                 //delete from list and servers table
-                _smtpDb.DeleteDeliveryService(SelectedServiceId);
+                _smtpDb.DeleteDeliveryService(selectedServiceId);
 
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.Smtp)
                 {
-                    _smtpDb.DeleteSMTP(_smtpDb.GetSmtpServerByParentId(SelectedServiceId).Id);
+                    _smtpDb.DeleteSMTP(_smtpDb.GetSmtpServerByParentId(selectedServiceId).Id);
                 }
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.Gmail)
                 {
-                    _smtpDb.DeleteGsuiteService(_smtpDb.GetGsuiteServiceByParentId(SelectedServiceId).Id);
+                    _smtpDb.DeleteGsuiteService(_smtpDb.GetGsuiteServiceByParentId(selectedServiceId).Id);
                 }
                 if ((DeliveryServiceType)radListViewSMTPs.SelectedItem[1] == DeliveryServiceType.Postal)
                 {
-                    _smtpDb.DeletePostalService(_smtpDb.GetPostalServiceByParentId(SelectedServiceId).Id);
+                    _smtpDb.DeletePostalService(_smtpDb.GetPostalServiceByParentId(selectedServiceId).Id);
                 }
 
                 LoadSmtpServers();

@@ -237,13 +237,13 @@ namespace SuperEmailSender
                 // The flag starts true and any failure clears it, so the completion message reports
                 // success only when every step worked.
                 LM_duplicatesFlag = true;
-                int ListId = int.Parse(LM_Combo_Lists.SelectedItem.Tag.ToString());
+                int listId = int.Parse(LM_Combo_Lists.SelectedItem.Tag.ToString());
 
                 // Remove Duplicates
-                IEnumerable<EmailRecord> Duplicates = this._listsDb.GetDuplicateEmailsByList(ListId);
+                IEnumerable<EmailRecord> duplicates = this._listsDb.GetDuplicateEmailsByList(listId);
 
                 // For Each Duplicated Email
-                EmailRecord[] emailRecords = Duplicates as EmailRecord[] ?? Duplicates.ToArray();
+                EmailRecord[] emailRecords = duplicates as EmailRecord[] ?? duplicates.ToArray();
                 _helpers.InvokeIfRequired(LM_ProgressBar, () => LM_ProgressBar.Maximum = emailRecords.Length);
 
                 // Progress bar changes go through InvokeIfRequired, because this method runs on
@@ -255,7 +255,7 @@ namespace SuperEmailSender
                     // Delete the duplicate record
                     try
                     {
-                        this._listsDb.DeleteEmailRecord(rec.Id, ListId);
+                        this._listsDb.DeleteEmailRecord(rec.Id, listId);
                         _helpers.InvokeIfRequired(LM_ProgressBar, () => LM_ProgressBar.Value1 = LM_ProgressBar.Value1 + 1);
                     }
                     catch (Exception ex)

@@ -249,7 +249,7 @@ namespace SuperEmailSender
         /// Fills the counts for one list and, when LM_loadContacts is true, also the contact grid.
         /// Errors are logged and shown under code L005.
         /// </summary>
-        private void LoadContacts(int ListId)
+        private void LoadContacts(int listId)
         {
             try
             {
@@ -265,7 +265,7 @@ namespace SuperEmailSender
                 _helpers.InvokeIfRequired(LM_ProgressBar, () => LM_ProgressBar.Value1 = LM_ProgressBar.Value1 + 1);
 
 
-                var emailList = _listsDb.GetContactsByEmailList(ListId);
+                var emailList = _listsDb.GetContactsByEmailList(listId);
                 _helpers.InvokeIfRequired(LM_ProgressBar, () => LM_ProgressBar.Value1 = LM_ProgressBar.Value1 + 1);
 
                 // Materialised once so the count label and the grid DataSource use the same list
@@ -273,7 +273,7 @@ namespace SuperEmailSender
                 var emailRecords = emailList.ToList();
                 _helpers.InvokeIfRequired(LM_ProgressBar, () => LM_ProgressBar.Value1 = LM_ProgressBar.Value1 + 1);
 
-                var blockedContacts = _listsDb.GetBlockedContactsCountByList(ListId);
+                var blockedContacts = _listsDb.GetBlockedContactsCountByList(listId);
                 _helpers.InvokeIfRequired(LM_Lbl_BlockedEmails, () => LM_Lbl_BlockedEmails.Text = blockedContacts.ToString());
                 _helpers.InvokeIfRequired(lblemailsCount, () => lblemailsCount.Text = emailRecords.Count.ToString());
                 _helpers.InvokeIfRequired(LM_labelNoData, () => LM_labelNoData.Visible = true);
@@ -284,7 +284,7 @@ namespace SuperEmailSender
                 if (!LM_loadContacts) return;
                 _helpers.InvokeIfRequired(LM_labelNoData, () => LM_labelNoData.Visible = false);
                 
-                var duplicateEmailsCount = _listsDb.GetDuplicateContactsCountByList(ListId);
+                var duplicateEmailsCount = _listsDb.GetDuplicateContactsCountByList(listId);
                 _helpers.InvokeIfRequired(LM_lbl_DuplcateEmails,
                     () => LM_lbl_DuplcateEmails.Text = duplicateEmailsCount.ToString());
                 
@@ -462,12 +462,12 @@ namespace SuperEmailSender
             if (MessageBox.Show(@"Are you sure you want to delete this Email List?", @"Delete Email List",
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                var SelectedEmailListId = (int) LM_Combo_Lists.SelectedItem.Tag;
+                var selectedEmailListId = (int) LM_Combo_Lists.SelectedItem.Tag;
                 var waitingCampaigns = _campaignsDb.GetWaitingActiveCampaignsList();
                 var makeWaitingCampaigns = waitingCampaigns as Campaign[] ?? waitingCampaigns.ToArray();
                 // Only waiting or active campaigns block the delete; lists used by other campaigns
                 // can be removed.
-                if (makeWaitingCampaigns.Any(campaign => campaign.ListId == SelectedEmailListId))
+                if (makeWaitingCampaigns.Any(campaign => campaign.ListId == selectedEmailListId))
                 {
                     MessageBox.Show(@"This Email List is attached to an Active/Waiting Campaign! You can't delete",
                         @"Delete Email List", MessageBoxButtons.OK, MessageBoxIcon.Error);
