@@ -34,7 +34,7 @@ namespace Google.Apis.Util.Store
     {
     }
 
-    /// <summary>Names the folder the real library keeps its tokens in; the stand-in writes nothing there.</summary>
+    /// <summary>The token folder of the real library; the stand-in keeps and writes nothing.</summary>
     public class FileDataStore : IDataStore
     {
         public FileDataStore(string folder, bool fullPath = false)
